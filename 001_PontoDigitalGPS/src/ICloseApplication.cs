@@ -1,0 +1,4 @@
+public interface ICloseApplication
+{
+    void CloseApp();
+}

@@ -1,0 +1,7 @@
+namespace Ponto_Digital_GPS
+{
+    public interface IPdfService
+    {
+        byte[] GeneratePdfFromHtml(string html);
+    }
+}

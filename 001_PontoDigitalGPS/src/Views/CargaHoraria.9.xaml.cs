@@ -1,0 +1,10 @@
+using Ponto_Digital_GPS.Models;
+using Ponto_Digital_GPS.ViewModels;
+using Xamarin.Forms;
+
+namespace Ponto_Digital_GPS.Views
+{
+    public partial class CargaHoraria : ContentPage
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using Ponto_Digital_GPS.Models;
+using Ponto_Digital_GPS.ViewModels;
+using Ponto_Digital_GPS.Services;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Ponto_Digital_GPS.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Ferias : ContentPage
+    {
+        ItemFerias itemSelecionado = null;
+    }
+}

@@ -1,0 +1,13 @@
+using Ponto_Digital_GPS.Models;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Ponto_Digital_GPS.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Funcionarios : ContentPage
+    {
+        private ItemFuncionarios itemFuncionarios;
+
+    }
+}

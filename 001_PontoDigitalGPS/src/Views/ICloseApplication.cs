@@ -1,0 +1,7 @@
+namespace Ponto_Digital_GPS.Views
+{
+    public interface ICloseApplication
+    {
+        void CloseApp();
+    }
+}
