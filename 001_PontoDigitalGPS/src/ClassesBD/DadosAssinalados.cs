@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using Ponto_Digital_GPS.Models;
-using Ponto_Digital_GPS.DataBaseFactory;
 using MySqlConnector;
 using System.Collections.Generic;
 

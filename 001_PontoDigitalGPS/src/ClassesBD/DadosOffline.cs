@@ -373,6 +373,23 @@ namespace Ponto_Digital_GPS.ClassesBD
             }
         }
 
+        // configuração local por seção (COLETA, OPCOES ...): guardada nas Preferences como seção + campo
+        public static Models.ItemConfiguracaoXML CarregarXMLConfiguracao(string secao)
+        {
+            if (!Preferences.ContainsKey(secao + "TEXTO01") && !Preferences.ContainsKey(secao + "TEXTO02"))
+            { return null; }
+            return new Models.ItemConfiguracaoXML
+            {
+                Texto01 = Preferences.Get(secao + "TEXTO01", string.Empty),
+                Texto02 = Preferences.Get(secao + "TEXTO02", string.Empty)
+            };
+        }
+
+        public static void GravarConfiguracaoXMLOffline(string secao, string campo, string valor)
+        {
+            Preferences.Set(secao + campo, valor);
+        }
+
         #endregion
     
         #region INTERAÇÃO DO PONTOS INSERIDOS OFFLINE PARA USUARIO_MONO

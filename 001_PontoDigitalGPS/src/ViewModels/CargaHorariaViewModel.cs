@@ -9,9 +9,7 @@
  * from App.Globais.Premium.
  */
 using Forms9Patch;
-using Ponto_Digital_GPS.Helpers;
 using Ponto_Digital_GPS.Models;
-using Ponto_Digital_GPS.Resources;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -1479,6 +1477,7 @@ namespace Ponto_Digital_GPS.ViewModels
         /// Unlike the SetProperty-backed properties, this setter stores and notifies on every
         /// assignment, even when the value is unchanged.
         /// </summary>
+        Color editedColor;
         public Color EditedColor
         {
             get { return editedColor; }

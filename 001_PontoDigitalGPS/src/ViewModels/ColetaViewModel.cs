@@ -31,7 +31,7 @@ namespace Ponto_Digital_GPS.ViewModels
         private bool frameCodigoBarrasVisible;
         private bool imgpontooffline;
         private bool framebotaomarcapontovisible;
-        private List<System.Drawing.Rectangle[]> listaFacesReferencia = new List<Rectangle[]>();
+        private List<System.Drawing.Rectangle[]> listaFacesReferencia = new List<System.Drawing.Rectangle[]>();
         /// <summary>
         /// Backing store for ListaFacesReferencia; that property assigns it directly rather than
         /// through SetProperty, so replacing the list raises no PropertyChanged.

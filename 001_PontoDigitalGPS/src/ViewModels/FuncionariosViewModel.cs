@@ -9,12 +9,7 @@
  * mode. Handlers share state through App.Globais codes, which they set before navigating, and
  * every bound property raises PropertyChanged through SetProperty.
  */
-using Ponto_Digital_GPS.BancodeDadosExterno;
 using Ponto_Digital_GPS.ClassesBD;
-using Ponto_Digital_GPS.Controller.EmpresasControl;
-using Ponto_Digital_GPS.Controller.ItemsControl;
-using Ponto_Digital_GPS.Controller.MarcaçãoPonto;
-using Ponto_Digital_GPS.Helper;
 using Ponto_Digital_GPS.Models;
 using Ponto_Digital_GPS.Views;
 using System;

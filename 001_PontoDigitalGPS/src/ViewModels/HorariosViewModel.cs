@@ -248,6 +248,7 @@ namespace Ponto_Digital_GPS.ViewModels
         /// Unlike the properties that use SetProperty, this setter raises PropertyChanged on every
         /// assignment, even when the color is the same.
         /// </summary>
+        Color editedColor;
         public Color EditedColor
         {
             get { return editedColor; }

@@ -16,7 +16,6 @@ using System.Globalization;
 using System.Reflection;
 using System.Resources;
 using System.Runtime.CompilerServices;
-using Ponto_Digital_GPS.Resources;
 using Xamarin.Forms;
 
 namespace Ponto_Digital_GPS.ViewModels

@@ -4,11 +4,7 @@ using Xamarin.Forms;
 using Ponto_Digital_GPS.ViewModels;
 using System.Net.NetworkInformation;
 using QRCoder;
-using Ponto_Digital_GPS.LsArqPonto;
 using FluentFTP;
-using Ponto_Digital_GPS.LsBancoDeDados;
-using Ponto_Digital_GPS.LsNotificacoesPontoDigital;
-using Ponto_Digital_GPS.Model;
 using System.Threading.Tasks;
 
 namespace Ponto_Digital_GPS.Views

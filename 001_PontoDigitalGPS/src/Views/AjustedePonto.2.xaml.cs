@@ -9,10 +9,11 @@ using Xamarin.Forms.Xaml;
 
 namespace Ponto_Digital_GPS.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AjustedePonto : ContentPage
     {
+#if OUTRA_VERSAO
         FuncionariosViewModel model = new FuncionariosViewModel();
+#endif
 
         private AjustedePonto AjustaPage;
         private Frame FrameBuscaFuncionarios;
@@ -41,10 +42,12 @@ namespace Ponto_Digital_GPS.Views
         private Entry TxtMotivoDesconsiderar;
         private Button CmdConfirmaDesconsiderar;
 
+#if OUTRA_VERSAO
         public AjustedePonto()
         {
             InitializeComponent();
         }
+#endif
 
         private void InitializeComponent()
         {
@@ -473,6 +476,7 @@ namespace Ponto_Digital_GPS.Views
             Content = new ScrollView { Content = frameExterno };
         }
 
+#if OUTRA_VERSAO
         private async void CmdVerificarData_Clicked(object sender, EventArgs e)
         {
             model.VerificaMarcacoesData();
@@ -600,5 +604,6 @@ namespace Ponto_Digital_GPS.Views
         {
             model.DesconsiderarPonto();
         }
+#endif
     }
 }

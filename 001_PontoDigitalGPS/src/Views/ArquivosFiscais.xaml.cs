@@ -533,7 +533,7 @@ namespace Ponto_Digital_GPS.Views
 				string anodatafim = datafim.Year.ToString();
 				DadosCargaporMes dadoscargapormes = new DadosCargaporMes();
 				List<ItemCargaporMes> listacargaporMes = new List<ItemCargaporMes>();
-				listacargaporMes = dadoscargapormes.RetornaDadosCargaporMes(0, "", "","", tipobase, conexao);
+				listacargaporMes = dadoscargapormes.RetornaDadosCargaporMes(0, "", "", tipobase, conexao);
 				int tipoempregador = 1;
 				// Company fields come from the first row; an empty list throws here and lands in
 				// the outer catch.

@@ -1,7 +1,7 @@
 using Ponto_Digital_GPS.ClassesBD;
 using Ponto_Digital_GPS.Models;
 using Ponto_Digital_GPS.ViewModels;
-using RelatoriosPonto;
+using static Ponto_Digital_GPS.Views.RelatoriosPonto;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,7 +17,7 @@ namespace Ponto_Digital_GPS.Views
     {
         bool relatorioiniciado;
         public List<TimeSpan> ListaSomasdosDias = new List<TimeSpan>();
-        readonly List<DateTime> ListaDataeHorariosValidos_Banco_de_Hora = new List<DateTime>();
+        List<DateTime> ListaDataeHorariosValidos_Banco_de_Hora = new List<DateTime>();
         public static bool cancelaemissaorelatorio;
         public string linhahtml = "<hr>";
         readonly DadosFeriados classebuscaFeriados = new DadosFeriados();

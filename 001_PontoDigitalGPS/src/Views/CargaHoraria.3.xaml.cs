@@ -4,13 +4,36 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using MySqlConnector;
-using Ponto_Digital_GPS.Conexao;
 using SkiaSharp;
 using System.Security.Cryptography;
 namespace Ponto_Digital_GPS.Views
 {
     public partial class CargaHoraria : ContentPage
     {
+        private CargaHoraria CargaPage;
+        private Entry TxtBuscaFuncionarios;
+        private CollectionView ListaItemsFuncionarios;
+        private Frame FrameItensFuncionarios;
+        private StackLayout StackBuscaFuncionarios;
+        private Frame FrameBuscaFuncionarios;
+        private Frame FrameDadosFuncionario;
+        private Label Lblinformacaoselecionadata;
+        private DatePicker PickerDataInicial;
+        private DatePicker PickerDataFinal;
+        private Frame FramePeriodo;
+        private ContentViewHorarios ViewHorarios;
+        private Button CmdBotaoSegunda;
+        private Button CmdBotaoTerca;
+        private Button CmdBotaoQuarta;
+        private Button CmdBotaoQuinta;
+        private Button CmdBotaoSexta;
+        private Button CmdBotaoSabado;
+        private Button CmdBotaoDomingo;
+        private Button CmdGerarEscala;
+        private Frame FramePrincipal;
+        private Frame FrameCargaMensal;
+        private CollectionView ListaItemsdadosCargaHoraria;
+
         public CargaHoraria()
         {
             InitializeComponent();
@@ -380,6 +403,112 @@ namespace Ponto_Digital_GPS.Views
             stackPagina.Children.Add(frameEscala);
 
             Content = new ScrollView { Content = stackPagina };
+        }
+
+        // Item da escala (ItemEscala): o mesmo modelo que CargaHoraria.xaml descrevia
+        private static View CriarItemCargaHoraria()
+        {
+            var origemViewModel = new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(CargaHorariaViewModel));
+
+            Label RotuloEscala(string caminho, int coluna, int linha)
+            {
+                var rotulo = new Label { Margin = new Thickness(0), TextColor = Color.DarkGreen };
+                rotulo.SetBinding(Label.TextProperty, caminho);
+                Grid.SetColumn(rotulo, coluna);
+                Grid.SetRow(rotulo, linha);
+                return rotulo;
+            }
+
+            var lblData = RotuloEscala("datacompleta", 0, 0);
+            lblData.Margin = new Thickness(10, 0, 10, 0);
+            lblData.HorizontalTextAlignment = TextAlignment.Center;
+            lblData.BackgroundColor = Color.White;
+
+            var gradeHorarios = new Grid();
+            Grid.SetColumn(gradeHorarios, 1);
+            int colunaHorario = 0;
+            foreach (var caminho in new[] { "entrada01", "saida01", "entrada02", "saida02" })
+            {
+                var rotulo = new Label { Margin = new Thickness(0) };
+                rotulo.SetBinding(Label.TextProperty, caminho);
+                Grid.SetColumn(rotulo, colunaHorario++);
+                rotulo.HorizontalTextAlignment = TextAlignment.Center;
+                rotulo.BackgroundColor = Color.White;
+                gradeHorarios.Children.Add(rotulo);
+            }
+
+            var lblFundoCH = new Label
+            {
+                Margin = new Thickness(0),
+                VerticalTextAlignment = TextAlignment.Center,
+                HorizontalTextAlignment = TextAlignment.End,
+                TextColor = Color.DarkGreen
+            };
+            lblFundoCH.SetBinding(VisualElement.BackgroundColorProperty, "CorEscala");
+            Grid.SetRow(lblFundoCH, 1);
+            var lblTituloCH = new Label
+            {
+                Margin = new Thickness(0),
+                VerticalTextAlignment = TextAlignment.Center,
+                HorizontalTextAlignment = TextAlignment.End,
+                TextColor = Color.DarkGreen
+            };
+            lblTituloCH.SetBinding(Label.TextProperty, new Binding("STRINGCHDODIA", source: origemViewModel));
+            Grid.SetRow(lblTituloCH, 1);
+            var gradeCH = new Grid();
+            gradeCH.Children.Add(lblFundoCH);
+            gradeCH.Children.Add(lblTituloCH);
+
+            var lblCHdoDia = RotuloEscala("chdodia", 1, 1);
+            lblCHdoDia.VerticalTextAlignment = TextAlignment.Center;
+            lblCHdoDia.HorizontalTextAlignment = TextAlignment.Center;
+            var lblDiaSemana = RotuloEscala("diasemana", 1, 1);
+            lblDiaSemana.Margin = new Thickness(0, 0, 10, 0);
+            lblDiaSemana.VerticalTextAlignment = TextAlignment.Center;
+            lblDiaSemana.HorizontalTextAlignment = TextAlignment.End;
+
+            var gradeDia = new Grid { ColumnSpacing = 1, RowSpacing = 0 };
+            gradeDia.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            gradeDia.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+            gradeDia.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            gradeDia.Children.Add(lblData);
+            gradeDia.Children.Add(gradeHorarios);
+            gradeDia.Children.Add(gradeCH);
+            gradeDia.Children.Add(lblCHdoDia);
+            gradeDia.Children.Add(lblDiaSemana);
+
+            var botaoDia = new Button
+            {
+                BackgroundColor = Color.Transparent,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.FillAndExpand
+            };
+            botaoDia.SetBinding(Button.CommandProperty, new Binding("DataSelecionadaTapped", source: origemViewModel));
+            botaoDia.SetBinding(Button.CommandParameterProperty, ".");
+
+            var gradeItem = new Grid();
+            gradeItem.SetBinding(VisualElement.BackgroundColorProperty, "CorEscala");
+            gradeItem.Children.Add(gradeDia);
+            gradeItem.Children.Add(botaoDia);
+
+            var stackItem = new StackLayout { Spacing = 0, Margin = new Thickness(0) };
+            stackItem.Children.Add(gradeItem);
+
+            var toqueDia = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
+            toqueDia.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("DataSelecionadaTapped", source: origemViewModel));
+            toqueDia.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
+
+            var frameItem = new Frame
+            {
+                Padding = new Thickness(2),
+                CornerRadius = 20,
+                BorderColor = Color.DarkBlue,
+                Margin = new Thickness(0),
+                Content = stackItem
+            };
+            frameItem.SetBinding(VisualElement.BackgroundColorProperty, "CorEscala");
+            frameItem.GestureRecognizers.Add(toqueDia);
+            return frameItem;
         }
     }
 }

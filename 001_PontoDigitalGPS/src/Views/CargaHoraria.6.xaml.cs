@@ -6,13 +6,14 @@ using Ponto_Digital_GPS.Models;
 
 namespace Ponto_Digital_GPS.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CargaHoraria : ContentPage
     {
+#if OUTRA_VERSAO
         public CargaHoraria()
         {
             InitializeComponent();
         }
+#endif
 
         private static View CriarItemFuncionario()
         {

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 using Ponto_Digital_GPS.ClassesBD;
 using Ponto_Digital_GPS.Models;
 using Xamarin.Essentials;
-using Ponto_Digital_GPS.ClassesUteis;
 using Ponto_Digital_GPS.ViewModels;
 
 namespace Ponto_Digital_GPS.Views

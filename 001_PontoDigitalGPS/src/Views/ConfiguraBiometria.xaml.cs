@@ -1,7 +1,6 @@
 using Plugin.Fingerprint;
 using Plugin.Fingerprint.Abstractions;
 using Ponto_Digital_GPS.ClassesBD;
-using Ponto_Digital_GPS.ClassesUsuario;
 using Ponto_Digital_GPS.Models;
 using Ponto_Digital_GPS.ViewModels;
 using System;
@@ -324,7 +323,7 @@ namespace Ponto_Digital_GPS.Views
                 Foto = caminhofotobd
             };
             List<ItemFuncionarios> busca = FuncoesDataBaseOffline.RetornaDadosFuncionariosOFFLINE
-                    (0, _viewModel.CodigoBarras, 0, App.Globais.ConexaoClienteCNPJ);
+                    (0, "", _viewModel.CodigoBarras, 0, false, App.Globais.ConexaoClienteCNPJ);
             if (busca == null)
             {
                 bool retencond = FuncoesDataBaseOffline.GravarFuncionarioOFFLINE(
@@ -356,7 +355,7 @@ namespace Ponto_Digital_GPS.Views
             DadosOffline.GravarConfiguracaoXMLOffline("OPCOES", "Valornumerico", _viewModel.CodigoFuncionario.ToString());
             App.Globais.CodigoFuncionarioColeta = _viewModel.CodigoFuncionario;
             DependencyService.Get<IMessage>().ShortAlert("Funcionário Configurado com Sucesso!");
-            NavigationPage navigationPage = new NavigationPage(new PainelFuncionario(new ColetaViewModel()));
+            NavigationPage navigationPage = new NavigationPage(new PainelFuncionario());
             await this.Navigation.PushAsync(navigationPage);
         }
 

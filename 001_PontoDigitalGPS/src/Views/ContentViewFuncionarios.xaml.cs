@@ -2,7 +2,6 @@
  * Code-behind that only loads the compiled XAML, whose employee cards and select button bind to a
  * FuncionariosViewModel context.
  */
-using Ponto_Digital_GPS.Methods;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

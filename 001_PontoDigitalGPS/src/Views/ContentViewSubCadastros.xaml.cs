@@ -8,6 +8,7 @@ namespace Ponto_Digital_GPS.Views
     {
         public ContentViewSubCadastros()
         {
+            InitializeComponent();
         }
     }
 }

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Ponto_Digital_GPS.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Empresas : ContentPage
     {
         private static View CreateEmpresaItem()
@@ -117,6 +116,61 @@ namespace Ponto_Digital_GPS.Views
             var item = new StackLayout();
             item.Children.Add(cartao);
             return item;
+        }
+
+        // Cartão com os dados da empresa em ListaItemsDadosEmpresas (no lugar do carregador ItemTemplateDadosEmpresas do XamlC).
+        private static View CreateDadosEmpresaItem()
+        {
+            var vm = new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(EmpresasViewModel));
+            var campos = new StackLayout { Padding = new Thickness(10d), Spacing = 2d };
+
+            void Campo(string titulo, string propriedade, Keyboard teclado)
+            {
+                campos.Children.Add(new Label { Text = titulo, FontSize = 12d, TextColor = Color.Gray });
+                var txt = new Entry { StyleId = "Txt" + propriedade, BackgroundColor = Color.White, TextColor = Color.DarkBlue, Keyboard = teclado };
+                txt.SetBinding(Entry.TextProperty, propriedade, BindingMode.TwoWay);
+                campos.Children.Add(txt);
+            }
+            Button Botao(string texto, string comando, Color cor)
+            {
+                var cmd = new Button { Text = texto, StyleId = comando, CornerRadius = 20, Margin = new Thickness(5d), FontSize = 12d, BackgroundColor = cor, TextColor = Color.White };
+                cmd.SetBinding(Button.CommandProperty, new Binding(comando, source: vm));
+                cmd.SetBinding(Button.CommandParameterProperty, ".");
+                return cmd;
+            }
+
+            var codigo = new Label { FontSize = 14d, TextColor = Color.DarkBlue, FontAttributes = FontAttributes.Bold };
+            codigo.SetBinding(Label.TextProperty, new Binding("codigo", stringFormat: "Código: {0}"));
+            campos.Children.Add(codigo);
+            var tipoPessoa = new Label { FontSize = 12d, TextColor = Color.Gray };
+            tipoPessoa.SetBinding(Label.TextProperty, "StrTipoPessoa");
+            campos.Children.Add(tipoPessoa);
+
+            Campo("Razão Social:", "razaosocial", Keyboard.Default);
+            Campo("CNPJ:", "cnpj", Keyboard.Numeric);
+            Campo("Nome Fantasia:", "fantasia", Keyboard.Default);
+            Campo("Telefone:", "tel", Keyboard.Telephone);
+            Campo("Responsável:", "responsavel", Keyboard.Default);
+            Campo("CEP:", "cep", Keyboard.Numeric);
+            Campo("Endereço:", "logradouro", Keyboard.Default);
+            Campo("Número:", "numero", Keyboard.Default);
+            Campo("Bairro:", "bairro", Keyboard.Default);
+            Campo("Município:", "municipio", Keyboard.Default);
+            Campo("UF:", "estado", Keyboard.Default);
+
+            campos.Children.Add(Botao("Salvar Alterações", "SalvarEmpresaTapped", Color.DarkGreen));
+            campos.Children.Add(Botao("Excluir", "ExcluirEmpresaTapped", Color.DarkRed));
+
+            return new Frame
+            {
+                IsClippedToBounds = true,
+                BackgroundColor = Color.White,
+                Padding = new Thickness(0d),
+                BorderColor = Color.Blue,
+                Margin = new Thickness(5d, 5d, 5d, 0d),
+                CornerRadius = 20f,
+                Content = campos
+            };
         }
     }
 }

@@ -122,7 +122,7 @@ namespace Ponto_Digital_GPS.Views
             _listacodigoscadastros = _backlocation.RetornalistadecodigoscadastradosEmpresas(App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
             if (_listacodigoscadastros == null)
             {
-                _ = DependencyService.Get<IMessage>().ShortAlert("Não foi possível ler dados do servidor...");
+                DependencyService.Get<IMessage>().ShortAlert("Não foi possível ler dados do servidor...");
                 return;
             }
             int _codigoaverificar = _viewModel.CodigoEmpresaemTela;
@@ -146,7 +146,7 @@ namespace Ponto_Digital_GPS.Views
             //Lista Origem
             _viewModel.ListaItemsdadosEmpresas = _viewModel.CarregaEmpresaUnico(_codigoaverificar, false);
             if (_codigoaverificar == 0)
-                _ = DependencyService.Get<IMessage>().ShortAlert("Primeiro Registro!");
+                DependencyService.Get<IMessage>().ShortAlert("Primeiro Registro!");
         }
         private void CmdAvancar_Clicked(object sender, EventArgs e)
         {
@@ -156,7 +156,7 @@ namespace Ponto_Digital_GPS.Views
             _listacodigoscadastros = _backlocation.RetornalistadecodigoscadastradosEmpresas(App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
             if(_listacodigoscadastros == null)
             {
-                _ = DependencyService.Get<IMessage>().ShortAlert("Não foi possível ler dados do servidor...");
+                DependencyService.Get<IMessage>().ShortAlert("Não foi possível ler dados do servidor...");
                 return;
             }
             if (_codigoaverificar == 0)
@@ -179,7 +179,7 @@ namespace Ponto_Digital_GPS.Views
             //Lista Origem
             _viewModel.ListaItemsdadosEmpresas = _viewModel.CarregaEmpresaUnico(_codigoaverificar, false);
             if (_codigoaverificar == 0)
-                _ = DependencyService.Get<IMessage>().ShortAlert("Último Registro!");
+                DependencyService.Get<IMessage>().ShortAlert("Último Registro!");
         }
         private void CmdExcluir_Clicked(object sender, EventArgs e)
         {
@@ -190,7 +190,7 @@ namespace Ponto_Digital_GPS.Views
         {
             if (TxtRazaoSocial.Text.Trim() == "")
             {
-                _ = DependencyService.Get<IMessage>().ShortAlert("Identifique a empresa!");
+                DependencyService.Get<IMessage>().ShortAlert("Identifique a empresa!");
                 TxtRazaoSocial.Focus();
                 return;
             }
@@ -204,7 +204,7 @@ namespace Ponto_Digital_GPS.Views
             //Verifica se não ultrapassou do limite de cadastros
             if (!App.Globais.Premium && _dados.RetornalistadecodigoscadastradosEmpresas(App.Globais.tipobase, App.Globais.ConexaoClienteCrypt).Count >= 1)
             {
-                _ = DependencyService.Get<IMessage>().ShortAlert("SEJA PREMIUM! " + Environment.NewLine + "LIMITE MÁXIMO DE EMPRESAS ATINGIDO NESTA VERSÃO!");
+                DependencyService.Get<IMessage>().ShortAlert("SEJA PREMIUM! " + Environment.NewLine + "LIMITE MÁXIMO DE EMPRESAS ATINGIDO NESTA VERSÃO!");
                 return; 
             }
 
@@ -228,14 +228,14 @@ namespace Ponto_Digital_GPS.Views
             if (FuncoesXm.IsNumeric(retornogravar))
             {
                 App.Globais.codigobusca = Convert.ToInt32(retornogravar);
-                _ = DependencyService.Get<IMessage>().ShortAlert("Empresa cadastrado com sucesso!");
+                DependencyService.Get<IMessage>().ShortAlert("Empresa cadastrado com sucesso!");
                 this.FrameCadastrarEmpresa.IsVisible = false;
                 _viewModel.ListaItemsdadosEmpresas = _viewModel.CarregaEmpresaUnico(Convert.ToInt32(retornogravar), false);
                 this.FrameDadosEmpresas.IsVisible = true;
             }
             else
             {
-                _ = DependencyService.Get<IMessage>().ShortAlert("Não foi possível cadastrar novo Empresa...");
+                DependencyService.Get<IMessage>().ShortAlert("Não foi possível cadastrar novo Empresa...");
             }
         }
 
@@ -245,7 +245,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 if (!VerificaDadosCNPJ_ONLINE(TxtCNPJ.Text))
                 {
-                    _ = DependencyService.Get<IMessage>().ShortAlert("Dados não disponíveis!");
+                    DependencyService.Get<IMessage>().ShortAlert("Dados não disponíveis!");
                 }
             }
 
@@ -280,7 +280,7 @@ namespace Ponto_Digital_GPS.Views
 
         bool VerificaDadosCNPJ_ONLINE(string CNPJ)
         {
-            _ = DependencyService.Get<IMessage>().ShortAlert("Consultando dados...");
+            DependencyService.Get<IMessage>().ShortAlert("Consultando dados...");
             List<string> _resultado = new List<string>();
             FuncoesXm.ConsultaeretornadadosCNPJ(CNPJ, _resultado);
             if (_resultado == null || _resultado.Count == 0)

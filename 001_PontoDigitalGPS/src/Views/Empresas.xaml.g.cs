@@ -111,15 +111,7 @@ namespace Ponto_Digital_GPS.Views {
             };
             ListaItemsEmpresas.SetBinding(ItemsView.ItemsSourceProperty, "ListaItemsEmpresas");
 
-            var templateEmpresas = new DataTemplate();
-            var carregadorTemplateEmpresas = new ItemTemplateEmpresas {
-                root = this,
-                parentValues = new object[] {
-                    templateEmpresas, ListaItemsEmpresas, FrameItensEmpresas, scrollItensEmpresas,
-                    StackBuscaEmpresas, FrameBuscaEmpresas, GridRootEmpresas, StackRootEmpresas, this
-                },
-            };
-            ((global::Xamarin.Forms.Internals.IDataTemplate)templateEmpresas).LoadTemplate = carregadorTemplateEmpresas.LoadDataTemplate;
+            var templateEmpresas = new DataTemplate(CreateEmpresaItem);
             ListaItemsEmpresas.ItemTemplate = templateEmpresas;
 
             FrameItensEmpresas.Content = ListaItemsEmpresas;
@@ -162,15 +154,7 @@ namespace Ponto_Digital_GPS.Views {
             };
             ListaItemsDadosEmpresas.SetBinding(ItemsView.ItemsSourceProperty, "ListaItemsdadosEmpresas");
 
-            var templateDadosEmpresas = new DataTemplate();
-            var carregadorTemplateDadosEmpresas = new ItemTemplateDadosEmpresas {
-                root = this,
-                parentValues = new object[] {
-                    templateDadosEmpresas, ListaItemsDadosEmpresas, scrollDadosEmpresas, stackDadosEmpresas,
-                    FrameDadosEmpresas, GridRootEmpresas, StackRootEmpresas, this
-                },
-            };
-            ((global::Xamarin.Forms.Internals.IDataTemplate)templateDadosEmpresas).LoadTemplate = carregadorTemplateDadosEmpresas.LoadDataTemplate;
+            var templateDadosEmpresas = new DataTemplate(CreateDadosEmpresaItem);
             ListaItemsDadosEmpresas.ItemTemplate = templateDadosEmpresas;
 
             scrollDadosEmpresas.Content = ListaItemsDadosEmpresas;

@@ -1,5 +1,4 @@
 using System;
-using Ponto_Digital_GPS.Repositorio;
 using Ponto_Digital_GPS.ViewModels;
 using Ponto_Digital_GPS.Views;
 using Xamarin.Forms;

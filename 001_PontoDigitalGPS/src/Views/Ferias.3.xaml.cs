@@ -1,11 +1,9 @@
-using Ponto_Digital_GPS.Model;
 using Ponto_Digital_GPS.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Ponto_Digital_GPS.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Ferias : ContentPage
     {
         public Ferias()

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Ponto_Digital_GPS.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Ferias : ContentPage
     {
         ItemFerias itemSelecionado = null;

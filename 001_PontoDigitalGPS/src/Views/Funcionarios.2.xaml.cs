@@ -6,7 +6,6 @@ using Ponto_Digital_GPS.ClassesBD;
 using MySqlConnector;
 using Ponto_Digital_GPS.ViewModels;
 using System.Net.Mail;
-using Ponto_Digital_GPS.Models.ClassesBD;
 using Plugin.NFC;
 using ZXing.Net.Mobile.Forms;
 using ZXing.Mobile;

@@ -3,17 +3,17 @@ using Ponto_Digital_GPS.ViewModels;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static Ponto_Digital_GPS.Theme.Globals;
 
 
 namespace Ponto_Digital_GPS.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Funcionarios : ContentPage
     {
+#if OUTRA_VERSAO
         string BuscaString = null;
 
         FuncionariosViewModel viewModel = new FuncionariosViewModel();
+#endif
 
         private Funcionarios FuncionariosPage;
         private Frame FrameBuscaFuncionarios;
@@ -23,6 +23,7 @@ namespace Ponto_Digital_GPS.Views
         private Frame FrameDadosFuncionarios;
         private CollectionView ListaItemsDadosFuncionarios;
 
+#if OUTRA_VERSAO
         public Funcionarios()
         {
             InitializeComponent();
@@ -30,6 +31,7 @@ namespace Ponto_Digital_GPS.Views
             BindingContext = viewModel;
 
         }
+#endif
 
         private void InitializeComponent()
         {
@@ -198,14 +200,7 @@ namespace Ponto_Digital_GPS.Views
 
             var scrollPrincipal = new ScrollView();
 
-            var templateLoader = new ep();
-            var itemTemplate = new DataTemplate(templateLoader.LoadDataTemplate);
-            templateLoader.parentValues = new object[]
-            {
-                itemTemplate, ListaItemsDadosFuncionarios, stackDados, scrollDados, FrameDadosFuncionarios,
-                gridPrincipal, stackPrincipal, framePrincipal, scrollPrincipal, this
-            };
-            templateLoader.root = this;
+            var itemTemplate = new DataTemplate(CriarItemDadosFuncionario);
             ListaItemsDadosFuncionarios.ItemTemplate = itemTemplate;
 
             stackDados.Children.Add(gridDados);
@@ -220,8 +215,87 @@ namespace Ponto_Digital_GPS.Views
             scrollPrincipal.Content = framePrincipal;
             Content = scrollPrincipal;
         }
+
+        // Cartão com os dados do funcionário em ListaItemsDadosFuncionarios (no lugar do carregador "ep" do XamlC).
+        private View CriarItemDadosFuncionario()
+        {
+            var vm = new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(FuncionariosViewModel));
+            var campos = new StackLayout { Padding = new Thickness(10), Spacing = 2 };
+
+            void Campo(string titulo, string propriedade, Keyboard teclado, EventHandler<TextChangedEventArgs> aoMudar)
+            {
+                campos.Children.Add(new Label { Text = titulo, FontSize = 12, TextColor = Color.Gray });
+                var txt = new Entry { StyleId = "Txt" + propriedade, BackgroundColor = Color.White, TextColor = Color.DarkBlue, Keyboard = teclado };
+                txt.SetBinding(Entry.TextProperty, propriedade, BindingMode.TwoWay);
+                if (aoMudar != null)
+                    txt.TextChanged += aoMudar;
+                campos.Children.Add(txt);
+            }
+            Button Botao(string texto, string comando, Color cor)
+            {
+                var cmd = new Button { Text = texto, StyleId = comando, CornerRadius = 20, Margin = new Thickness(5), FontSize = 12, BackgroundColor = cor, TextColor = Color.White };
+                cmd.SetBinding(Button.CommandProperty, new Binding(comando, source: vm));
+                cmd.SetBinding(Button.CommandParameterProperty, ".");
+                return cmd;
+            }
+
+            var foto = new Image { HeightRequest = 120, Aspect = Aspect.AspectFit };
+            foto.SetBinding(Image.SourceProperty, "FotoCapa");
+            campos.Children.Add(foto);
+            campos.Children.Add(Botao("Alterar Foto", "AlterarFotoFuncionarioTapped", Color.DarkBlue));
+
+            var codigo = new Label { FontSize = 14, TextColor = Color.DarkBlue, FontAttributes = FontAttributes.Bold };
+            codigo.SetBinding(Label.TextProperty, new Binding("codigo", stringFormat: "Código: {0}"));
+            campos.Children.Add(codigo);
+
+            Campo("Nome:", "nome", Keyboard.Default, null);
+            Campo("Código para Registro do Ponto:", "barras", Keyboard.Numeric, null);
+            var cmdLerBarras = new Button { Text = "Ler Código de Barras", StyleId = "CmdLerBarras", CornerRadius = 20, Margin = new Thickness(5), FontSize = 12 };
+            cmdLerBarras.Clicked += CmdLerBarras_Clicked;
+            campos.Children.Add(cmdLerBarras);
+            Campo("CPF:", "cpf", Keyboard.Numeric, TxtCPF_TextChanged);
+            Campo("RG:", "rg", Keyboard.Default, null);
+            Campo("PIS:", "PIS", Keyboard.Numeric, null);
+            Campo("CTPS:", "ctps", Keyboard.Default, null);
+            Campo("Cargo:", "cargo", Keyboard.Default, null);
+            Campo("Setor:", "setor", Keyboard.Default, null);
+            Campo("Nascimento:", "nascimento", Keyboard.Default, null);
+            Campo("Telefone:", "telefone", Keyboard.Telephone, null);
+            Campo("Celular:", "celular", Keyboard.Telephone, null);
+            Campo("E-mail:", "email", Keyboard.Email, null);
+            Campo("CEP:", "cep", Keyboard.Numeric, OnCEPTextChanged);
+            campos.Children.Add(Botao("Consultar CEP", "ConsultarCEPTapped", Color.DarkBlue));
+            Campo("Endereço:", "logradouro", Keyboard.Default, null);
+            Campo("Número:", "numero", Keyboard.Default, null);
+            Campo("Complemento:", "complemento", Keyboard.Default, null);
+            Campo("Bairro:", "bairro", Keyboard.Default, null);
+            Campo("Município:", "municipio", Keyboard.Default, null);
+            Campo("UF:", "estado", Keyboard.Default, null);
+
+            var ativo = new Switch();
+            ativo.SetBinding(Switch.IsToggledProperty, "ativo", BindingMode.TwoWay);
+            campos.Children.Add(new Label { Text = "Cadastro Ativo:", FontSize = 12, TextColor = Color.Gray });
+            campos.Children.Add(ativo);
+
+            campos.Children.Add(Botao("Carga Horária", "CargaHorariaFuncionarioTapped", Color.DarkBlue));
+            campos.Children.Add(Botao("Enviar Comprovante de Teste", "EnviarEmailFuncionarioTapped", Color.DarkBlue));
+            campos.Children.Add(Botao("Salvar Alterações", "SalvarFuncionarioTapped", Color.DarkGreen));
+            campos.Children.Add(Botao("Excluir", "ExcluirFuncionarioTapped", Color.DarkRed));
+
+            return new Frame
+            {
+                IsClippedToBounds = true,
+                BackgroundColor = Color.White,
+                Padding = new Thickness(0),
+                BorderColor = Color.Blue,
+                Margin = new Thickness(5, 5, 5, 0),
+                CornerRadius = 20,
+                Content = campos
+            };
+        }
         
 
+#if OUTRA_VERSAO
         private void TxtBuscaFuncionarios_TextChanged(object sender, TextChangedEventArgs e)
         {
             BuscaString = TxtBuscaFuncionarios.Text;
@@ -272,5 +346,6 @@ namespace Ponto_Digital_GPS.Views
             AppShell AS = new AppShell();
             await AS.GoToAsync("//MenuPage_Off", true);
         }
+#endif
     }
 }

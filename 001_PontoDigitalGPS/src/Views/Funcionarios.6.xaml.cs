@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Ponto_Digital_GPS.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Funcionarios : ContentPage
     {
         private ItemFuncionarios itemFuncionarios;

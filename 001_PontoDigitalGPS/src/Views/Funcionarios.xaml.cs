@@ -1,4 +1,3 @@
-using Amporis.Xamarin.Forms.ColorPicker.Models;
 using Ponto_Digital_GPS.ClassesBD;
 using Ponto_Digital_GPS.Models;
 using Ponto_Digital_GPS.ViewModels;
@@ -192,7 +191,7 @@ namespace Ponto_Digital_GPS.Views
             if (App.Globais.CodigoFuncionarioemTela > 0)
             {
                 //carregando direto a tela do funcionario anterior
-                _viewModel.ListaItemsdadosFuncionarios = _viewModel.CarregaFuncionarioUnico(App.Globais.CodigoFuncionarioemTela);
+                _viewModel.ListaItemsdadosFuncionarios = _viewModel.CarregaFuncionarioUnico(App.Globais.CodigoFuncionarioemTela, false);
                 _viewModel.FrameDadosFuncionarioVisible = true;
                 _viewModel.FrameBuscaFuncionariosVisible = false;
                 _viewModel.FrameCadastroNovoFuncionarioVisible = false;
@@ -212,8 +211,8 @@ namespace Ponto_Digital_GPS.Views
                     if (App.Globais.CodigoFuncionarioColeta > 0)
                     {
 
-                        _viewModel.ListaItemsdadosFuncionarios = _viewModel.CarregaFuncionarioUnico(App.Globais.CodigoFuncionarioColeta);
-                        if (_viewModel.ListaItemsdadosFuncionarios.Count == 0)
+                        _viewModel.ListaItemsdadosFuncionarios = _viewModel.CarregaFuncionarioUnico(App.Globais.CodigoFuncionarioColeta, false);
+                        if (((List<ItemFuncionarios>)_viewModel.ListaItemsdadosFuncionarios).Count == 0)
                         {
                             _viewModel.FrameDadosFuncionarioVisible = false;
                             _viewModel.FrameBuscaFuncionariosVisible = false;
@@ -367,7 +366,7 @@ namespace Ponto_Digital_GPS.Views
                 }
                 _viewModel.ListaItemsdadosFuncionarios = null;
 
-                _viewModel.ListaItemsdadosFuncionarios = _viewModel.CarregaFuncionarioUnico(codigoaverificar);
+                _viewModel.ListaItemsdadosFuncionarios = _viewModel.CarregaFuncionarioUnico(codigoaverificar, false);
                 _viewModel.CarregandoJanela = false;
 
                 if (codigoaverificar == 0)
@@ -430,7 +429,7 @@ namespace Ponto_Digital_GPS.Views
                     return;
                 }
 
-                _viewModel.ListaItemsdadosFuncionarios = _viewModel.CarregaFuncionarioUnico(codigoaverificar);
+                _viewModel.ListaItemsdadosFuncionarios = _viewModel.CarregaFuncionarioUnico(codigoaverificar, false);
                 _viewModel.CarregandoJanela = false;
 
                 if (codigoaverificar == 0)
@@ -628,7 +627,7 @@ namespace Ponto_Digital_GPS.Views
                         _viewModel.FrameCadastroNovoFuncionarioVisible = false;
                         _viewModel.FrameDadosFuncionarioVisible = true;
 
-                        _viewModel.ListaItemsdadosFuncionarios = _viewModel.CarregaFuncionarioUnico(codnfc);
+                        _viewModel.ListaItemsdadosFuncionarios = _viewModel.CarregaFuncionarioUnico(codnfc, false);
                         _viewModel.CarregandoJanela = false;
                         _viewModel.FrameBuscaFuncionariosVisible = false;
                     }
@@ -652,7 +651,7 @@ namespace Ponto_Digital_GPS.Views
             App.Globais.PossuiNFC = true;
             DependencyService.Get<IMessage>().ShortAlert("Leitura NFC Realizada com Sucesso!" + Environment.NewLine + "Cadastro Atualizado!");
 
-            _viewModel.ListaItemsdadosFuncionarios = _viewModel.CarregaFuncionarioUnico(codigoemtela);
+            _viewModel.ListaItemsdadosFuncionarios = _viewModel.CarregaFuncionarioUnico(codigoemtela, false);
             _viewModel.CarregandoJanela = false;
 
         }

@@ -20,7 +20,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 await _navigation.PopToRootAsync();
             }
-            await _navigation.PushAsync(new Ajuda(_viewModel));
+            await _navigation.PushAsync(new Ajuda());
         }
         public async Task NavegarParaPaginaVisualizaemNavegador(VisualizaemNavegadorModel _viewModel, bool limpatelas)
         {

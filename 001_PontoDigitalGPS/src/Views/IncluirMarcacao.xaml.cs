@@ -125,7 +125,7 @@ namespace Ponto_Digital_GPS.Views
                             Lblnomefuncionario.TextColor = Color.Red;
                         }
                         App.Globais.codigofuncionario = Convert.ToInt32(registrolocalizafunc[0].codigo);
-                        ((Entry)sender).Text = registrolocalizafunc[0].codigo;
+                        ((Entry)sender).Text = registrolocalizafunc[0].codigo.ToString();
                         return;
                     }
                 }

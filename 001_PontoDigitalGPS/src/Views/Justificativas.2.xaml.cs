@@ -1,7 +1,5 @@
 using Ponto_Digital_GPS.ClassesBD;
-using Ponto_Digital_GPS.Rotinas;
 using Ponto_Digital_GPS.ViewModels;
-using Ponto_Digital_GPS.Views.Cadastros.Funcionario;
 using System;
 using Xamarin.Forms;
 

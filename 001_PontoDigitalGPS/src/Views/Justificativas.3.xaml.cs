@@ -10,7 +10,7 @@ namespace Ponto_Digital_GPS.Views
         private void InitializeComponent()
         {
             BackgroundColor = Color.DarkBlue;
-            SetBinding(TitleProperty, "JUSTIFICATIVAS");
+            this.SetBinding(TitleProperty, "JUSTIFICATIVAS");
             BindingContext = new JustificativasViewModel();
 
             var grade = new Grid();
@@ -53,7 +53,7 @@ namespace Ponto_Digital_GPS.Views
                 Margin = new Thickness(5),
                 IsVisible = true,
                 SelectionMode = SelectionMode.None,
-                ItemTemplate = new DataTemplate(new FuncionariosItemTemplate { root = this }.LoadDataTemplate)
+                ItemTemplate = new DataTemplate(CreateFuncionarioItemTemplate)
             };
             ListaItemsFuncionarios.SetBinding(ItemsView.ItemsSourceProperty, "ListaItemsFuncionarios");
 
@@ -120,7 +120,7 @@ namespace Ponto_Digital_GPS.Views
                 Margin = new Thickness(5),
                 IsVisible = true,
                 SelectionMode = SelectionMode.None,
-                ItemTemplate = new DataTemplate(new JustificativasItemTemplate { root = this }.LoadDataTemplate)
+                ItemTemplate = CreateItemTemplate()
             };
             ListaItemsJustificativas.SetBinding(ItemsView.ItemsSourceProperty, "ListaItemsJustificativas");
 
@@ -182,7 +182,7 @@ namespace Ponto_Digital_GPS.Views
                 HorizontalOptions = LayoutOptions.Fill,
                 IsVisible = true,
                 SelectionMode = SelectionMode.None,
-                ItemTemplate = new DataTemplate(new DadosJustificativasItemTemplate { root = this }.LoadDataTemplate)
+                ItemTemplate = new DataTemplate(new ev { root = this }.LoadDataTemplate)
             };
             ListaItemsDadosJustificativas.SetBinding(ItemsView.ItemsSourceProperty, "ListaItemsdadosJustificativas");
 

@@ -12,13 +12,14 @@ using System.Security.Cryptography;
 
 namespace Ponto_Digital_GPS.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Justificativas : ContentPage
     {
+#if OUTRA_VERSAO
         public Justificativas()
         {
             InitializeComponent();
         }
+#endif
         #region [Controles]
 
         Frame FrameBuscaFuncionarios;
@@ -65,6 +66,7 @@ namespace Ponto_Digital_GPS.Views
         Editor TxtOBS;
         Button CMDSalvarJustificativas;
 
+#if OUTRA_VERSAO
         void InitializeComponent()
         {
             // Busca de funcionários
@@ -282,6 +284,8 @@ namespace Ponto_Digital_GPS.Views
                 }
             };
         }
+
+#endif
 
         #endregion
         #region [Binds]

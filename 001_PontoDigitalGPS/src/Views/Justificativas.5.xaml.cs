@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 namespace Ponto_Digital_GPS.Views
 {
 	
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class Justificativas : ContentPage
 	{
 		private static View CreateFuncionarioItemTemplate ()

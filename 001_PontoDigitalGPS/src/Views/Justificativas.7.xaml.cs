@@ -7,7 +7,6 @@ namespace Ponto_Digital_GPS.Views
     using Ponto_Digital_GPS.ViewModels;
 
 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Justificativas : ContentPage
     {
         private static DataTemplate CreateItemTemplate()

@@ -14,7 +14,6 @@ using SQLite;
 
 namespace Ponto_Digital_GPS.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Justificativas : ContentPage
     {
         public Justificativas()

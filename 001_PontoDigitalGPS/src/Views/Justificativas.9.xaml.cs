@@ -9,6 +9,8 @@ namespace Ponto_Digital_GPS.Views
     {
         private sealed partial class ev
         {
+            internal Justificativas root;
+
             internal object LoadDataTemplate()
             {
                 T Bound<T>(T view, BindableProperty property, string path) where T : BindableObject
@@ -18,7 +20,7 @@ namespace Ponto_Digital_GPS.Views
                 }
 
                 Button cmdSalvarAlteracoes = new Button { CornerRadius = 20, BackgroundColor = Color.DarkGreen, Margin = 5, FontSize = 12, TextTransform = TextTransform.Uppercase, StyleId = "CmdSalvarAlteracoes" };
-                cmdSalvarAlteracoes.SetBinding(Button.CommandProperty, new Binding("SalvarFuncionarioTapped", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(JustificativasViewModel))));
+                cmdSalvarAlteracoes.SetBinding(Button.CommandProperty, new Binding("SalvarJustificativasTapped", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(JustificativasViewModel))));
                 cmdSalvarAlteracoes.SetBinding(Button.CommandParameterProperty, ".");
 
                 Frame frame = new Frame

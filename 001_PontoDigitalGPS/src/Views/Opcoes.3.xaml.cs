@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Essentials;
-using Ponto_Digital_GPS.DAL;
-using Ponto_Digital_GPS.Model;
 using SkiaSharp;
 using QRCoder;
 using System.IO;
@@ -13,7 +11,6 @@ using Plugin.Fingerprint.Abstractions;
 using System.Net.Http;
 using Plugin.NFC;
 using System.Text.RegularExpressions;
-using Plugin.Settings;
 
 using Xamarin.Forms;
 using System.Threading.Tasks;
@@ -25,11 +22,13 @@ namespace Ponto_Digital_GPS.Views
 {
     public partial class Opcoes : ContentPage
     {
+#if OUTRA_VERSAO
         public Opcoes()
         {
             InitializeComponent();
             
         }
+#endif
 
         #region Layout
 
@@ -655,6 +654,7 @@ namespace Ponto_Digital_GPS.Views
         }
 
         #endregion
+#if OUTRA_VERSAO
 
         private async void CmdSalvar_Clicked(object sender, EventArgs e)
         {
@@ -1672,5 +1672,6 @@ namespace Ponto_Digital_GPS.Views
 
 
 
+#endif
     }
 }

@@ -7,7 +7,6 @@
  * password. Shared state lives in App.Globais and the Preferences keys. LerConfiguracoesSMTP must
  * run before the SMTP switch is set, because that check reads ServerAddressEntry.Text.
  */
-using Ponto_Digital_GPS.Classes;
 using Ponto_Digital_GPS.ClassesBD;
 using Ponto_Digital_GPS.Models;
 using System;

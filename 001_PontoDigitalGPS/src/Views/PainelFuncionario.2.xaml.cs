@@ -3,7 +3,6 @@ using Ponto_Digital_GPS.ClassesBD;
 using Ponto_Digital_GPS.Models;
 using Ponto_Digital_GPS.Services;
 using Ponto_Digital_GPS.ViewModels;
-using Ponto_Digital_GPS.ViewsModais;
 using QRCoder;
 using SkiaSharp;
 using System;

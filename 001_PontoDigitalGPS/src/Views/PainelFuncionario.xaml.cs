@@ -499,7 +499,7 @@ namespace Ponto_Digital_GPS.Views
 
 		async Task VerificaMarcacoesOffAsync()
 		{
-			await Offaline.PackAndSendOfflineDataAsync();
+			await VerificarPontosOffline();
 		}
 
 		private async void RealizaMarcacao(bool Limpatela)

@@ -1,10 +1,7 @@
 using System;
-using Ponto_Digital_GPS.Helpers.Tools;
 using Ponto_Digital_GPS.Models;
 using Ponto_Digital_GPS.Services;
-using Ponto_Digital_GPS.Services.Interfaces;
 using Ponto_Digital_GPS.ViewModels;
-using Ponto_Digital_GPS.views;
 using ZXing.Net.Mobile.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -16,7 +16,9 @@ namespace Ponto_Digital_GPS.Views
 {
     public partial class RelatoriosPonto : ContentPage
     {
+#if OUTRA_VERSAO
         public static bool cancelaemissaorelatorio;
+#endif
 
         public async void Gerarrelatorioempaginaweb(DateTime datainicio, DateTime datafim, bool compartilhar, bool salvaservidorftp, int tiporelatorio)
         {

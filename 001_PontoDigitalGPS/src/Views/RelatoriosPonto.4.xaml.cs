@@ -8,14 +8,13 @@ using Xamarin.Forms.Xaml;
 using System.Threading.Tasks;
 using System.IO;
 using ZXing.Net.Mobile.Forms;
-using static Ponto_Digital_GPS.FuncoesXml;
 using Ponto_Digital_GPS.ClassesBD;
 
 namespace Ponto_Digital_GPS.Views
 {
     public partial class RelatoriosPonto : ContentPage
     {
-        public string RetornaLinhaDoDiaRelatorioHorasExtrasDiario(DateTime dataMarcada, OpcoesRelatorioObj opcoesRelatorio, int codigofuncionario, string ch, List<string> listadadosinseridosdofuncionario, bool dataferiado, List<ItemHorarios> listahorarioscompleta, List<ItemDesconsiderado> listamarcacoesdesconsideradasnoperiodo, int codpreassinalado, List<ItemPreAssinalados> listapreassinaladototal, bool diaferias, bool adicionalNoturno, string inicionoturno, string fimnoturno, bool bancodehoras, List<ItemBancodeHoras> listabancodehorasfuncionario, List<ItemFerias> listadadosferiascompleta, double tamanhofontepadrao)
+        public string RetornaLinhaDoDiaRelatorioHorasExtrasDiario(DateTime dataMarcada, OpcoesRelatorioObj opcoesRelatorio, int codigofuncionario, string ch, List<string> listadadosinseridosdofuncionario, bool dataferiado, List<ItemHorarios> listahorarioscompleta, List<ItemDesconsiderado> listamarcacoesdesconsideradasnoperiodo, int codpreassinalado, List<ItemPreAssinalados> listapreassinaladototal, bool diaferias, bool adicionalNoturno, string inicionoturno, string fimnoturno, bool bancodehoras, List<ItemBancodeHoras> listabancodehorasfuncionario, List<ItemFerias> listadadosferiascompleta, double tamanhofontepadrao, bool linhaconvencional = false)
         {
             DateTime hoje = dataMarcada;
             ItemHorarios horarioencontradodia = new ItemHorarios();
@@ -413,6 +412,7 @@ namespace Ponto_Digital_GPS.Views
                     }
                 }
             }
+            if (linhaconvencional) return resultado; // espelho de ponto: linha das marcações; a soma do dia fica em somadodia
             var total = somadodia;
             var difresultado = "00:00:00";
             // Verificar se a Configuração de Jornada é do Cadastro ou da Tabela de Horarios do Funcionário

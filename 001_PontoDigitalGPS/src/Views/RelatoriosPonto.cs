@@ -5,6 +5,48 @@ namespace Ponto_Digital_GPS.Views
 {
 	public partial class RelatoriosPonto : ContentPage
 	{
+		// Campos dos controles que InitializeComponent cria (o que o XamlG geraria de um .xaml)
+		private ContentPage RelatorioPontoPage;
+		private Frame FrameBuscaFuncionarios;
+		private StackLayout StackBuscaFuncionarios;
+		private ImageButton CmdFecharLocaliza;
+		private Entry TxtBuscaFuncionarios;
+		private StackLayout StackPrincipal;
+		private Label Lblaguarde;
+		private Frame FrameBotoes;
+		private Button CmdGerarRelatorio;
+		private Frame ImgStop;
+		private ImageButton CmdStop;
+		private Frame Imgaguardando;
+		private Frame FrameOpcoes;
+		private DatePicker TxtDataInicio;
+		private DatePicker TxtDataFim;
+		private Frame FrameRelatorioMapaFoto;
+		private RadioButton OptModoFuncionario;
+		private RadioButton OptModoData;
+		private StackLayout StackRetornaEndereco;
+		private CheckBox ChkRetornaEndereco;
+		private StackLayout StackAutenticaFoto;
+		private CheckBox ChkAutenticaFoto;
+		private Frame FrameOpcoesRelatorio;
+		private CheckBox ChkExibeSomaDiaria;
+		private Picker ComboTamanhoFonte;
+		private RadioButton ChkTodos;
+		private RadioButton ChkEmpresa;
+		private RadioButton ChkSelecionarLista;
+		private RadioButton ChkUnico;
+		private Frame FrameSelecionaFuncionario;
+		private ImageButton CmdAbreCadastroFuncionarios;
+		private Entry TxtCodFuncionario;
+		private Frame FrameSelecionaEmpresa;
+		private Picker ComboEmpresas;
+		private Button CmdListaFuncionarios;
+		private Frame FrameSelecionarFuncionarios;
+		private Frame FrameVisualizaListaFuncionarios;
+		private CheckBox ChkSelecionaTodos;
+		private Label LblSelecionaTudo;
+		private WebView webview1;
+
 		private void InitializeComponent()
 		{
 			var viewModel = new FuncionariosViewModel();
@@ -100,7 +142,7 @@ namespace Ponto_Digital_GPS.Views
 			webview1 = new WebView();
 
 			BackgroundColor = Color.DarkBlue;
-			SetBinding(Page.TitleProperty, "RELATORIOS");
+			this.SetBinding(Page.TitleProperty, "RELATORIOS");
 			BindingContext = viewModel;
 
 			stackFundo.BackgroundColor = Color.Transparent;

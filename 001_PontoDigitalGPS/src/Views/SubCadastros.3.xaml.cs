@@ -32,7 +32,7 @@ namespace Ponto_Digital_GPS.Views
 
 				var scope = new Xamarin.Forms.Internals.NameScope();
 				Xamarin.Forms.Internals.NameScope.SetNameScope(root, scope);
-				scope.RegisterName("CmdSalvarAlteracoes", cmdSalvarAlteracoes);
+				((Xamarin.Forms.Internals.INameScope)scope).RegisterName("CmdSalvarAlteracoes", cmdSalvarAlteracoes);
 
 				var saveFrame = new Frame
 				{
@@ -43,7 +43,7 @@ namespace Ponto_Digital_GPS.Views
 					BackgroundColor = Color.LightBlue
 				};
 
-				cmdSalvarAlteracoes.SetBinding(Button.CommandProperty, new Binding("SalvarFuncionarioTapped",
+				cmdSalvarAlteracoes.SetBinding(Button.CommandProperty, new Binding("SalvarSubCadastrosTapped",
 					source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(SubCadastrosViewModel))));
 				cmdSalvarAlteracoes.SetBinding(Button.CommandParameterProperty, ".");
 

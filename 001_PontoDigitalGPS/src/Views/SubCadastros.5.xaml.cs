@@ -5,13 +5,16 @@ using Xamarin.Forms.Xaml;
 
 namespace Ponto_Digital_GPS.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SubCadastros : ContentPage
     {
 		public SubCadastros ()
 		{
 			InitializeComponent ();
 		}
+
+		// Conteúdo dos modelos de item das duas listas de InitializeComponent (SubCadastros.2)
+		private static object CreateListaDadosItemTemplate () => new ir ().LoadDataTemplate ();
+		private static object CreateListaItensItemTemplate () => CreateItemTemplate ().CreateContent ();
 
 		private static DataTemplate CreateItemTemplate ()
 		{
