@@ -1473,11 +1473,11 @@ namespace Ponto_Digital_GPS.ViewModels
             CorCargaHoraria = "Salmon";
             CH = "0000";
         }
+        Color editedColor;
         /// <summary>
         /// Unlike the SetProperty-backed properties, this setter stores and notifies on every
         /// assignment, even when the value is unchanged.
         /// </summary>
-        Color editedColor;
         public Color EditedColor
         {
             get { return editedColor; }

@@ -244,11 +244,11 @@ namespace Ponto_Digital_GPS.ViewModels
             CHSelecionadoTapped = new Command<ItemHorarios>(CHSelecionado);
             DataSelecionadaTapped = new Command<ItemEscala>(DataSelecionadanaLista);
         }
+        Color editedColor;
         /// <summary>
         /// Unlike the properties that use SetProperty, this setter raises PropertyChanged on every
         /// assignment, even when the color is the same.
         /// </summary>
-        Color editedColor;
         public Color EditedColor
         {
             get { return editedColor; }
