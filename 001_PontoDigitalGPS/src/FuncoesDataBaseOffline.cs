@@ -2090,7 +2090,7 @@ namespace Ponto_Digital_GPS
         internal static int RetornaCodFuncionarioViaNFC_OFFLINE(string nfc, string CNPJ)
         {
             List<ItemFuncionarios> itemf = new List<ItemFuncionarios>();
-            itemf = RetornaDadosFuncionariosOFFLINE(0, nfc, "",0, false, CNPJ);
+            itemf = RetornaDadosFuncionariosOFFLINE(0, "", nfc, 0, false, CNPJ);
             if (itemf == null || itemf.Count == 0)
             {
                 return -1;

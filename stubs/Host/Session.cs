@@ -25,7 +25,16 @@ namespace Ponto_Digital_GPS.Host
         Page paginaAtual, raizAtual;
         public static HostSession Current;
 
-        public HostSession(TextWriter saida) { this.saida = saida; Current = this; }
+        public HostSession(TextWriter saida) { Current?.Parar(); this.saida = saida; Current = this; }
+
+        /// <summary>A new session (a test's) takes the screen: this one stops answering dialogs.</summary>
+        void Parar()
+        {
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
+            MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
+            MessagingCenter.Unsubscribe<Page, PromptArguments>(this, Page.PromptSignalName);
+            MessagingCenter.Unsubscribe<Page, bool>(this, Page.BusySetSignalName);
+        }
 
         public void Print(string linha) { lock (saida) saida.WriteLine(linha); }
 

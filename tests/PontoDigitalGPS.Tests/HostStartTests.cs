@@ -2,6 +2,9 @@ using System.IO;
 using Ponto_Digital_GPS.Host;
 using Xunit;
 
+// App.Globais, Preferences and Xamarin.Forms are process-wide: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace PontoDigitalGPS.Tests
 {
     /// <summary>The start: the host runs App, shows AboutPage's mode choice, and a tap opens free mode's sign-up.</summary>

@@ -76,7 +76,7 @@ namespace Ponto_Digital_GPS.ViewModels
         public string CONFIGURESUAASSINATURA => GetResourceString("CoNFIGURESUAASSINATURA");
         public string INFODIGITEEAMAILASSINATURA => GetResourceString("InFODIGITEEAMAILASSINATURA");
         public string Funcionarios => GetResourceString("Funcionarios");
-        public string Relatorios => GetResourceString("Relatorios");
+        public string Relatorios => GetResourceString("ReLATORIOS");
         /// <summary>
         /// Here too the key differs from the property name: AJUSTEDEPONTO binds, but
         /// "AjustedePonto" is what must exist in the resources.
@@ -85,8 +85,8 @@ namespace Ponto_Digital_GPS.ViewModels
         public string JUSTIFICATIVAS => GetResourceString("Justificativas");
         public string TURNOS => GetResourceString("Turnos");
         public string CARGAHORARIA => GetResourceString("CargaHoraria");
-        public string BANCODEHORAS => GetResourceString("BancodeHoras");
-        public string FERIAS => GetResourceString("Ferias");
+        public string BANCODEHORAS => GetResourceString("BaNCODEHORAS");
+        public string FERIAS => GetResourceString("FeRIAS");
         public string FERIADOS => GetResourceString("Feriados");
         public string USUARIOS => GetResourceString("Usuarios");
         public string EMPRESAS => GetResourceString("Empresas");
@@ -246,8 +246,7 @@ namespace Ponto_Digital_GPS.ViewModels
         #region TELA RELATÓRIOS
         /// <summary>
         /// C# member names are case-sensitive, so RELATORIOS can coexist with Relatorios above.
-        /// They read two different entries, "ReLATORIOS" and "Relatorios", which can hold different
-        /// texts.
+        /// Resource names are not: both read the one entry "ReLATORIOS".
         /// </summary>
         public string RELATORIOS => GetResourceString("ReLATORIOS");
         #endregion

@@ -586,7 +586,7 @@ namespace Ponto_Digital_GPS.Views
 
                 // Marcações do funcionário
                 var marcasFuncionario = Relatorios.RetornaMarcacoesFuncionarioNaLista_Completo(funcionario.codigo, listadadadosmarcacoes);
-                if (marcasFuncionario.Count > 0)
+                if (marcasFuncionario != null && marcasFuncionario.Count > 0)
                 {
                     foreach (var marcacao in marcasFuncionario)
                     {
