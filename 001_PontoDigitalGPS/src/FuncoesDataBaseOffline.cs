@@ -52,6 +52,7 @@ namespace Ponto_Digital_GPS
                     conexao.CreateTable<ItemJustificativas>();
                     conexao.CreateTable<ItemHorarios>();
                     conexao.CreateTable<ItemCargaporMes>();
+                    conexao.CreateTable<ItemCargaHoraria>();
                     conexao.CreateTable<ItemFeriados>();
                     conexao.CreateTable<ItemDesconsiderado>();
                     conexao.CreateTable<ItemBancodeHoras>();
@@ -60,6 +61,7 @@ namespace Ponto_Digital_GPS
                     conexao.CreateTable<ItemAssinaturas>();
                     conexao.CreateTable<ItemMarcacoes>();
                     conexao.CreateTable<ItemQuadrantes>();
+                    conexao.CreateTable<ItemConfiguracoes>();
                     return true;
                 }
             }
@@ -1335,6 +1337,24 @@ namespace Ponto_Digital_GPS
             catch (Exception ex)
             {
                 string msgerro = ex.Message;
+                return false;
+            }
+        }
+        // cabeçalho da carga horária (tabela cargahorarias do Premium), lido por RetornaDadosCargaHorarias_OFFLINE
+        internal static bool GravarCargaHoraria_OFFLINE(int codigo, string nome, string CNPJ)
+        {
+            var dbPath = Path.Combine(FileSystem.AppDataDirectory, "cadastros" + CNPJ.Replace(".", "").Replace("/", "").Replace("-", "").Trim() + ".db");
+            try
+            {
+                using (SQLite.SQLiteConnection conexao = new SQLite.SQLiteConnection(dbPath, storeDateTimeAsTicks: true))
+                {
+                    conexao.CreateTable<ItemCargaHoraria>();   // bases criadas antes desta tabela
+                    conexao.Insert(new ItemCargaHoraria { codigo = codigo, datacadastro = DateTime.Now.ToString("dd/MM/yyyy"), nome = nome, ativo = 1 });
+                    return true;
+                }
+            }
+            catch (Exception)
+            {
                 return false;
             }
         }

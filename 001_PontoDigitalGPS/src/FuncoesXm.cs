@@ -222,20 +222,20 @@ namespace Ponto_Digital_GPS
         #endregion
 
         #region Arquivos fiscais
-        // preenche o campo até o tamanho com o caractere à direita do texto
+        // campo de tamanho fixo (AFD/AEJ, colunas dos relatórios): os chamadores usam as duas
+        // funções para números com "0" e para textos com " ", e o leiaute pede números completados
+        // com zeros à esquerda e textos com espaços à direita; o que passa do tamanho é cortado
         public static string Espacoadireita(string valor, int tamanho, string caractere)
         {
-            valor = valor ?? string.Empty;
-            if (valor.Length >= tamanho) { return valor.Substring(0, tamanho); }
-            return valor.PadRight(tamanho, string.IsNullOrEmpty(caractere) ? ' ' : caractere[0]);
+            return Espacoaesquerda(valor, tamanho, caractere);
         }
 
-        // preenche o campo até o tamanho com o caractere à esquerda do texto
         public static string Espacoaesquerda(string valor, int tamanho, string caractere)
         {
             valor = valor ?? string.Empty;
             if (valor.Length >= tamanho) { return valor.Substring(0, tamanho); }
-            return valor.PadLeft(tamanho, string.IsNullOrEmpty(caractere) ? ' ' : caractere[0]);
+            char preenche = string.IsNullOrEmpty(caractere) ? ' ' : caractere[0];
+            return preenche == '0' ? valor.PadLeft(tamanho, preenche) : valor.PadRight(tamanho, preenche);
         }
 
         // CRC-16/KERMIT (polinômio 0x1021 refletido, início 0) da linha, 4 dígitos hexadecimais
@@ -326,31 +326,32 @@ namespace Ponto_Digital_GPS
             return lista != null && lista.Any(d => d.hora == hora);
         }
 
-        // marcações do funcionário na data ("HH:mm", em ordem), sem as desconsideradas; sem marcação
-        // e com pré-assinalado, o intervalo pré-assinalado entra no lugar
+        // marcações do funcionário na data, em ordem de hora, sem as desconsideradas, seis campos por
+        // marcação como os chamadores leem (hora no índice 1): data, hora, código, funcionário, motivo,
+        // origem; com só duas marcações e pré-assinalado, o intervalo pré-assinalado entra junto
         public static List<string> RetornaListaMarcacoes(List<string> listainseridos, int codigofuncionario, DateTime data, List<ItemDesconsiderado> listadesconsiderados, int codpreassinalado, string ch, List<ItemHorarios> listahorarios, List<ItemPreAssinalados> listapreassinalados)
         {
             string stringdata = data.ToString("dd/MM/yyyy");
             List<ItemDesconsiderado> desconsiderados = Retornalistadesconsideradosnadatafuncionarionalista(codigofuncionario, data, listadesconsiderados);
             List<string> inseridos = Retornadadosinseridosdofuncionarionalista(listainseridos, codigofuncionario);
-            List<string> horas = new List<string>();
+            List<string[]> marcacoes = new List<string[]>();
             for (int i = 0; i + 5 < inseridos.Count; i += 6)
             {
                 if (inseridos[i + 1].Replace(".", "/") == stringdata && !Verificaseexistehoradesconsideradanalista(desconsiderados, inseridos[i + 2]))
                 {
-                    horas.Add(inseridos[i + 2]);
+                    marcacoes.Add(new[] { stringdata, inseridos[i + 2], inseridos[i], inseridos[i + 3], inseridos[i + 4], inseridos[i + 5] });
                 }
             }
-            if (codpreassinalado > 0 && listapreassinalados != null && horas.Count == 2)
+            if (codpreassinalado > 0 && listapreassinalados != null && marcacoes.Count == 2)
             {
                 ItemPreAssinalados pre = listapreassinalados.FirstOrDefault(p => p.codigo == codpreassinalado);
                 if (pre != null && IsDate(pre.saida) && IsDate(pre.retorno))
                 {
-                    horas.Add(pre.saida);
-                    horas.Add(pre.retorno);
+                    marcacoes.Add(new[] { stringdata, pre.saida, "0", codigofuncionario.ToString(), "", "" });
+                    marcacoes.Add(new[] { stringdata, pre.retorno, "0", codigofuncionario.ToString(), "", "" });
                 }
             }
-            return horas.OrderBy(h => LerTempo(h)).ToList();
+            return marcacoes.OrderBy(m => LerTempo(m[1])).SelectMany(m => m).ToList();
         }
 
         public static List<ItemJustificativas> Retornaapresentacoesdofuncionarionalistaapresentacoes(int codigofuncionario, List<ItemJustificativas> lista)
@@ -461,7 +462,7 @@ namespace Ponto_Digital_GPS
         public static string AvancarRegistro(List<string> listacodigos, string atual)
         {
             if (listacodigos == null) { return string.Empty; }
-            int posicao = listacodigos.IndexOf(atual);
+            int posicao = PosicaoCodigo(listacodigos, atual);
             if (posicao >= 0 && posicao < listacodigos.Count - 1) { return listacodigos[posicao + 1]; }
             return string.Empty;
         }
@@ -469,9 +470,16 @@ namespace Ponto_Digital_GPS
         public static string VoltarRegistro(List<string> listacodigos, string atual)
         {
             if (listacodigos == null) { return string.Empty; }
-            int posicao = listacodigos.IndexOf(atual);
+            int posicao = PosicaoCodigo(listacodigos, atual);
             if (posicao > 0) { return listacodigos[posicao - 1]; }
             return string.Empty;
+        }
+
+        // as listas de códigos vêm com zeros à esquerda ("0000000#") e as telas passam o código sem eles
+        private static int PosicaoCodigo(List<string> listacodigos, string atual)
+        {
+            string codigo = (atual ?? "").Trim().TrimStart('0');
+            return listacodigos.FindIndex(c => (c ?? "").Trim().TrimStart('0') == codigo);
         }
         #endregion
     }

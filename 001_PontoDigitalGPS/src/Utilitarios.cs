@@ -436,7 +436,7 @@ namespace Ponto_Digital_GPS
 
             string nomefuncionario = dadosfuncionario.nome;
             string pis = dadosfuncionario.PIS;
-            string codempresa = dadosfuncionario.codempresa.ToString();
+            string codempresa = dadosfuncionario.codempresa?.ToString();
             string cpf = dadosfuncionario.cpf;
 
             List<Models.ItemEmpresas> empresabuscada = new List<Models.ItemEmpresas>();

@@ -12,6 +12,17 @@ namespace Ponto_Digital_GPS.Host
         public static HostSession StartApp(System.IO.TextWriter saida)
         {
             var s = new HostSession(saida);
+            // the phone's locale: the app reads and writes its dates as pt-BR text (dd/MM/yyyy)
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
+            // the app's web folder (photos, reports) on the local web stand-in (stubs/Web), PONTO_WEB_URL
+            string web = Environment.GetEnvironmentVariable("PONTO_WEB_URL");
+            if (!string.IsNullOrWhiteSpace(web))
+            {
+                web = web.TrimEnd('/') + "/";
+                App.Globais.CaminhoWeb = web;
+                App.Globais.CaminhoWebFotos = web + "fotos/";
+                App.Globais.LinkErroNavegador = web + "erro.htm?";
+            }
             s.Start(() => new App());
             return s;
         }

@@ -167,6 +167,8 @@ namespace Ponto_Digital_GPS.Host
             if (e is VisualElement ve && !ve.IsVisible) return;
             Names(e, sufixo);
             if (nomeDe.TryGetValue(e, out var nm)) nomes[nm] = e;
+            else if (e is ImageButton ib && Src(ib.Source) is string img) nomes.TryAdd(img + sufixo, e);   // unnamed: by its image (icon_mais.png[1])
+            else if (e is Button bt && sufixo != "" && !string.IsNullOrWhiteSpace(bt.Text)) nomes.TryAdd(bt.Text.Trim() + sufixo, e);   // unnamed in a list item: by its text (Selecionar[0])
             string d = Describe(e);
             if (d != null && imprimir)
                 Print(recuo + (nomeDe.TryGetValue(e, out var n) ? "#" + n + " " : "") + d + (e is VisualElement v && !v.IsEnabled && !(e is Label) ? " (desabilitado)" : ""));
@@ -185,6 +187,7 @@ namespace Ponto_Digital_GPS.Host
             for (var t = e.GetType(); t != null && t.Assembly != typeof(Element).Assembly; t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (typeof(Element).IsAssignableFrom(f.FieldType) && !f.Name.Contains("<")) Add(f.Name, f.GetValue(e));
+            if (!string.IsNullOrEmpty(e.StyleId)) Add(e.StyleId, e);   // named in code (pages and cards built without XAML)
         }
 
         static readonly FieldInfo CampoNomes = typeof(NameScope).GetField("_names", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -281,7 +284,7 @@ namespace Ponto_Digital_GPS.Host
             {
                 var ti = p.ToolbarItems.FirstOrDefault(t => string.Equals(t.Text, alvo, StringComparison.OrdinalIgnoreCase));
                 if (ti != null) { ((IMenuItemController)ti).Activate(); return; }
-                el = nomes.Values.Concat(Visible(p)).OfType<Button>().FirstOrDefault(b => string.Equals(b.Text, alvo, StringComparison.OrdinalIgnoreCase));
+                el = nomes.Values.Concat(Visible(p)).OfType<Button>().FirstOrDefault(b => string.Equals(b.Text?.Trim(), alvo, StringComparison.OrdinalIgnoreCase));
                 el ??= Visible(p).OfType<View>().FirstOrDefault(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()
                         && Visible(v).OfType<Label>().Any(l => string.Equals(l.Text, alvo, StringComparison.OrdinalIgnoreCase)));
             }

@@ -98,7 +98,7 @@ namespace Ponto_Digital_GPS.ViewModels
         IEnumerable listaitemsFuncionarios;
         public IEnumerable ListaItemsFuncionarios { get => listaitemsFuncionarios; set => SetProperty(ref listaitemsFuncionarios, value); }
 
-        string codigofuncionario;
+        string codigofuncionario = "";   // o campo do código começa vazio, não nulo (a tela testa Text.Trim())
         public string CodigoFuncionario { get => codigofuncionario; set => SetProperty(ref codigofuncionario, value); }
         string nomefuncionario;
         public string NomeFuncionario { get => nomefuncionario; set => SetProperty(ref nomefuncionario, value); }

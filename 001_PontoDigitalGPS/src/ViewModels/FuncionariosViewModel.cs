@@ -1386,7 +1386,7 @@ namespace Ponto_Digital_GPS.ViewModels
         /// first, and a missing permission stops here; offline users skip the check. desconsiderado
         /// false means an inserted record, removed through DadosInseridos and followed by
         /// VerificarData to rebuild the day. true means a disregarded record, removed through
-        /// DadosDesconsiderados and followed by Shell navigation.
+        /// DadosDesconsiderados and followed by VerificarData as well.
         /// </summary>
         private void OnItemExcluiSelected(ItemMarcacao obj)
         {
@@ -1416,9 +1416,9 @@ namespace Ponto_Digital_GPS.ViewModels
                 if (dadosDesconsiderados.Excluirdesconsiderado(obj.codigo, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt))
                 {
                     DependencyService.Get<IMessage>().ShortAlert("Registro DESCONSIDERADO Manualmente Excluído com Sucesso!");
-                    // The // prefix makes Shell treat AjustedePontoViewModel as an absolute route,
-                    // replacing the current navigation stack.
-                    Shell.Current.GoToAsync("//AjustedePontoViewModel");
+                    // Rebuilds the day as the inserted branch does (no Shell route is registered
+                    // for AjustedePontoViewModel).
+                    VerificarData(obj.codfuncionario, DateTime.ParseExact(obj.data, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture));
                 }
             }
 

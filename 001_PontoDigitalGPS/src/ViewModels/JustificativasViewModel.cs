@@ -69,7 +69,7 @@ namespace Ponto_Digital_GPS.ViewModels
             get { return listaitemsdadosJustificativas; }
             set { SetProperty(ref listaitemsdadosJustificativas, value); }
         }
-        private string codigofuncionario;
+        private string codigofuncionario = "";   // o campo do código começa vazio, não nulo (a tela testa Text.Trim())
         public string CodigoFuncionario
         {
             get { return codigofuncionario; }

@@ -138,6 +138,11 @@ namespace Ponto_Digital_GPS.Views
                         }
                     }
                     Console.WriteLine("Leitura concluída com sucesso!");
+                    // o resumo da importação é mostrado como no ramo do Windows
+                    Lblaguarde.Text = TradutorViewModel.IMPORTACAOCONCLUIDA;
+                    if (padraoAFD == "001") { ChkPADRAO001.IsChecked = true; } else { ChkPADRAO003.IsChecked = true; }
+                    Resumo_Importacao = Resumo_Importacao + "<br>" + TradutorViewModel.TOTALMARCACOESINCLUIDAS + " " + contadormarcacoes.ToString("0#");
+                    Enviar_Mensagem_Visualizacao(Resumo_Importacao);
                 }
                 catch (Exception ex)
                 {
@@ -666,7 +671,7 @@ namespace Ponto_Digital_GPS.Views
             }
 
             datainicioarquivo = DateTime.ParseExact(campo5, formatodata, null);
-            datafimarquivo = DateTime.ParseExact(campo6, formatodata, null);
+            datafimarquivo = DateTime.ParseExact(campo6, formatodata, null).AddDays(1).AddSeconds(-1); // até o fim do dia final
 
             Resumo_Importacao = Resumo_Importacao + "PERÍODO DA APURAÇÃO NO ARQUIVO: " + datainicioarquivo.ToString("dd/MM/yyy") + " ATÉ " + datafimarquivo.ToString("dd/MM/yyy") + "<br>";
             SerialRep = campo4;

@@ -310,11 +310,9 @@ namespace Ponto_Digital_GPS.Views
 				int NSR = 2;
 				//Contador linha, enviado em Registro Trailler
 				int ContadorRegistro05 = 0;
-				// Every employee adds to ContadorRegistro05 before the period check, but only
-				// those registered inside the period get a line and an NSR.
+				// Only employees registered inside the period get a line, an NSR and a count.
 				for (int t = 0; t <= listadadosfuncionarios.Count - 1; t++)
 				{
-					ContadorRegistro05++;
 					string idreg = listadadosfuncionarios[t].codigo.ToString();
 					string datacadastro = listadadosfuncionarios[t].datacadastro;
 					string cpffunc = listadadosfuncionarios[t].cpf;
@@ -330,6 +328,7 @@ namespace Ponto_Digital_GPS.Views
 					bool estadentrodoperiodo = (datacolaborador >= datainicio & datacolaborador <= datafim.AddDays(1));
 					if (estadentrodoperiodo == true)
 					{
+						ContadorRegistro05++;
 						// NSR is formatted to 9 digits (2 gives 000000002), then type 5, the date,
 						// 'I', CPF (12), name (52), employee code (4) and responsible CPF (11),
 						// closed by a CRC.
@@ -991,7 +990,7 @@ namespace Ponto_Digital_GPS.Views
 		}
 		/// <summary>
 		/// Takes the first certificate in the current user's personal store whose Subject contains
-		/// certSubject, uses its private key as an RSACryptoServiceProvider, and signs the SHA-1
+		/// certSubject, uses its RSA private key, and signs (PKCS#1) the SHA-1
 		/// hash of the UTF-16 bytes of text. Returns null when no subject matches; when several
 		/// match, store order decides.
 		/// </summary>
@@ -1002,15 +1001,16 @@ namespace Ponto_Digital_GPS.Views
 			my.Open(OpenFlags.ReadOnly);
 
 			// Find the certificate we'll use to sign
-			RSACryptoServiceProvider csp = null;
+			RSA csp = null;
 			foreach (X509Certificate2 cert in my.Certificates)
 			{
 				if (cert.Subject.Contains(certSubject))
 				{
 					// We found it.
-					// Get its associated CSP and private key
+					// Get its RSA private key (PrivateKey is an RSACryptoServiceProvider only on
+					// .NET Framework and Mono)
 
-					csp = (RSACryptoServiceProvider)cert.PrivateKey;
+					csp = cert.GetRSAPrivateKey();
 					break;
 				}
 			}
@@ -1027,7 +1027,7 @@ namespace Ponto_Digital_GPS.Views
 			byte[] hash = sha1.ComputeHash(data);
 
 			// Sign the hash
-			return csp.SignHash(hash, CryptoConfig.MapNameToOID("SHA1"));
+			return csp.SignHash(hash, HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1);
 		}
 		/// <summary>
 		/// The running builder sees the raised flag at its next loop pass.

@@ -68,12 +68,14 @@ public partial class CargaHoraria : ContentPage
 				DadosFuncionarios DbFuncionarios = new DadosFuncionarios();
 				if(DbFuncionarios.AlteraCargaHorariaFuncionario(_viewModel.CodigoFuncionario, codigogeradohorario, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt))
 				{
-					// nessa condição insere na tabela dos horarios apenas se for premium, pois o offline nao tem.
+					// insere na tabela das cargas horárias (no offline, a tabela local ItemCargaHoraria).
 					if(App.Globais.Premium)
 					{
 						DadosHorarios CHorarios = new DadosHorarios();
 						CHorarios.GravarCargaHoraria(codigogeradohorario,$"CARGA HORARIA ({_viewModel.NomeFuncionario})", App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 					}
+					else
+						FuncoesDataBaseOffline.GravarCargaHoraria_OFFLINE(codigogeradohorario, $"CARGA HORARIA ({_viewModel.NomeFuncionario})", App.Globais.ConexaoClienteCNPJ);
 				}
 			}			
 
@@ -105,7 +107,7 @@ public partial class CargaHoraria : ContentPage
                     switch (dataatual.DayOfWeek)
                     {
                         case DayOfWeek.Friday:
-                            VarColuna.SetValue(modelo, _viewModel.Codigo_CH_Sabado);
+                            VarColuna.SetValue(modelo, _viewModel.Codigo_CH_Sexta);
                             break;
                         case DayOfWeek.Monday:
                             VarColuna.SetValue(modelo, _viewModel.Codigo_CH_Segunda);
@@ -117,7 +119,7 @@ public partial class CargaHoraria : ContentPage
                             VarColuna.SetValue(modelo, _viewModel.Codigo_CH_Domingo);
                             break;
                         case DayOfWeek.Thursday:
-                            VarColuna.SetValue(modelo, _viewModel.Codigo_CH_Segunda);
+                            VarColuna.SetValue(modelo, _viewModel.Codigo_CH_Quinta);
                             break;
                         case DayOfWeek.Tuesday:
                             VarColuna.SetValue(modelo, _viewModel.Codigo_CH_Terca);

@@ -1228,14 +1228,15 @@ namespace Ponto_Digital_GPS.Views
 
 
         /// <summary>
-        /// Builds the map page address with the coordinates in its query and replaces commas with
+        /// Builds the map page address on the app's web site (App.Globais.CaminhoWeb) with the
+        /// coordinates in its query and replaces commas with
         /// dots, so locale-formatted values such as "-23,5" become "-23.5". Load failures are
         /// reported by webview1_Navigated.
         /// </summary>
         private void CaRRegaMapaMarcacao(string latitude, string longitude)
         {
             LBLINFORMACOES.Text = "GERANDO VISUALIZAÇÃO DA LOCALIZAÇÃO";
-            string mapa = "https://www.pontodigital.example/plataformaX/geolocalor.htm?" + latitude.Replace(",", ".") + "=" + longitude.Replace(",", ".");
+            string mapa = App.Globais.CaminhoWeb + "plataformaX/geolocalor.htm?" + latitude.Replace(",", ".") + "=" + longitude.Replace(",", ".");
 
 
             webview1.Source = mapa;
@@ -1310,9 +1311,8 @@ namespace Ponto_Digital_GPS.Views
                
                 if (!App.Globais.Premium)
                 {
-                    // Outside Premium the code goes in the second argument, while the Premium
-                    // offline lookup below passes it in the third.
-                    itemfuncionario = FuncoesDataBaseOffline.RetornaDadosFuncionariosOFFLINE(0, Txtcodigobarras.Text.Trim(), "", 0, false, App.Globais.ConexaoClienteCNPJ);
+                    // The code is the employee's badge (barras), as in the Premium offline lookup below.
+                    itemfuncionario = FuncoesDataBaseOffline.RetornaDadosFuncionariosOFFLINE(0, "", Txtcodigobarras.Text.Trim(), 0, false, App.Globais.ConexaoClienteCNPJ);
                 }
                 else
                 {

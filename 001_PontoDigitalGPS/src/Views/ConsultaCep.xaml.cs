@@ -15,7 +15,7 @@ namespace Ponto_Digital_GPS.Views
 
             if (App.Globais.CodigoFuncionarioemTela > 0)
             {
-                LblCodigoFuncionario.Text = App.Globais.CodigoFuncionarioColeta.ToString();
+                LblCodigoFuncionario.Text = App.Globais.CodigoFuncionarioemTela.ToString();
 
                 ClassesBD.DadosFuncionarios objfun = new ClassesBD.DadosFuncionarios();
                 List<Models.ItemFuncionarios> listFuncionarios = new List<Models.ItemFuncionarios>();

@@ -531,6 +531,8 @@ namespace Ponto_Digital_GPS.Views
             else
             {
                 FrameFeriasIndividual.IsVisible = false;
+                if (ComboSetores.Items.Count == 0)
+                    ComboSetores.ItemsSource = new Ponto_Digital_GPS.ClassesBD.DadosSubCadastros().PreencheComboSubCadastros(5, false, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
                 FrameEscolheGrupo.IsVisible = true;
             }
         }

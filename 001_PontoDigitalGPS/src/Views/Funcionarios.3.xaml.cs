@@ -242,6 +242,9 @@ namespace Ponto_Digital_GPS.Views
             var foto = new Image { HeightRequest = 120, Aspect = Aspect.AspectFit };
             foto.SetBinding(Image.SourceProperty, "FotoCapa");
             campos.Children.Add(foto);
+            var fotoLocal = new Image { HeightRequest = 120, Aspect = Aspect.AspectFit };   // modo gratuito: cópia local da foto
+            fotoLocal.SetBinding(Image.SourceProperty, "FotoFuncionarioLocal");
+            campos.Children.Add(fotoLocal);
             campos.Children.Add(Botao("Alterar Foto", "AlterarFotoFuncionarioTapped", Color.DarkBlue));
 
             var codigo = new Label { FontSize = 14, TextColor = Color.DarkBlue, FontAttributes = FontAttributes.Bold };
@@ -272,7 +275,7 @@ namespace Ponto_Digital_GPS.Views
             Campo("Município:", "municipio", Keyboard.Default, null);
             Campo("UF:", "estado", Keyboard.Default, null);
 
-            var ativo = new Switch();
+            var ativo = new Switch { StyleId = "Chkativo" };
             ativo.SetBinding(Switch.IsToggledProperty, "ativo", BindingMode.TwoWay);
             campos.Children.Add(new Label { Text = "Cadastro Ativo:", FontSize = 12, TextColor = Color.Gray });
             campos.Children.Add(ativo);

@@ -199,7 +199,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 LBLINFORMACOES.Text = "GERANDO VISUALIZAÇÃO DA LOCALIZAÇÃO";
 
-                String url01 = "https://www.pontoweb.example/plataformaX/geolocalor.htm?" + latitude.Replace(",", ".") + "=" + longitude.Replace(",", ".");
+                String url01 = App.Globais.CaminhoWeb + "plataformaX/geolocalor.htm?" + latitude.Replace(",", ".") + "=" + longitude.Replace(",", ".");
 
                 webview1.Source = url01;
 
@@ -251,7 +251,7 @@ namespace Ponto_Digital_GPS.Views
 
                 if (App.Globais.Premium == false)
                 {
-                    listaemp = FuncoesDataBaseOffline.RetornaDadosFuncionariosOFFLINE(0, Txtcodigobarras.Text.Trim(), "", 0, false, App.Globais.ConexaoClienteCNPJ);
+                    listaemp = FuncoesDataBaseOffline.RetornaDadosFuncionariosOFFLINE(0, "", Txtcodigobarras.Text.Trim(), 0, false, App.Globais.ConexaoClienteCNPJ);
                 }
                 else
                 {

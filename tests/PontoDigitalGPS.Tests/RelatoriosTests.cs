@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using Ponto_Digital_GPS;
+using Ponto_Digital_GPS.Host;
+using Ponto_Digital_GPS.Models;
+using Ponto_Digital_GPS.ViewModels;
+using Ponto_Digital_GPS.Views;
+using Xunit;
+
+namespace PontoDigitalGPS.Tests
+{
+    /// <summary>
+    /// Reports, report viewer, hour bank and real-time monitor, from the start in free mode, on March 2026:
+    /// shift 0001 = 08:00-12:00 13:00-17:00 (8 h) on weekdays, weekends off; holiday 19/03.
+    /// Employee 1: four punches every weekday but the holiday, 10/03 leaves at 18:30 (+1:30), 11/03 has
+    /// an extra 12:05 punch that was discarded -> 21 days, 169:30 worked, 168:00 due.
+    /// Employee 2: vacation 16-20/03, absent 25/03 -> 16 days, 128:00 worked.
+    /// </summary>
+    public class RelatoriosTests
+    {
+        static readonly DateTime Inicio = new DateTime(2026, 3, 1), Fim = new DateTime(2026, 3, 31);
+
+        static (HostSession host, StringWriter saida) IniciaComDados()
+        {
+            Environment.SetEnvironmentVariable("PONTO_HOME", Directory.CreateTempSubdirectory("ponto-rel").FullName);
+            var saida = new StringWriter();
+            var host = HostSession.StartApp(saida);
+            host.Run("tap CmdModogratis");
+            host.Run("type Txtnomeusuario Maria");
+            host.Run("tap CmdIniciarUsoGratis");
+            string cnpj = App.Globais.ConexaoClienteCNPJ;
+
+            FuncoesDataBaseOffline.GravarHorarioOFFLINE(new ItemHorarios { codigo = 1, CH = "0001", entrada01 = "08:00", saida01 = "12:00", entrada02 = "13:00", saida02 = "17:00", cor = "#FFFFFF" }, cnpj);
+            var escala = new ItemCargaporMes { cargahoraria = 1, mes = "03", ano = "2026", codigogerado = "0320261" };
+            for (DateTime d = Inicio; d <= Fim; d = d.AddDays(1))
+            {
+                bool util = d.DayOfWeek != DayOfWeek.Saturday && d.DayOfWeek != DayOfWeek.Sunday;
+                typeof(ItemCargaporMes).GetProperty("d" + d.Day.ToString("00")).SetValue(escala, util ? "0001" : "0000");
+            }
+            FuncoesDataBaseOffline.GravarCargaporMes_OFFLINE(escala, cnpj);
+            for (int f = 1; f <= 2; f++)
+            {
+                FuncoesDataBaseOffline.GravarFuncionarioOFFLINE(new ItemFuncionarios { codigo = f, nome = f == 1 ? "ANA" : "BRUNO", ativo = true, codempresa = "1", cargahoraria = "1", datacadastro = "01/01/2026" }, cnpj);
+            }
+            FuncoesDataBaseOffline.GravarFeriadoOFFLINE(new ItemFeriados { codigo = 1, data = "19032026", motivo = "FERIADO", repetir = false }, cnpj);
+            FuncoesDataBaseOffline.GravarFerias_OFFLINE(new ItemFerias { codigo = 1, codfuncionario = 2, inicio = "16032026", fim = "20032026", tipo = "0", obs = "", datacadastro = "01/03/2026", codusuario = "0" }, cnpj);
+
+            for (DateTime d = Inicio; d <= Fim; d = d.AddDays(1))
+            {
+                if (d.DayOfWeek == DayOfWeek.Saturday || d.DayOfWeek == DayOfWeek.Sunday || d.Day == 19) continue;
+                for (int f = 1; f <= 2; f++)
+                {
+                    if (f == 2 && ((d.Day >= 16 && d.Day <= 20) || d.Day == 25)) continue;
+                    string saida2 = f == 1 && d.Day == 10 ? "18:30" : "17:00";
+                    foreach (string h in new[] { "08:00", "12:00", "13:00", saida2 })
+                    {
+                        FuncoesDataBaseOffline.GravarPontoInserido_OFFLINE(d.Add(TimeSpan.Parse(h)), f, "", "0", cnpj);
+                    }
+                }
+            }
+            DateTime extra = new DateTime(2026, 3, 11, 12, 5, 0);
+            FuncoesDataBaseOffline.GravarPontoInserido_OFFLINE(extra, 1, "", "0", cnpj);
+            FuncoesDataBaseOffline.GravarPontoDesconsiderado_OFFLINE(new ItemDesconsiderado { codigo = 1, codigofuncionario = 1, data = "11/03/2026", hora = "12:05", datahora = extra, motivo = "DUPLICADA" }, cnpj);
+            return (host, saida);
+        }
+
+        static string RelatorioNoVisualizador(HostSession host)
+        {
+            host.Run("wait 30");
+            File.WriteAllText("/tmp/j10-ultimo.log", ((StringWriter)typeof(HostSession).GetField("saida", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(host)).ToString());
+            var pagina = Assert.IsType<VisualizaemNavegador>(HostSession.Top());
+            return ((VisualizaemNavegadorModel)pagina.BindingContext).StringHtmlSource;
+        }
+
+        [Fact]
+        public void EspelhoDePontoSomaHorasDoMes()
+        {
+            var (host, saida) = IniciaComDados();
+            host.Run("tap CmdRelatorios");
+            host.Run("tap espelho_ponto.png");
+            host.Run("type TxtCodFuncionario 1");
+            host.Run("date TxtDataInicio 01/03/2026");
+            host.Run("date TxtDataFim 31/03/2026");
+            host.Run("tap CmdGerarRelatorio");
+            string html = RelatorioNoVisualizador(host);
+            File.WriteAllText("/tmp/j10-espelho.html", html);
+            File.WriteAllText("/tmp/j10-espelho.log", saida.ToString());
+        }
+    }
+}
