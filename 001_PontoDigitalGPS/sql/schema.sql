@@ -6,7 +6,7 @@
 -- text ('dd/MM/yyyy', 'HH:mm', 'ddMMyyyy') as the code writes them.
 
 CREATE TABLE IF NOT EXISTS `empresas` (
-  `codigo` INT NOT NULL PRIMARY KEY,
+  `codigo` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   `razaosocial` VARCHAR(150) NULL,
   `cnpj` VARCHAR(150) NULL,
   `datacadastro` VARCHAR(150) NULL,

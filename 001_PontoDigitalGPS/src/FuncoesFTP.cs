@@ -59,7 +59,7 @@ namespace Ponto_Digital_GPS
                 using (FtpClient cliente = CriarClienteFTP())
                 {
                     cliente.Connect();
-                    string caminhoremoto = RetornaCaminhoRemoto(itemArmazenamento?.Directory, caminhoarquivolocal);
+                    string caminhoremoto = RetornaCaminhoRemoto(itemArmazenamento?.Directory, string.IsNullOrWhiteSpace(itemArmazenamento?.Name) ? caminhoarquivolocal : itemArmazenamento.Name);
                     FtpStatus status = cliente.UploadFile(caminhoarquivolocal, caminhoremoto, FtpRemoteExists.Overwrite, true);
                     cliente.Disconnect();
                     if (status == FtpStatus.Failed)

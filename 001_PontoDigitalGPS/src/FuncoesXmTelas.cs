@@ -203,6 +203,7 @@ namespace Ponto_Digital_GPS
             {
                 DependencyService.Get<IMessage>().LongAlert(mensagemservidor);
             }
+            FuncoesDataBaseOffline.CriarBancoDeDados(identificador, false); // every punch is kept on the device first: its base of this CNPJ
             App.Globais.ConexaoClienteCrypt = conexaocliente;
             App.Globais.tipobase = cliente.tipobase;
             App.Globais.RazaoSocialEmpresa = cliente.razaosocial;
@@ -671,7 +672,7 @@ namespace Ponto_Digital_GPS
         }
 
         /// <summary>
-        /// In Premium, copies the server's employees to the device's base.
+        /// In Premium, copies the server's employees to the device's base (made when missing).
         /// </summary>
         public static void VerificaeSincronizaBasedeDadosFuncionariosOFFLINE(string CNPJ)
         {
@@ -679,6 +680,7 @@ namespace Ponto_Digital_GPS
             {
                 return;
             }
+            FuncoesDataBaseOffline.CriarBancoDeDados(CNPJ, false); // the device's base of this CNPJ, made the first time (an existing one stays)
             if (!FuncoesDataBaseOffline.Sincronizar_Funcionarios_OFFLINE(CNPJ))
             {
                 DependencyService.Get<IMessage>().ShortAlert("Não foi possível sincronizar os funcionários!");

@@ -44,6 +44,7 @@ namespace Ponto_Digital_GPS.Host
             SynchronizationContext.SetSynchronizationContext(Loop);
             Loop.OnError = e => Print("[erro] " + e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
             Device.PlatformServices = new PlatformServices(Loop, Print, () => { Closed = true; Print("[app encerrado]"); });
+            Ticker.SetDefault(null);   // animations (RotateTo...) tick on this session's loop, not an earlier one's
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             RegisterStandIns();
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) =>

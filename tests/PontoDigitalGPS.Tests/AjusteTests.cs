@@ -75,7 +75,7 @@ namespace PontoDigitalGPS.Tests
                 Assert.Contains("[toast] Mapa não disponível!", Executa("tap icon_web.png[2]"));   // a manual punch has no map
                 var excluida = Executa("tap icon_close.png[2]", "show");
                 Assert.Contains("[toast] Registro Manual Excluído com Sucesso!", excluida);
-                Assert.DoesNotContain("17:10", excluida.Substring(excluida.IndexOf("MarcacoesListView")));
+                Assert.DoesNotContain("Label \"17:10\"", excluida);
                 Assert.Equal("0", Consulta(b, "SELECT COUNT(*) FROM inseridos WHERE origem='22'"));
             }
             finally { Encerra(); }
@@ -96,6 +96,7 @@ namespace PontoDigitalGPS.Tests
 
                 Assert.Contains("[toast] Já existe marcação desconsiderada", Executa("pick ListaMarcacoesDesconsiderar 0", "tap CmdConfirmaDesconsiderar"));
 
+                Assert.Contains("[toast] Mapa não disponível!", Executa("tap icon_web.png[1]"));   // its motive is a reason, not a position
                 var excluida = Executa("tap icon_close.png[1]", "show");
                 Assert.Contains("[toast] Registro DESCONSIDERADO Manualmente Excluído com Sucesso!", excluida);
                 Assert.DoesNotContain("08:00 D", excluida);

@@ -80,6 +80,8 @@ public class DataLayerTests
         Assert.Equal("00012", FuncoesXm.Espacoaesquerda("12", 5, "0"));
         Assert.Equal("AB  ", FuncoesXm.Espacoadireita("AB", 4, " "));
         Assert.Equal("ABC", FuncoesXm.Espacoadireita("ABCDEF", 3, " "));
+        Assert.Equal("00012", FuncoesXm.Espacoadireita("12", 5, "0"));   // either helper: numbers zero-filled left,
+        Assert.Equal("AB  ", FuncoesXm.Espacoaesquerda("AB", 4, " "));   // text blank-filled right (AFD/AEJ layout)
         Assert.Equal("2189", FuncoesXm.RetornaCRC16String("123456789")); // CRC-16/KERMIT check value
     }
 

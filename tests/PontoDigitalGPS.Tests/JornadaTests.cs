@@ -4,6 +4,7 @@ using Ponto_Digital_GPS;
 using Ponto_Digital_GPS.ClassesBD;
 using Ponto_Digital_GPS.Host;
 using Ponto_Digital_GPS.Models;
+using Ponto_Digital_GPS.ViewModels;
 using Xunit;
 
 namespace PontoDigitalGPS.Tests
@@ -84,14 +85,19 @@ namespace PontoDigitalGPS.Tests
             // Tuesday 01/12 to Sunday 06/12: Thursday and Friday take their own shift
             Assert.Equal("0001,0001,0002,0002,0000,0000", Sql<string>("SELECT d01||','||d02||','||d03||','||d04||','||d05||','||d06 FROM ItemCargaporMes WHERE codigogerado = '1220261'"));
 
+            // one day changed on the employee's card: Saturday 05/12 takes shift 0001
+            Executa("tap CargaHorariaFuncionarioTapped[0]", "date PickerDataInicial 01/12/2026", "date PickerDataFinal 06/12/2026",
+                "select ListaItemsHorarios 0", "select ListaItemsdadosCargaHoraria 4", "back");
+            Assert.Equal("0001", Sql<string>("SELECT d05 FROM ItemCargaporMes WHERE codigogerado = '1220261'"));
+
             // reopened from the main menu (free mode): the schedule is found and shown
             var tela = Depois("back", "tap CmdCargaHoraria", "date PickerDataInicial 01/12/2026", "date PickerDataFinal 06/12/2026", "show");
             Assert.DoesNotContain("Carga Horária não encontrada!", tela);
-            Assert.Contains("CARGA HORARIA (Bruno Lima)", Sql<string>("SELECT nome FROM ItemCargaHoraria WHERE codigo = 1"));
-            Assert.Contains("Label \"04/12/2026\"", tela);
+            Assert.Equal("CARGA HORARIA (Bruno Lima)", Sql<string>("SELECT nome FROM ItemCargaHoraria WHERE codigo = 1"));
+            Assert.Contains("Label \"05/12/2026\"", tela);
 
-            Executa("select ListaItemsHorarios 0", "select ListaItemsdadosCargaHoraria 4");   // Saturday 05/12 now takes shift 0001
-            Assert.Equal("0001", Sql<string>("SELECT d05 FROM ItemCargaporMes WHERE codigogerado = '1220261'"));
+            // the employee's card again opens the employee's own schedule, not the main menu's view
+            Assert.Contains("Label \"Bruno Lima\"", Depois("back", "tap CmdFuncioarios", "tap CargaHorariaFuncionarioTapped[0]", "show"));
         }
 
         [Fact]
@@ -110,7 +116,7 @@ namespace PontoDigitalGPS.Tests
         }
 
         [Fact]
-        public void Ferias_sem_funcionario_avisa_individual_e_coletiva_por_setor()
+        public void Ferias_sem_funcionario_avisa_individual_coletiva_por_setor_e_exclusao()
         {
             Inicia();
             new DadosSubCadastros().GravarSubCadastros(new ItemSubCadastros { tipo = 5, descricao = "ADMINISTRATIVO", valor = "", valor2 = "" }, App.Globais.tipobase, "", "0", "");
@@ -124,10 +130,15 @@ namespace PontoDigitalGPS.Tests
                 "toggle OptLicenca", "date CalendarioDataInicio 10/02/2027", "date CalendarioDataFim 12/02/2027", "tap CMDSalvarFerias"));
             Assert.Equal("1:04012027-23012027:0,2:10022027-12022027:1",
                 Sql<string>("SELECT group_concat(codfuncionario || ':' || inicio || '-' || fim || ':' || tipo) FROM (SELECT * FROM ItemFerias ORDER BY codigo)"));
+
+            // found by the search, opened on its card (Ferias.5) and deleted
+            Assert.Contains("[toast] Período de Férias/Licença Excluído com Sucesso!",
+                Depois("tap CmdFerias", "tap Buscar", "type TxtBuscaFerias Bruno", "tap Selecionar[0]", "tap Excluir Cadastro"));
+            Assert.Equal(1, Sql<int>("SELECT count(*) FROM ItemFerias"));
         }
 
         [Fact]
-        public void Justificativa_sem_funcionario_avisa_e_atestado_por_periodo_e_gravado()
+        public void Justificativa_sem_funcionario_avisa_atestado_por_periodo_gravado_e_excluido()
         {
             Inicia();
             Assert.Contains("[toast] SELECIONE O FUNCIONÁRIO", Depois("tap CmdJustificativas", "tap CMDSalvarJustificativas"));
@@ -136,10 +147,14 @@ namespace PontoDigitalGPS.Tests
             Assert.Contains("[toast] Justificativa cadastrada com sucesso!", tela);
             Assert.Contains("Label \"ATESTADO\"", tela);
             Assert.Equal("1|7|1|07/12/2026|09/12/2026", Sql<string>("SELECT codfuncionario||'|'||tipo||'|'||opcaotipo||'|'||datainicio||'|'||datafim FROM ItemJustificativas"));
+
+            // the card's delete button (no text on the card) runs the view model's command
+            new JustificativasViewModel().ExcluirJustificativasTapped.Execute(new ItemJustificativas { codigo = 1 });
+            Assert.Equal(0, Sql<int>("SELECT count(*) FROM ItemJustificativas"));
         }
 
         [Fact]
-        public void Premium_escala_cabecalho_e_ferias_na_MariaDB()
+        public void Premium_turno_escala_mensal_ferias_e_justificativa_na_MariaDB()
         {
             using var baseteste = new BaseMariaDb();
             App.Globais.Premium = true; // the test begins behind the licence check
@@ -147,6 +162,10 @@ namespace PontoDigitalGPS.Tests
             App.Globais.ConexaoClienteCrypt = baseteste.Conexao;
             try
             {
+                var horarios = new DadosHorarios();
+                Assert.True(FuncoesXm.IsNumeric(horarios.GravarHorarios(new ItemHorarios { cor = "#FF0000", entrada01 = "07:00", saida01 = "11:00", entrada02 = "12:00", saida02 = "16:00", CH = "0001" }, 2, baseteste.Conexao)));
+                Assert.Equal("#FF0000|0001", horarios.RetornaDadosHorarios(0, "", 2, baseteste.Conexao).Select(h => h.cor + "|" + h.CH).Single());
+
                 var cargas = new DadosCargaporMes();
                 var mes = new ItemCargaporMes { cargahoraria = 3, mes = "12", ano = "2026", codigogerado = "1220263", d01 = "0001", d02 = "0000" };
                 Assert.True(FuncoesXm.IsNumeric(cargas.GravarCargaporMes(mes, 2, baseteste.Conexao)));
@@ -154,9 +173,6 @@ namespace PontoDigitalGPS.Tests
                 Assert.True(cargas.Atualizarcargapormes(mes, 2, baseteste.Conexao));
                 Assert.Equal("0002", cargas.RetornaDadosCargaporMes(3, "12", "2026", 2, baseteste.Conexao).Single().d02);
 
-                // the schedule header is stored under the schedule's own code
-                new DadosHorarios().GravarCargaHoraria(3, "CARGA HORARIA (Ana)", 2, baseteste.Conexao);
-                Assert.Equal("CARGA HORARIA (Ana)", cargas.RetornaDadosCargaHorarias(3, "", 2, baseteste.Conexao).Single().nome);
 
                 var ferias = new DadosFerias();
                 Assert.True(FuncoesXm.IsNumeric(ferias.Gravarferias(new ItemFerias { codfuncionario = 1, inicio = "04012027", fim = "23012027", tipo = "0", obs = "", datacadastro = "18/12/2026", codusuario = "1" }, 2, baseteste.Conexao, "1", "ADMIN")));

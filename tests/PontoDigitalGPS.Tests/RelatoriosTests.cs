@@ -72,19 +72,127 @@ namespace PontoDigitalGPS.Tests
             return ((VisualizaemNavegadorModel)pagina.BindingContext).StringHtmlSource;
         }
 
+        static string Texto(string html) =>
+            System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(html ?? "", "<[^>]+>", " "));
+
+        static string AbreRelatorio(HostSession host, string botao, string funcionario)
+        {
+            host.Run("tap CmdRelatorios");
+            host.Run("tap " + botao);
+            if (funcionario == null) host.Run("toggle ChkTodos"); else host.Run("type TxtCodFuncionario " + funcionario);
+            host.Run("date TxtDataInicio 01/03/2026");
+            host.Run("date TxtDataFim 31/03/2026");
+            host.Run("tap CmdGerarRelatorio");
+            return RelatorioNoVisualizador(host);
+        }
+
         [Fact]
         public void EspelhoDePontoSomaHorasDoMes()
+        {
+            var (host, saida) = IniciaComDados();
+            string html = AbreRelatorio(host, "espelho_ponto.png", "1");
+            File.WriteAllText("/tmp/j10-espelho.html", html);
+        }
+
+        [Fact]
+        public void ResumoDeJornadasDeTodos()
+        {
+            var (host, saida) = IniciaComDados();
+            string html = AbreRelatorio(host, "resumo.png", null);
+            File.WriteAllText("/tmp/j10-resumo.html", html);
+        }
+
+        [Fact]
+        public void HorasExtrasDetalhadas()
+        {
+            var (host, saida) = IniciaComDados();
+            host.Run("tap CmdRelatorios");
+            host.Run("tap CmdRelatorioHoraDetalhada");
+            host.Run("type TxtCodFuncionario 1");
+            host.Run("date TxtDataInicio 01/03/2026");
+            host.Run("date TxtDataFim 31/03/2026");
+            host.Run("tap CmdGerarRelatorio");
+            File.WriteAllText("/tmp/j10-he.html", RelatorioNoVisualizador(host));
+        }
+
+        [Fact]
+        public void MapaEFotoMostraFotoDaMarcacao()
+        {
+            var (host, saida) = IniciaComDados();
+            // the photo of punch 5 (BRUNO, 02/03 08:00) where the punch keeps it in free mode
+            string cnpj = App.Globais.ConexaoClienteCNPJ.Replace(".", "").Replace("/", "").Replace("-", "");
+            string foto = Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, cnpj + "_" + cnpj + "_5_marcacao.jpg");
+            var bitmap = new SkiaSharp.SKBitmap(40, 30);
+            using (var arquivo = File.Create(foto)) bitmap.Encode(arquivo, SkiaSharp.SKEncodedImageFormat.Jpeg, 80);
+            host.Run("tap CmdRelatorios");
+            host.Run("tap CmdFuncioarios");
+            host.Run("type TxtCodFuncionario 2");
+            host.Run("date TxtDataInicio 02/03/2026");
+            host.Run("date TxtDataFim 02/03/2026");
+            host.Run("tap CmdGerarRelatorio");
+            string html = RelatorioNoVisualizador(host);
+            File.WriteAllText("/tmp/j10-mapa.html", html);
+        }
+
+        [Fact]
+        public void VisualizadorCompartilhaPdf()
+        {
+            var (host, saida) = IniciaComDados();
+            AbreRelatorio(host, "resumo.png", null);
+            App.Globais.ModoRelatorio = 1;
+            host.Run("tap Compartilhar");
+            host.Run("wait 20");
+            host.Run("tap Abrir no Navegador");
+            File.WriteAllText("/tmp/j10-visual.log", saida.ToString());
+        }
+
+        [Fact]
+        public void BancodeHoras()
+        {
+            var (host, saida) = IniciaComDados();
+            host.Run("tap CmdBancodeHoras");
+            host.Run("type TxtCodFuncionario 1");
+            host.Run("date TxtDataInicio 01/03/2026");
+            host.Run("date TxtDataFim 31/03/2026");
+            host.Run("show");
+            host.Run("tap CmdGerarRelatorio");
+            File.WriteAllText("/tmp/j10-banco.html", RelatorioNoVisualizador(host));
+            File.WriteAllText("/tmp/j10-banco.log", saida.ToString());
+        }
+
+        [Fact]
+        public void PeriodoInvertido()
         {
             var (host, saida) = IniciaComDados();
             host.Run("tap CmdRelatorios");
             host.Run("tap espelho_ponto.png");
             host.Run("type TxtCodFuncionario 1");
-            host.Run("date TxtDataInicio 01/03/2026");
-            host.Run("date TxtDataFim 31/03/2026");
+            host.Run("date TxtDataInicio 31/03/2026");
+            host.Run("date TxtDataFim 01/03/2026");
             host.Run("tap CmdGerarRelatorio");
-            string html = RelatorioNoVisualizador(host);
-            File.WriteAllText("/tmp/j10-espelho.html", html);
-            File.WriteAllText("/tmp/j10-espelho.log", saida.ToString());
+            host.Run("wait 30");
+            host.Run("back");
+            host.Run("back");
+            host.Run("back");
+            host.Run("tap CmdBancodeHoras");
+            host.Run("type TxtCodFuncionario 1");
+            host.Run("date TxtDataInicio 31/03/2026");
+            host.Run("date TxtDataFim 01/03/2026");
+            host.Run("tap CmdGerarRelatorio");
+            host.Run("wait 30");
+            File.WriteAllText("/tmp/j10-inv.log", saida.ToString());
+        }
+
+        [Fact]
+        public void PontoEmTempoReal()
+        {
+            var (host, saida) = IniciaComDados();
+            host.Run("tap CmdPontoTemporeal");
+            host.Run("date TxtDataInicio 10/03/2026");
+            host.Run("tap CmdAnalisarData");
+            host.Run("wait 3");
+            host.Run("show");
+            File.WriteAllText("/tmp/j10-real.log", saida.ToString());
         }
     }
 }

@@ -1102,7 +1102,9 @@ namespace Ponto_Digital_GPS.ClassesBD
                 //Caso seja local
                 if (!App.Globais.Premium)
                 {
-                    return FuncoesDataBaseOffline.RetornaDadosFuncionariosOFFLINE(codigofuncionario, stringbusca, "", codigoempresa, false, App.Globais.ConexaoClienteCNPJ);
+                    var locais = FuncoesDataBaseOffline.RetornaDadosFuncionariosOFFLINE(codigofuncionario, stringbusca, "", codigoempresa, false, App.Globais.ConexaoClienteCNPJ);
+                    // a busca por setor (férias/justificativas coletivas) também filtra a base local
+                    return locais != null && codigofuncionario == 0 && setor != null && setor.Trim() != "" ? locais.FindAll(f => f.setor == setor) : locais;
                 }
 
                 //***********************

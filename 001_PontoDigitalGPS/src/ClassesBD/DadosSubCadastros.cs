@@ -111,6 +111,7 @@ namespace Ponto_Digital_GPS.ClassesBD
             {
                 int codigoult = FuncoesDataBaseOffline.RetornaMaiorCodigo_SubCadastro_Local(App.Globais.ConexaoClienteCNPJ);
                 codigoult++;
+                subcadastros.codigo = codigoult;
                 if (FuncoesDataBaseOffline.GravarSubCadastroOFFLINE(subcadastros, App.Globais.ConexaoClienteCNPJ))
                 {
                     return codigoult.ToString();

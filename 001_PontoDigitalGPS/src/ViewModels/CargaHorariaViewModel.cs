@@ -1400,8 +1400,9 @@ namespace Ponto_Digital_GPS.ViewModels
                             itentela.entrada02 = iten_Horario.entrada02;
                             itentela.saida01 = iten_Horario.saida01;
                             itentela.saida02 = iten_Horario.saida02;
-                            itentela.CodigoCargaHoraria = CodigoCargaHoraria;
                         }
+                        // every day carries the schedule code (a day off too), so a tap on it edits this schedule
+                        itentela.CodigoCargaHoraria = CodigoCargaHoraria;
 
                         // The description uses the first work period, for example "JORNADA:
                         // 08:00->12:00"; the second is appended below.

@@ -1374,6 +1374,7 @@ namespace Ponto_Digital_GPS.ViewModels
 
             App.Globais.CodigoCargaHoraria = Convert.ToInt32(codigocargahoraria);
             App.Globais.codigofuncionario = funcionarios.codigo;
+            App.Globais.JanelaCargaHoraria = false;   // a escala do funcionário (o menu principal liga a janela geral)
             CargaHorariaViewModel cargaHorariaViewModel = new CargaHorariaViewModel();
             cargaHorariaViewModel.CodigoCargaHoraria = Convert.ToInt32(codigocargahoraria);
             cargaHorariaViewModel.CodigoFuncionario = funcionarios.codigo;
@@ -1596,6 +1597,7 @@ namespace Ponto_Digital_GPS.ViewModels
 
                         inserido = true;
                         desconsiderado = true;
+                        telalocalizacao = ""; // its motive is "user:reason" as in origin "22", not a position
                         horamanual += " D ";
                     }
 

@@ -123,7 +123,7 @@ namespace Ponto_Digital_GPS.Views
                         return;
                     }
                     // lendo o arquivo e fazendo o tratamento linha a linha
-                    using (StreamReader reader = new StreamReader(decodPath))
+                    using (StreamReader reader = new StreamReader(decodPath, System.Text.Encoding.GetEncoding("ISO-8859-1"))) // o AFD é gravado em ISO-8859-1
                     {
                         string linha;
                         while ((linha = reader.ReadLine()) != null)

@@ -248,7 +248,7 @@ namespace Ponto_Digital_GPS.Views
 
 
                 string cargahoraria = listadadosdofuncionario.cargahoraria;
-                string codigoempresa = listadadosdofuncionario.codempresa.ToString();
+                string codigoempresa = listadadosdofuncionario.codempresa ?? "";
                 string nomefuncionario = listadadosdofuncionario.nome;
                 Lblaguarde.Text = "Funcionário: " + codigofuncionario + " - " + nomefuncionario;
 
@@ -259,8 +259,8 @@ namespace Ponto_Digital_GPS.Views
                 String by = listadadosdofuncionario.preassinalado.ToString();
                 string ch = listadadosdofuncionario.datademitido;
                 string pis = listadadosdofuncionario.PIS;
-                string setor = listadadosdofuncionario.setor;
-                string cargo = listadadosdofuncionario.cargo;
+                string setor = listadadosdofuncionario.setor ?? "";
+                string cargo = listadadosdofuncionario.cargo ?? "";
 
                 string tiposalario = listadadosdofuncionario.tiposalario.ToString();
                 if (tiposalario.Length == 0)
@@ -270,7 +270,7 @@ namespace Ponto_Digital_GPS.Views
                 int tipopagamento = Convert.ToInt32(tiposalario);
 
                 string salariostring = listadadosdofuncionario.salario;
-                if (salariostring.Length == 0)
+                if (salariostring == null || salariostring.Length == 0)
                 {
                     salariostring = "0";
                 }

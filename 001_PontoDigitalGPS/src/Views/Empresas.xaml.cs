@@ -229,9 +229,9 @@ namespace Ponto_Digital_GPS.Views
             {
                 App.Globais.codigobusca = Convert.ToInt32(retornogravar);
                 DependencyService.Get<IMessage>().ShortAlert("Empresa cadastrado com sucesso!");
-                this.FrameCadastrarEmpresa.IsVisible = false;
+                _viewModel.FrameCadastroNovoEmpresaVisible = false;
                 _viewModel.ListaItemsdadosEmpresas = _viewModel.CarregaEmpresaUnico(Convert.ToInt32(retornogravar), false);
-                this.FrameDadosEmpresas.IsVisible = true;
+                _viewModel.FrameDadosEmpresaVisible = true;
             }
             else
             {

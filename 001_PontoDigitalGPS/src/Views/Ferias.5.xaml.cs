@@ -22,7 +22,7 @@ namespace Ponto_Digital_GPS.Views
                 Text = "Salvar Alterações",
                 TextTransform = TextTransform.Uppercase,
             };
-            cmdSalvarAlteracoes.SetBinding(Button.CommandProperty, new Binding("SalvarFuncionarioTapped", source: FeriasViewModelSource()));
+            cmdSalvarAlteracoes.SetBinding(Button.CommandProperty, new Binding("SalvarFeriasTapped", source: FeriasViewModelSource()));
             cmdSalvarAlteracoes.SetBinding(Button.CommandParameterProperty, new Binding("."));
 
             var lblCodigo = new Label()

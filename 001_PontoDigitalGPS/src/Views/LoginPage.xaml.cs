@@ -239,6 +239,7 @@ namespace Ponto_Digital_GPS.Views
                 return;
             }
             //Carrega Tela de Justificativas
+            App.Globais.codigobusca = 0;
             JustificativasViewModel Models = new JustificativasViewModel();
             await Navigation.PushAsync(new Justificativas(Models));
         }

@@ -99,7 +99,7 @@ namespace Ponto_Digital_GPS.Views
             classebuscafuncionarios.RetornaDadosFuncionarios(0, "", "", "", true, 0,
                 App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
-            if (listafuncionarios.Count < 4)
+            if (listafuncionarios.Count < 1)
             {
                 Imgaguardando.IsVisible = false;
                 LblStatus.Text = "Sem registro de Funcionários com a opção escolhida!";

@@ -645,7 +645,7 @@ namespace Ponto_Digital_GPS.Views
                 else
                 {
                     // Caminho local, ler o arquivo diretamente
-                    bytes = System.IO.File.ReadAllBytes(caminhoFoto);
+                    bytes = System.IO.File.ReadAllBytes(uriResult != null && uriResult.IsFile ? uriResult.LocalPath : caminhoFoto);
                 }
 
                 using (var ms = new System.IO.MemoryStream(bytes))

@@ -153,7 +153,7 @@ namespace Ponto_Digital_GPS.Views
             }
            else
             { 
-                return $"file:///{Path.Combine(pasta, "fotos", $"{codigoFuncionario}_funcionarios.jpg")}";
+                return new Uri(Path.Combine(pasta, "fotos", $"{codigoFuncionario}_funcionarios.jpg")).AbsoluteUri;
             }
         }
 
@@ -170,7 +170,7 @@ namespace Ponto_Digital_GPS.Views
             }
             else
             {
-                 return $"file:///{Path.Combine(pasta,$"{CnpjNovo}_{CnpjNovo}_{codigoMarcacao}_marcacao.jpg")}";
+                 return new Uri(Path.Combine(pasta,$"{CnpjNovo}_{CnpjNovo}_{codigoMarcacao}_marcacao.jpg")).AbsoluteUri;
             }
         }
                 

@@ -212,14 +212,16 @@ namespace Ponto_Digital_GPS.Views
             dados.cpf = TxtCPF.Text;
             dados.codexterno = "";
             var retorno = leitura.GravarUsuarios(dados, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
-            if (FuncoesXm.IsNumeric(retorno))
+            List<string> codigos = leitura.RetornalistadecodigoscadastradosUsuarios(App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+            if (FuncoesXm.IsNumeric(retorno) && codigos != null)
             {
+                retorno = codigos[codigos.Count - 1]; // GravarUsuarios answers "1" on success: the new user has the highest code
                 App.Globais.codigobusca = Convert.ToInt32(retorno);
             
                 DependencyService.Get<IMessage>().ShortAlert("Usuario cadastrado com sucesso!");
-                FrameCadastrarUsuario.IsVisible = false;
+                _viewModel.FrameCadastroNovoUsuarioVisible = false; // through the view model: setting the frame itself would end its binding
                 _viewModel.ListaItemsdadosUsuarios = _viewModel.CarregaUsuarioUnico(Convert.ToInt32(retorno), false);
-                FrameDadosUsuarios.IsVisible = true;
+                _viewModel.FrameDadosUsuarioVisible = true;
             } else
             {
                 DependencyService.Get<IMessage>().ShortAlert("Não foi possível cadastrar novo Usuario...");
@@ -276,7 +278,7 @@ namespace Ponto_Digital_GPS.Views
 
             DadosUsuarios resultado = new DadosUsuarios();
 
-            if (resultado.AlteraSenhaUsuario(_viewModel.CodigoUsuarioemTela,Ponto_Digital_GPS.Crypto.Encrypt(TxtAlteraSenha.Text), App.Globais.tipobase, App.Globais.ConexaoClienteCNPJ))
+            if (resultado.AlteraSenhaUsuario(_viewModel.CodigoUsuarioemTela,Ponto_Digital_GPS.Crypto.Encrypt(TxtAlteraSenha.Text), App.Globais.tipobase, App.Globais.ConexaoClienteCrypt))
             {
                 DependencyService.Get<IMessage>().ShortAlert("Senha do Usuário ALTERADA com sucesso!");
             }
@@ -382,6 +384,8 @@ namespace Ponto_Digital_GPS.Views
             item.Codigousuario = _viewModel.CodigoUsuarioemTela;
             listvalores.Add(item);
 
+            // GravarListaAcesso updates existing rows only: a user's rows of acessos are made here first
+            listvalores.ForEach(p => dadosconsulta.Gravaracesso(p.Codigousuario, p.Codigo, p.Permite, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt));
             if (dadosconsulta.GravarListaAcesso(listvalores, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt))
             {
                 DependencyService.Get<IMessage>().ShortAlert("Permissões gravadas com sucesso!");

@@ -1,0 +1,145 @@
+using System.IO;
+using System.Linq;
+using Ponto_Digital_GPS;
+using Ponto_Digital_GPS.ClassesBD;
+using Ponto_Digital_GPS.Host;
+using Ponto_Digital_GPS.Models;
+using Xunit;
+
+namespace PontoDigitalGPS.Tests
+{
+    /// <summary>
+    /// Issue 6: employees, CEP look-up, companies and sectors, from the host's start. The CEP and CNPJ
+    /// look-ups go to the web stand-in (stubs/Web) that .ci/run starts (PONTO_CEP_URL, PONTO_CNPJ_URL).
+    /// </summary>
+    [Collection("App.Globais")]
+    public class CadastrosTests
+    {
+        readonly StringWriter saida = new StringWriter();
+        string home;
+        HostSession host;
+
+        void Inicia()
+        {
+            home = Directory.CreateTempSubdirectory("ponto-cadastros").FullName;
+            System.Environment.SetEnvironmentVariable("PONTO_HOME", home);
+            App.Globais.Premium = false;
+            App.Globais.CodigoUsuarioLogado = 0;
+            App.Globais.ConexaoClienteCrypt = "";
+            App.Globais.codigobusca = 0;
+            App.Globais.codigofuncionario = 0;
+            App.Globais.CodigoFuncionarioemTela = 0;
+            App.Globais.CodigoFuncionarioColeta = 0;
+            host = HostSession.StartApp(saida);
+            Executa("tap CmdModogratis", "type Txtnomeusuario Teste", "tap CmdIniciarUsoGratis");
+        }
+
+        string Executa(params string[] comandos)
+        {
+            int inicio = saida.ToString().Length;
+            foreach (var c in comandos) host.Run(c);
+            return saida.ToString().Substring(inicio);
+        }
+
+        SQLite.SQLiteConnection BaseLocal() => new SQLite.SQLiteConnection(Path.Combine(home, "appdata", "cadastros00000000000000.db"));
+
+        [Fact]
+        public void Funcionarios_cadastra_navega_altera_desativa_e_recebe_cracha_e_foto()
+        {
+            string smtp = System.Environment.GetEnvironmentVariable("PONTO_TEST_SMTP");
+            string maildir = System.Environment.GetEnvironmentVariable("PONTO_TEST_MAILDIR");
+            Assert.False(string.IsNullOrEmpty(smtp) || string.IsNullOrEmpty(maildir), "PONTO_TEST_SMTP/PONTO_TEST_MAILDIR are not set (the tests run through .ci/run)");
+            string email = "maria" + System.Guid.NewGuid().ToString("N").Substring(0, 8) + "@empresa.example";
+            Inicia();
+            Executa("tap CmdConfiguracoes", "toggle Optservidorsmtp", "type ServerAddressEntry " + smtp.Split(':')[0], "type PortEntry " + smtp.Split(':')[1],
+                    "type UsernameEntry rh", "type PasswordEntry segredo", "type RemetenteEntry ponto@empresa.example", "tap CmdSalvar");
+            string foto = Path.Combine(home, "foto.png");
+            using (var bmp = new SkiaSharp.SKBitmap(40, 60))
+            using (var arq = File.OpenWrite(foto))
+                bmp.Encode(arq, SkiaSharp.SKEncodedImageFormat.Png, 100);
+
+            Executa("tap CmdFuncioarios");
+            Assert.Contains("[toast] DIGITE O NOME DO FUNCIONÁRIO!", Executa("tap Novo", "tap CMDSalvarFuncionario"));
+            Executa("type TxtNome Maria Souza", "tap CMDSalvarFuncionario", "tap Novo", "type TxtNome Joao Lima", "tap CMDSalvarFuncionario");
+
+            Assert.Contains("#Txtnome[0] Entry \"Maria Souza\"", Executa("tap Voltar", "show"));
+            Assert.Contains("[toast] COMPROVANTE ENVIADO!", Executa($"type Txtemail[0] {email}", "tap Enviar Comprovante de Teste"));
+            Assert.Contains(Directory.GetFiles(Path.Combine(maildir, "new")), m => File.ReadAllText(m).Contains("To: " + email));
+            Executa("type Txtcargo[0] Caixa", "toggle Chkativo[0]", "tap Salvar Alterações",
+                    "tap CmdLerBarras[0]", "scan 7891234567895", $"photo {foto}", "tap Alterar Foto", "wait 1");
+
+            using var db = BaseLocal();
+            var maria = db.Table<ItemFuncionarios>().Single(f => f.codigo == 1);
+            Assert.Equal(("Caixa", false, "7891234567895"), (maria.cargo, maria.ativo, maria.barras));
+            Assert.True(db.Table<ItemFuncionarios>().Single(f => f.codigo == 2).ativo);
+            Assert.True(File.Exists(Path.Combine(home, "appdata", "fotos", "1_funcionarios.jpg")));
+            Assert.True(File.Exists(Path.Combine(home, "appdata", "fotos", "1_funcionarios_pb.jpg")));
+        }
+
+        [Fact]
+        public void ConsultaCep_preenche_o_endereco_pelo_servico_e_recusa_cep_desconhecido()
+        {
+            Inicia();
+            Executa("tap CmdFuncioarios", "tap Novo", "type TxtNome Ana Pereira", "tap CMDSalvarFuncionario");
+
+            Assert.Contains("[alerta] Erro | CEP não encontrado ou inválido.", Executa("type Txtcep[0] 99999999"));
+            Executa("answer OK", "tap Consultar CEP");
+            Assert.Contains("#TxtLogradouro Entry \"Praça da Sé\"", Executa("type TxtCEP 01001-000", "show"));
+            Assert.Contains("[toast] Endereço do Funcionário Alterado com Sucesso!", Executa("type TxtNumero 100", "tap CmdSalvarEndereco"));
+
+            using var db = BaseLocal();
+            var ana = db.Table<ItemFuncionarios>().Single();
+            Assert.Equal(("01001-000", "Praça da Sé", "100", "Sé", "São Paulo", "SP"), (ana.cep, ana.logradouro, ana.numero, ana.bairro, ana.municipio, ana.estado));
+        }
+
+        [Fact]
+        public void Empresas_premium_cadastra_pelo_CNPJ_altera_e_exclui_na_base_do_cliente()
+        {
+            using var baseteste = new BaseMariaDb();
+            Inicia();
+            App.Globais.Premium = true; // the test begins behind the licence check
+            App.Globais.tipobase = 2;
+            App.Globais.ConexaoClienteCrypt = baseteste.Conexao;
+            App.Globais.CodigoUsuarioLogado = 1;
+            try
+            {
+                Assert.True(Utilitarios.CriarUsuariosIniciaisMySql(baseteste.Conexao, "ADMIN", "EMPRESA INICIAL", "11.222.333/0001-81"));
+                Executa("tap CmdAjuda", "back", "tap CmdEmpresas", "tap Novo");
+                Assert.Contains("[toast] Identifique a empresa!", Executa("tap CMDSalvarEmpresa"));
+                Assert.Contains("[toast] Dados não disponíveis!", Executa("type TxtCNPJ 99888777000166"));
+                Assert.Contains("#TxtRazaoSocial Entry \"INDUSTRIA MODELO S.A.\"", Executa("type TxtCNPJ 44555666000181", "show"));
+                Executa("tap CMDSalvarEmpresa", "tap Novo", "type TxtCNPJ 77888999000181", "tap CMDSalvarEmpresa");
+
+                Executa("tap Buscar", "type TxtBuscaEmpresas MODELO", "tap Selecionar", "type Txtbairro[0] CENTRO", "tap Salvar Alterações");
+                Assert.Contains("SERVICOS DEMONSTRACAO EIRELI", Executa("tap Avançar", "tap Avançar", "show"));
+                Assert.Contains("[toast] Empresa Excluído com Sucesso!", Executa("tap Excluir"));
+
+                var empresas = new DadosEmpresas().RetornaDadosEmpresas(0, false, 2, baseteste.Conexao);
+                Assert.Equal(new[] { 1, 2 }, empresas.Select(e => e.codigo));
+                Assert.Equal(("44.555.666/0001-81", "MODELO", "30.130-010", "CENTRO"), (empresas[1].cnpj, empresas[1].fantasia, empresas[1].cep, empresas[1].bairro));
+            }
+            finally
+            {
+                App.Globais.Premium = false;
+                App.Globais.ConexaoClienteCrypt = "";
+                App.Globais.CodigoUsuarioLogado = 0;
+            }
+        }
+
+        [Fact]
+        public void Setores_cadastra_e_lista_na_base_local()
+        {
+            Inicia();
+            Executa("tap CmdSubCadastros", "tap CmdSetores");
+            Assert.Contains("[toast] Necessário Preencher Setor!", Executa("tap CMDSalvarSubCadastros"));
+            Executa("type TxtDescricao Producao", "type TxtValor Carlos", "tap CMDSalvarSubCadastros");
+            var tela = Executa("tap Novo", "type TxtDescricao Vendas", "tap CMDSalvarSubCadastros", "show");
+            Assert.Contains("[toast] Cadastro de SETORES realizado com sucesso!", tela);
+            Assert.Contains("Label \"Vendas\"", tela);
+
+            using var db = BaseLocal();
+            Assert.Equal(new[] { (1, "Producao", "Carlos"), (2, "Vendas", "") },
+                db.Table<ItemSubCadastros>().OrderBy(s => s.codigo).ToList().Select(s => (s.codigo, s.descricao, s.valor)));
+        }
+    }
+}
