@@ -560,8 +560,8 @@ namespace Ponto_Digital_GPS
 
         /// <summary>
         /// Employee whose card (NFC serial, kept as the badge code) is this one; 0 or less when none.
-        /// The server base is asked in Premium, the local copy otherwise or when the server cannot be
-        /// reached.
+        /// The server base is asked in Premium (active employees only: the punch pages tell "não
+        /// cadastrado ou INATIVO"), the local copy otherwise or when the server cannot be reached.
         /// </summary>
         public static int RetornaCodFuncionarioViaNFC(string serialnfc, int tipobase, string strConexao)
         {
@@ -572,7 +572,7 @@ namespace Ponto_Digital_GPS
             if (App.Globais.Premium)
             {
                 DadosFuncionarios dadosfuncionarios = new DadosFuncionarios();
-                List<ItemFuncionarios> funcionarios = dadosfuncionarios.RetornaDadosFuncionarios(0, "", serialnfc, "", false, 0, tipobase, strConexao);
+                List<ItemFuncionarios> funcionarios = dadosfuncionarios.RetornaDadosFuncionarios(0, "", serialnfc, "", true, 0, tipobase, strConexao);
                 if (funcionarios != null)
                 {
                     return funcionarios.Count > 0 ? funcionarios[0].codigo : 0;

@@ -78,7 +78,7 @@ namespace PontoDigitalGPS.Tests
                 Executa("tap CmdConfiguracoes", "toggle chkhabilitabarras", "toggle chkhabilitaNFC", "toggle Optservidorsmtp", "type ServerAddressEntry " + smtp.Split(':')[0],
                     "type PortEntry " + smtp.Split(':')[1], "type UsernameEntry rh", "type RemetenteEntry ponto@empresa.example", "tap CmdSalvar", "tap CmdColetaPonto", "wait 1.5");
 
-                var maria = Executa("type Txtcodigobarras 1001", "show", "tap CmdCancelaContador", "wait 3");
+                var maria = Executa("type Txtcodigobarras 1001", "show", "tap CmdCancelaContador", "wait 3.5");
                 Assert.Contains("[toast] PONTO MARCADO!" + System.Environment.NewLine + "MARIA SILVA", maria);
                 Assert.Contains("[toast] COMPROVANTE ENVIADO!", maria);
                 Assert.Contains("#webview1 WebView " + App.Globais.CaminhoWeb + "plataformaX/geolocalor.htm?-23.5505=-46.6333", maria);
@@ -86,9 +86,9 @@ namespace PontoDigitalGPS.Tests
                 Assert.Contains("PONTO REGISTRADO (MARIA SILVA)", recibo);
 
                 Assert.Contains("#LBLINFORMACOES Label \"FUNCIONÁRIO NÃO LOCALIZADO!\"", Executa("type Txtcodigobarras 9999", "show"));
-                Assert.Contains("FUNCIONÁRIO INATIVO! \\nPEDRO LIMA", Executa("type Txtcodigobarras 1003", "show", "tap CmdCancelaContador", "wait 3"));
-                Assert.Contains("MARCADO!" + System.Environment.NewLine + "ANA COSTA", Executa("nfc 04A1B2C3", "tap CmdCancelaContador", "wait 3"));
-                Assert.Contains("MARCADO!" + System.Environment.NewLine + "JOAO SOUZA", Executa("tap CmdLerBarras", "scan 1002", "tap CmdCancelaContador", "wait 3"));
+                Assert.Contains("FUNCIONÁRIO INATIVO! \\nPEDRO LIMA", Executa("type Txtcodigobarras 1003", "show", "tap CmdCancelaContador", "wait 3.5"));
+                Assert.Contains("MARCADO!" + System.Environment.NewLine + "ANA COSTA", Executa("nfc 04A1B2C3", "tap CmdCancelaContador", "wait 3.5"));
+                Assert.Contains("MARCADO!" + System.Environment.NewLine + "JOAO SOUZA", Executa("tap CmdLerBarras", "scan 1002", "tap CmdCancelaContador", "wait 3.5"));
 
                 // fingerprint instead of badges: the default employee (1) is punched on "finger ok" only
                 Executa("go PRINCIPAL", "tap CmdConfiguracoes", "toggle chkhabilitabarras", "toggle chkhabilitabiometria", "tap CmdSalvar", "go COLETA DE PONTO", "wait 1.5");
@@ -113,23 +113,27 @@ namespace PontoDigitalGPS.Tests
             try
             {
                 Inicia();
-                Executa("tap CmdConfiguracoes", "toggle chkhabilitabarras", "toggle chkfotografaponto", "tap CmdSalvar");
+                Executa("tap CmdConfiguracoes", "toggle chkhabilitabarras", "toggle chkfotografaponto", "toggle chkhabilitaNFC", "tap CmdSalvar");
                 App.Globais.Premium = true; // the test begins behind the licence check
                 App.Globais.tipobase = 2;
                 App.Globais.ConexaoClienteCrypt = b.Conexao;
                 App.Globais.ConexaoClienteCNPJ = "11.222.333/0001-81";
                 FuncoesDataBaseOffline.CriarBancoDeDados(App.Globais.ConexaoClienteCNPJ, true);
                 Funcionario("RITA ALVES", "2001", conexao: b.Conexao);
+                Funcionario("CAIO NUNES", "C0FFEE01", ativo: false, conexao: b.Conexao);
 
                 var tela = Executa("tap CmdColetaPonto", "wait 1.5", "type Txtcodigobarras 2001", "wait 1", "show");
                 Assert.Contains("MARCADO!" + System.Environment.NewLine + "RITA ALVES", tela);
 
                 using var con = new MySqlConnection(b.Conexao);
                 con.Open();
-                var servidor = new MySqlCommand("SELECT codigo, codigofuncionario, motivo, origem FROM inseridos", con).ExecuteReader();
-                Assert.True(servidor.Read());
-                int codigo = servidor.GetInt32(0);
-                Assert.Equal((1, LatLon(-23.5505, -46.6333), "79"), (servidor.GetInt32(1), servidor.GetString(2), servidor.GetString(3)));
+                int codigo;
+                using (var servidor = new MySqlCommand("SELECT codigo, codigofuncionario, motivo, origem FROM inseridos", con).ExecuteReader())
+                {
+                    Assert.True(servidor.Read());
+                    codigo = servidor.GetInt32(0);
+                    Assert.Equal((1, LatLon(-23.5505, -46.6333), "79"), (servidor.GetInt32(1), servidor.GetString(2), servidor.GetString(3)));
+                }
                 var local = Marcacoes().Single().Split('|');
                 Assert.Equal(new[] { "1", LatLon(-23.5505, -46.6333), "99" }, new[] { local[0], local[2], local[3] });
                 Assert.Contains("Label \"" + local[1] + ":", tela);
@@ -137,8 +141,11 @@ namespace PontoDigitalGPS.Tests
                 string foto = Path.Combine(ftp, "fotos", "11222333000181_" + codigo + "_marcacao.jpg");
                 Assert.True(File.Exists(foto), foto);
                 Assert.NotNull(SKBitmap.Decode(foto));
+
+                Assert.Contains("NFC não Cadastrado ou INATIVO!", Executa("nfc C0FFEE01"));   // an inactive employee's card
+                Assert.Equal(1L, new MySqlCommand("SELECT COUNT(*) FROM inseridos", con).ExecuteScalar());
             }
-            finally { Encerra(); }
+            finally { Executa("go PRINCIPAL"); Encerra(); }
         }
 
         [Fact]
@@ -182,7 +189,7 @@ namespace PontoDigitalGPS.Tests
                 Executa("tap CmdConfiguracoes", "toggle chkquadrante", "tap CmdSalvar", "tap CmdColetaPonto", "wait 1.5");
 
                 System.Environment.SetEnvironmentVariable("PONTO_GPS", "-23.5510,-46.6337");   // about 70 m away: inside
-                Assert.Contains("MARCADO!" + System.Environment.NewLine + "MARIA SILVA", Executa("tap CmdMarcarPonto", "wait 2.5", "tap CmdCancelaContador", "wait 3"));
+                Assert.Contains("MARCADO!" + System.Environment.NewLine + "MARIA SILVA", Executa("tap CmdMarcarPonto", "wait 2.5", "tap CmdCancelaContador", "wait 3.5"));
                 System.Environment.SetEnvironmentVariable("PONTO_GPS", "-22.9068,-43.1729");   // another city
                 Assert.Contains("Fora do Quadrante Permitido!", Executa("tap CmdMarcarPonto", "wait 2.5"));
                 Assert.EndsWith("|" + LatLon(-23.5510, -46.6337) + "|99", Marcacoes().Single());

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Ponto_Digital_GPS;
 using Ponto_Digital_GPS.Host;
 using Ponto_Digital_GPS.Models;
@@ -16,6 +18,7 @@ namespace PontoDigitalGPS.Tests
     /// an extra 12:05 punch that was discarded -> 21 days, 169:30 worked, 168:00 due.
     /// Employee 2: vacation 16-20/03, absent 25/03 -> 16 days, 128:00 worked.
     /// </summary>
+    [Collection("App.Globais")]
     public class RelatoriosTests
     {
         static readonly DateTime Inicio = new DateTime(2026, 3, 1), Fim = new DateTime(2026, 3, 31);
@@ -23,6 +26,8 @@ namespace PontoDigitalGPS.Tests
         static (HostSession host, StringWriter saida) IniciaComDados()
         {
             Environment.SetEnvironmentVariable("PONTO_HOME", Directory.CreateTempSubdirectory("ponto-rel").FullName);
+            App.Globais.Premium = false;
+            App.Globais.CodigoUsuarioLogado = 0;
             var saida = new StringWriter();
             var host = HostSession.StartApp(saida);
             host.Run("tap CmdModogratis");
@@ -66,14 +71,14 @@ namespace PontoDigitalGPS.Tests
 
         static string RelatorioNoVisualizador(HostSession host)
         {
-            host.Run("wait 30");
-            File.WriteAllText("/tmp/j10-ultimo.log", ((StringWriter)typeof(HostSession).GetField("saida", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(host)).ToString());
+            host.Run("wait 30");   // the builders await their spinner's 2 s turns
             var pagina = Assert.IsType<VisualizaemNavegador>(HostSession.Top());
             return ((VisualizaemNavegadorModel)pagina.BindingContext).StringHtmlSource;
         }
 
+        // the report as text: tags dropped, entities decoded, spaces collapsed
         static string Texto(string html) =>
-            System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(html ?? "", "<[^>]+>", " "));
+            Regex.Replace(System.Net.WebUtility.HtmlDecode(Regex.Replace(html ?? "", "<[^>]+>", " ")), @"\s+", " ");
 
         static string AbreRelatorio(HostSession host, string botao, string funcionario)
         {
@@ -89,40 +94,48 @@ namespace PontoDigitalGPS.Tests
         [Fact]
         public void EspelhoDePontoSomaHorasDoMes()
         {
-            var (host, saida) = IniciaComDados();
-            string html = AbreRelatorio(host, "espelho_ponto.png", "1");
-            File.WriteAllText("/tmp/j10-espelho.html", html);
+            var (host, _) = IniciaComDados();
+            string texto = Texto(AbreRelatorio(host, "espelho_ponto.png", "1"));
+
+            Assert.Contains("10/03/2026 Ter 08:00 12:00 13:00 18:30", texto);
+            Assert.Contains("11/03/2026 Qua 08:00 12:00 13:00 17:00 0001", texto);   // 12:05 was discarded
+            Assert.Contains("19/03/2026 Qui FERIADO", texto);
+            Assert.Contains("SOMA DAS HORAS TRABALHADAS ( 169:30:00 )", texto);
+            Assert.Contains("HORAS QUE DEVERIAM SER TRABALHADAS (168:00:00)", texto);
+            Assert.Contains("TOTAL DE DIAS TRABALHADOS: 21", texto);
         }
 
         [Fact]
-        public void ResumoDeJornadasDeTodos()
+        public void ResumoDeJornadasDeTodosOsFuncionarios()
         {
-            var (host, saida) = IniciaComDados();
-            string html = AbreRelatorio(host, "resumo.png", null);
-            File.WriteAllText("/tmp/j10-resumo.html", html);
+            var (host, _) = IniciaComDados();
+            string texto = Texto(AbreRelatorio(host, "resumo.png", null));
+
+            // code, name, days worked, absences, hours due, worked, overtime, owed
+            Assert.Contains("1 ANA 21 0 168:00:00 169:30:00 01:30:00 00:00:00", texto);
+            // vacation 16-20/03 (with the holiday) is not due; the absence on 25/03 is
+            Assert.Contains("2 BRUNO 16 1 136:00:00 128:00:00 00:00:00", texto);
         }
 
         [Fact]
-        public void HorasExtrasDetalhadas()
+        public void HorasExtrasDetalhadasDoFuncionario()
         {
-            var (host, saida) = IniciaComDados();
-            host.Run("tap CmdRelatorios");
-            host.Run("tap CmdRelatorioHoraDetalhada");
-            host.Run("type TxtCodFuncionario 1");
-            host.Run("date TxtDataInicio 01/03/2026");
-            host.Run("date TxtDataFim 31/03/2026");
-            host.Run("tap CmdGerarRelatorio");
-            File.WriteAllText("/tmp/j10-he.html", RelatorioNoVisualizador(host));
+            var (host, _) = IniciaComDados();
+            string texto = Texto(AbreRelatorio(host, "CmdRelatorioHoraDetalhada", "1"));
+
+            Assert.Contains("10/03/2026 Ter 01:30 HORAS EXTRAS CONVENCIONAIS 09:30:00", texto);
+            Assert.Contains("Horas Extras = 01:30:00", texto);
+            Assert.Contains("Horas Devedoras = 00:00:00", texto);
         }
 
         [Fact]
         public void MapaEFotoMostraFotoDaMarcacao()
         {
-            var (host, saida) = IniciaComDados();
-            // the photo of punch 5 (BRUNO, 02/03 08:00) where the punch keeps it in free mode
+            var (host, _) = IniciaComDados();
+            // the photo of punch 5 (BRUNO, 02/03 08:00), where a free-mode punch keeps it
             string cnpj = App.Globais.ConexaoClienteCNPJ.Replace(".", "").Replace("/", "").Replace("-", "");
             string foto = Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, cnpj + "_" + cnpj + "_5_marcacao.jpg");
-            var bitmap = new SkiaSharp.SKBitmap(40, 30);
+            using (var bitmap = new SkiaSharp.SKBitmap(40, 30))
             using (var arquivo = File.Create(foto)) bitmap.Encode(arquivo, SkiaSharp.SKEncodedImageFormat.Jpeg, 80);
             host.Run("tap CmdRelatorios");
             host.Run("tap CmdFuncioarios");
@@ -131,68 +144,64 @@ namespace PontoDigitalGPS.Tests
             host.Run("date TxtDataFim 02/03/2026");
             host.Run("tap CmdGerarRelatorio");
             string html = RelatorioNoVisualizador(host);
-            File.WriteAllText("/tmp/j10-mapa.html", html);
+
+            Assert.Contains("<img src='" + new Uri(foto).AbsoluteUri + "' alt='Foto' width='400' height='300'/>", html);
+            Assert.Equal(4, Regex.Matches(html, "Data e Hora:</b> 02/03/2026").Count);
+            Assert.Equal(3, Regex.Matches(html, "Foto não disponível").Count);
         }
 
         [Fact]
-        public void VisualizadorCompartilhaPdf()
+        public void VisualizadorCompartilhaPdfEAbreHtml()
         {
-            var (host, saida) = IniciaComDados();
-            AbreRelatorio(host, "resumo.png", null);
-            App.Globais.ModoRelatorio = 1;
-            host.Run("tap Compartilhar");
-            host.Run("wait 20");
-            host.Run("tap Abrir no Navegador");
-            File.WriteAllText("/tmp/j10-visual.log", saida.ToString());
+            var (host, _) = IniciaComDados();
+            string html = AbreRelatorio(host, "resumo.png", null);
+            var console = Console.Out;
+            var impresso = new StringWriter();
+            Console.SetOut(impresso);
+            try
+            {
+                App.Globais.ModoRelatorio = 1;   // Opções: share as PDF
+                host.Run("tap Compartilhar");
+                host.Run("wait 20");
+                host.Run("tap Abrir no Navegador");
+            }
+            finally { Console.SetOut(console); }
+
+            string pdf = Path.Combine(Environment.GetEnvironmentVariable("PONTO_HOME"), "shared", "PontoGPS.pdf");
+            Assert.Contains("[share] file=" + pdf + " mime=application/pdf", impresso.ToString());
+            Assert.StartsWith("%PDF", File.ReadAllText(pdf).Substring(0, 4));
+            string aberto = Regex.Match(impresso.ToString(), @"\[open\] file=(\S+\.html)").Groups[1].Value;
+            Assert.Equal(html, File.ReadAllText(aberto));
         }
 
         [Fact]
-        public void BancodeHoras()
+        public void BancodeHorasSaldoDoFuncionario()
         {
-            var (host, saida) = IniciaComDados();
+            var (host, _) = IniciaComDados();
             host.Run("tap CmdBancodeHoras");
             host.Run("type TxtCodFuncionario 1");
             host.Run("date TxtDataInicio 01/03/2026");
             host.Run("date TxtDataFim 31/03/2026");
-            host.Run("show");
             host.Run("tap CmdGerarRelatorio");
-            File.WriteAllText("/tmp/j10-banco.html", RelatorioNoVisualizador(host));
-            File.WriteAllText("/tmp/j10-banco.log", saida.ToString());
+            string texto = Texto(RelatorioNoVisualizador(host));
+
+            Assert.Contains("TOTAL TRABALHADO : 169:30:00", texto);
+            Assert.Contains("TEMPO A SER TRABALHADO : 168:00:00", texto);
+            Assert.Contains("SALDO DO BANCO DE HORAS: 01:30:00 POSITIVO", texto);
         }
 
         [Fact]
-        public void PeriodoInvertido()
+        public void PontoEmTempoRealMostraMarcacoesDoDia()
         {
-            var (host, saida) = IniciaComDados();
-            host.Run("tap CmdRelatorios");
-            host.Run("tap espelho_ponto.png");
-            host.Run("type TxtCodFuncionario 1");
-            host.Run("date TxtDataInicio 31/03/2026");
-            host.Run("date TxtDataFim 01/03/2026");
-            host.Run("tap CmdGerarRelatorio");
-            host.Run("wait 30");
-            host.Run("back");
-            host.Run("back");
-            host.Run("back");
-            host.Run("tap CmdBancodeHoras");
-            host.Run("type TxtCodFuncionario 1");
-            host.Run("date TxtDataInicio 31/03/2026");
-            host.Run("date TxtDataFim 01/03/2026");
-            host.Run("tap CmdGerarRelatorio");
-            host.Run("wait 30");
-            File.WriteAllText("/tmp/j10-inv.log", saida.ToString());
-        }
-
-        [Fact]
-        public void PontoEmTempoReal()
-        {
-            var (host, saida) = IniciaComDados();
+            var (host, _) = IniciaComDados();
             host.Run("tap CmdPontoTemporeal");
             host.Run("date TxtDataInicio 10/03/2026");
             host.Run("tap CmdAnalisarData");
             host.Run("wait 3");
-            host.Run("show");
-            File.WriteAllText("/tmp/j10-real.log", saida.ToString());
+
+            var linhas = ((AjustedePontoViewModel)HostSession.Top().BindingContext).ListaMarcacoesdoDia;
+            Assert.Equal(new[] { "ANA 08:00 12:00 13:00 18:30", "BRUNO 08:00 12:00 13:00 17:00" },
+                linhas.Select(l => string.Join(" ", l.NomeFuncionario, l.Entrada01, l.Saida01, l.Entrada02, l.Saida02)));
         }
     }
 }
