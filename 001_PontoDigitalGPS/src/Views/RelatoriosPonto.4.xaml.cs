@@ -98,7 +98,7 @@ namespace Ponto_Digital_GPS.Views
             for (var i = 0; i <= registros.Count - 1; i++)
             {
                 datvalor = registros[i + 1];
-                if ((i + 1) % 2 != 0)
+                if ((mm + 1) % 2 != 0)
                 {
                     marcacaoimpar = true;
                 }
