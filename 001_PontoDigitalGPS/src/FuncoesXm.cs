@@ -1115,32 +1115,11 @@ namespace Ponto_Digital_GPS
         }
 
         /// <summary>
-        /// Same steps as Opcoes.SincronizarDados: in Premium the employees of the CNPJ are copied to
-        /// the device (unless resetar) and the device's punches are sent to the server.
+        /// The sync of the settings page (Opcoes.SincronizarDados), for the pages that have no Opcoes.
         /// </summary>
         public static void SincronizarDados(bool resetar)
         {
-            if (App.Globais.Premium == false)
-            {
-                if (resetar == false)
-                {
-                    DependencyService.Get<IMessage>().ShortAlert("SINCRONIA DE DADOS SOMENTE NO MODO PREMIUM!");
-                }
-                return;
-            }
-            if (resetar == false)
-            {
-                FuncoesDataBaseOffline.Sincronizar_Funcionarios_OFFLINE(App.Globais.ConexaoClienteCNPJ);
-            }
-            int registrossincronizados = Sincronizar_Marcacoes(resetar);
-            if (registrossincronizados > 0)
-            {
-                DependencyService.Get<IMessage>().ShortAlert("SINCRONIA REALIZADA COM SUCESSO! FORAM INCLUÍDAS " + registrossincronizados.ToString("0#") + " MARCAÇÕES");
-            }
-            else
-            {
-                DependencyService.Get<IMessage>().ShortAlert("SINCRONIA REALIZADA!");
-            }
+            Views.Opcoes.SincronizarDados(resetar);
         }
 
         /// <summary>

@@ -376,7 +376,7 @@ namespace Ponto_Digital_GPS.Views
         /// The resetar false path comes from the sync button: non-premium users see a warning, and
         /// premium users also refresh all employees of the CNPJ first.
         /// </summary>
-        private void SincronizarDados(bool resetar)
+        internal static void SincronizarDados(bool resetar)
         {
             if (App.Globais.Premium == false)
             {
