@@ -112,12 +112,26 @@ namespace Ponto_Digital_GPS.Host
         {
             using (var http = new HttpClient()) return new MemoryStream(await http.GetByteArrayAsync(uri, cancellationToken));
         }
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("isolated storage");
+        public IIsolatedStorageFile GetUserStoreForApplication() => new IsolatedStore();
         public void OpenUriAction(Uri uri) => print("[abrir] " + uri);
         public void QuitApplication() => quit();
         // No native views: every view asks for a line of text's size.
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>
             new SizeRequest(new Size(Math.Min(widthConstraint, 200), 20));
+    }
+
+    /// <summary>The app's isolated storage (UriImageSource's cache of web pictures): a folder under PONTO_HOME,
+    /// looked up at each call, since the host may be restarted with another PONTO_HOME in one process.</summary>
+    class IsolatedStore : IIsolatedStorageFile
+    {
+        static string Full(string path) => Path.Combine(HostSession.Home, "isolated", path);
+        public Task CreateDirectoryAsync(string path) { Directory.CreateDirectory(Full(path)); return Task.CompletedTask; }
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
+            Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
     }
 
     /// <summary>Animation ticks (Choreographer) on the main loop, every 16 ms while enabled.</summary>

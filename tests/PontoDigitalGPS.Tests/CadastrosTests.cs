@@ -127,6 +127,32 @@ namespace PontoDigitalGPS.Tests
         }
 
         [Fact]
+        public void Funcionarios_premium_cartao_com_foto_da_web_abre_carga_horaria_e_cep()
+        {
+            using var baseteste = new BaseMariaDb();
+            Inicia();
+            App.Globais.Premium = true; // the test begins behind the licence check
+            App.Globais.tipobase = 2;
+            App.Globais.ConexaoClienteCrypt = baseteste.Conexao;
+            App.Globais.CodigoUsuarioLogado = 1;
+            try
+            {
+                Assert.True(Utilitarios.CriarUsuariosIniciaisMySql(baseteste.Conexao, "ADMIN", "EMPRESA INICIAL", "11.222.333/0001-81"));
+                var cartao = Executa("tap CmdAjuda", "back", "tap CmdFuncioarios", "tap Novo", "type TxtNome Maria Souza", "tap CMDSalvarFuncionario", "wait 1", "show");
+                Assert.Contains("_1_funcionarios.jpg", cartao);   // the photo from the web folder
+                Assert.Contains("#Txtnome[0] Entry \"Maria Souza\"", cartao);
+                Assert.Contains("#Lblinformacaoselecionadata", Executa("tap Carga Horária", "wait 1", "show"));
+                Assert.Contains("#LblNomeFuncionario Label \"Maria Souza\"", Executa("back", "tap Consultar CEP", "wait 1", "show"));
+            }
+            finally
+            {
+                App.Globais.Premium = false;
+                App.Globais.ConexaoClienteCrypt = "";
+                App.Globais.CodigoUsuarioLogado = 0;
+            }
+        }
+
+        [Fact]
         public void Setores_cadastra_e_lista_na_base_local()
         {
             Inicia();
