@@ -1264,6 +1264,23 @@ namespace Ponto_Digital_GPS
                 return -1;
             }
         }
+        internal static bool ExcluirPontoInserido_OFFLINE(int codigo, string CNPJ)
+        {
+            var BasePath = FileSystem.AppDataDirectory;
+            var CNPJ2 = CNPJ.Replace(".", "").Replace("/", "").Replace("-", "").Trim();
+            try
+            {
+                var dbPath = Path.Combine(BasePath, "cadastros" + CNPJ2 + ".db");
+                using (SQLite.SQLiteConnection conexao = new SQLite.SQLiteConnection(dbPath, storeDateTimeAsTicks: true))
+                {
+                    return conexao.Execute("DELETE FROM ItemInserido WHERE codigo=?", codigo) > 0;
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
         internal static bool VerificaSeExisteEscalaGerada_OFFLINE(int codigocargahoraria, string mes, string ano, string CNPJ)
         {
             var basePath = FileSystem.AppDataDirectory;
@@ -2152,6 +2169,16 @@ namespace Ponto_Digital_GPS
                 return null;
             }
         }
+        internal static List<ItemInserido> RetornaDadosInseridos_por_periodo_OFFLINE(DateTime datainicio, DateTime datafim, string CNPJ)
+        {
+            List<ItemInserido> dados = RetornadadosInseridos_OFFLINE(0, CNPJ);
+            if (dados == null)
+            {
+                return null;
+            }
+            return dados.FindAll(item => DateTime.ParseExact(item.data, "dd/MM/yyyy", CultureInfo.InvariantCulture) >= datainicio.Date
+                && DateTime.ParseExact(item.data, "dd/MM/yyyy", CultureInfo.InvariantCulture) <= datafim.Date);
+        }
         internal static bool ResetarMarcacoes_OFFLINE(string CNPJ)
         {
             string StrSQL = "DELETE FROM ItemInserido";
@@ -2508,6 +2535,23 @@ namespace Ponto_Digital_GPS
             catch (Exception ex)
             {
                 return ex.Message;
+            }
+        }
+        internal static bool ExcluirPontoDesconsiderado_OFFLINE(int codigo, string CNPJ)
+        {
+            var BasePath = FileSystem.AppDataDirectory;
+            var CNPJ2 = CNPJ.Replace(".", "").Replace("/", "").Replace("-", "").Trim();
+            try
+            {
+                var dbPath = Path.Combine(BasePath, "cadastros" + CNPJ2 + ".db");
+                using (SQLite.SQLiteConnection conexao = new SQLite.SQLiteConnection(dbPath, storeDateTimeAsTicks: true))
+                {
+                    return conexao.Execute("DELETE FROM ItemDesconsiderado WHERE codigo=?", codigo) > 0;
+                }
+            }
+            catch (Exception)
+            {
+                return false;
             }
         }
         internal static List<ItemAssinaturas> RetornaDadosAssinaturas_OFFLINE(int codigo, string CNPJ)

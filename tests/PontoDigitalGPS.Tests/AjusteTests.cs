@@ -10,7 +10,7 @@ namespace PontoDigitalGPS.Tests
 {
     /// <summary>
     /// Issue 9, punch adjustment (Premium, begun behind the check on a MariaDB customer base): LoginPage ▸ Ajuste ▸
-    /// Incluir / Desconsiderar / Ajuste completo. Users and permissions come from Utilitarios' seed, employees from
+    /// Incluir / Desconsiderar / Ajuste completo; issue 16, the same in free mode on the local base. Users and permissions come from Utilitarios' seed, employees from
     /// DadosFuncionarios, punches from DadosInseridos as ColetaX writes them (origem 79, "lat:lon").
     /// </summary>
     [Collection("App.Globais")]
@@ -124,6 +124,32 @@ namespace PontoDigitalGPS.Tests
                 Assert.Equal("15/12/2026|12:00|2", Consulta(b, "SELECT data,hora,codigofuncionario FROM desconsiderados"));
             }
             finally { Encerra(); }
+        }
+
+        [Fact]
+        public void Modo_gratuito_inclui_na_base_local_exclui_e_o_ajuste_completo_mostra_o_dia()
+        {
+            System.Environment.SetEnvironmentVariable("PONTO_HOME", Directory.CreateTempSubdirectory("ponto-ajuste").FullName);
+            App.Globais.Premium = false;
+            host = HostSession.StartApp(saida);
+            Executa("tap CmdModogratis", "type Txtnomeusuario Ana", "tap CmdIniciarUsoGratis");
+            new DadosFuncionarios().Gravarfuncionarios(new ItemFuncionarios { nome = "JOAO SILVA", ativo = true, barras = "", cpf = "", datacadastro = "01/12/2026" }, App.Globais.tipobase, "");
+            var tela = Executa("tap CmdAjustedePonto", "tap CmdIncluirMarcacao", "type TxtCodFuncionario 1", "date TxtData 14/12/2026", "time TxtHora 08:00",
+                "type TxtMotivoInclluir esqueceu", "tap CmdConfirmaInserir", "time TxtHora 17:10", "tap CmdConfirmaInserir", "tap CmdConfirmaInserir");
+            Assert.Equal(2, tela.Split("[toast] Inserida com sucesso").Length - 1);
+            Assert.Contains("[toast] Já existe marcação na data", tela);
+
+            var excluida = Executa("tap icon_close.png[0]", "show");
+            Assert.Contains("[toast] Registro Manual Excluído com Sucesso!", excluida);
+            Assert.DoesNotContain("Label \"08:00\"", excluida);
+            Assert.Equal("14/12/2026 17:10 1 0:esqueceu 22", string.Join("|", FuncoesDataBaseOffline.RetornadadosInseridos_OFFLINE(0, App.Globais.ConexaoClienteCNPJ)
+                .Select(i => $"{i.data} {i.hora} {i.codigofuncionario} {i.motivo} {i.origem}")));
+
+            var ajuste = Executa("back", "tap CmdAjustedePonto", "type TxtCodFuncionario 1", "date TxtData 14/12/2026", "tap CmdVerificarData", "show");
+            Assert.Contains("Label \"17:10\"", ajuste);   // the day's punches through their item template
+            Assert.Contains("ImageButton [icon_close.png]", ajuste);
+            Assert.Contains("[toast] Registro DESCONSIDERADO Manualmente Excluído com Sucesso!", Executa("tap CmdDesconsiderar", "pick ListaMarcacoesDesconsiderar 17:10",
+                "type TxtMotivoDesconsiderar errada", "tap CmdConfirmaDesconsiderar", "tap icon_close.png[1]"));
         }
 
         [Fact]

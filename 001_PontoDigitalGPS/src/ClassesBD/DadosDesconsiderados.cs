@@ -475,6 +475,11 @@ namespace Ponto_Digital_GPS.ClassesBD
         #region *** EXCLUINDO DESCONSIDERADO ***
         public Boolean Excluirdesconsiderado(int codigo, int tipobase, string strConexao)
         {
+            if (!App.Globais.Premium)
+            {
+                return FuncoesDataBaseOffline.ExcluirPontoDesconsiderado_OFFLINE(codigo, App.Globais.ConexaoClienteCNPJ);
+            }
+
             SqlConnection Conn_SqlServer = new SqlConnection(strConexao);
             SqlCommand cmd_SqlServer = new SqlCommand(strInstrucao, Conn_SqlServer);
             MySqlConnection Conn_MySQL = new MySqlConnection(strConexao);

@@ -82,6 +82,10 @@ namespace Ponto_Digital_GPS.ClassesBD
             
             try
             {
+                if (App.Globais.Premium == false)
+                {
+                    return FuncoesDataBaseOffline.RetornaDadosInseridos_por_periodo_OFFLINE(datainicio, datafim, App.Globais.ConexaoClienteCNPJ);
+                }
                 string strInstructionMySQL = "";
 
                 MySqlConnection conexao2 = new MySqlConnection(strConexao);
@@ -596,6 +600,10 @@ namespace Ponto_Digital_GPS.ClassesBD
             try
             {
                 
+                if (App.Globais.Premium == false)
+                {
+                    return FuncoesDataBaseOffline.GravarPontoInserido_OFFLINE(DateTime.ParseExact(inseridos.data + " " + inseridos.hora, "dd/MM/yyyy HH:mm", null), inseridos.codigofuncionario, inseridos.motivo, inseridos.origem, App.Globais.ConexaoClienteCNPJ).ToString();
+                }
 
                 strInstrucao = "INSERT INTO inseridos VALUES(codigo, @data,  @hora, @codigofuncionario,  @motivo,   @origem)";
                 if (tipobase == 2)
@@ -684,6 +692,10 @@ namespace Ponto_Digital_GPS.ClassesBD
 
         public int RetornaMaiorcodigoCadastradoinseridos(int tipobase, string strConexao)
         {
+            if (App.Globais.Premium == false)
+            {
+                return FuncoesDataBaseOffline.RetornaMaiorCodigo_PontoInserido_Local(App.Globais.ConexaoClienteCNPJ);
+            }
             DataTable dataTablesql;
             DataSet dt = new DataSet();
 
@@ -937,6 +949,10 @@ namespace Ponto_Digital_GPS.ClassesBD
 
         public bool Excluirinserido(int codigo, int tipobase, string strConexao)
         {
+            if (App.Globais.Premium == false)
+            {
+                return FuncoesDataBaseOffline.ExcluirPontoInserido_OFFLINE(codigo, App.Globais.ConexaoClienteCNPJ);
+            }
             SqlConnection conexao = new SqlConnection(strConexao);
             SqlCommand cmd = new SqlCommand(strInstrucao, conexao);
             MySqlConnection conexao2 = new MySqlConnection(strConexao);

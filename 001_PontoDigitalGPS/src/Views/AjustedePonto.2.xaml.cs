@@ -264,7 +264,8 @@ namespace Ponto_Digital_GPS.Views
             MarcacoesListView = new CollectionView
             {
                 ItemsLayout = new GridItemsLayout(ItemsLayoutOrientation.Horizontal),
-                SelectionMode = SelectionMode.Single
+                SelectionMode = SelectionMode.Single,
+                ItemTemplate = CriaTemplateMarcacao()
             };
             MarcacoesListView.SetBinding(ItemsView.ItemsSourceProperty, "Items");
 
@@ -474,6 +475,38 @@ namespace Ponto_Digital_GPS.Views
             };
 
             Content = new ScrollView { Content = frameExterno };
+        }
+
+        // the punch item of IncluirMarcacao and DesconsiderarMarcacao: hour, map and (manual rows) delete
+        private static DataTemplate CriaTemplateMarcacao()
+        {
+            return new DataTemplate(() =>
+            {
+                var viewmodel = new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(FuncionariosViewModel));
+                var flex = new FlexLayout { Padding = new Thickness(0), HorizontalOptions = LayoutOptions.Center, AlignItems = FlexAlignItems.Center };
+
+                var tap = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
+                tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("ItemCompartilhaTapped", source: viewmodel));
+                tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
+                flex.GestureRecognizers.Add(tap);
+
+                var labelHora = new Label { Margin = new Thickness(10), FontSize = 20 };
+                labelHora.SetBinding(Label.TextProperty, new Binding("hora"));
+                flex.Children.Add(labelHora);
+
+                var botaoCompartilha = new ImageButton { Source = "icon_web.png", Margin = new Thickness(10), WidthRequest = 30 };
+                botaoCompartilha.SetBinding(ImageButton.CommandProperty, new Binding("ItemCompartilhaTapped", source: viewmodel));
+                botaoCompartilha.SetBinding(ImageButton.CommandParameterProperty, new Binding("."));
+                flex.Children.Add(botaoCompartilha);
+
+                var botaoExclui = new ImageButton { Source = "icon_close.png", WidthRequest = 15 };
+                botaoExclui.SetBinding(VisualElement.IsVisibleProperty, new Binding("inserido"));
+                botaoExclui.SetBinding(ImageButton.CommandProperty, new Binding("ItemExcluiInseridoTapped", source: viewmodel));
+                botaoExclui.SetBinding(ImageButton.CommandParameterProperty, new Binding("."));
+                flex.Children.Add(botaoExclui);
+
+                return new Frame { CornerRadius = 20, Padding = new Thickness(0), Content = flex };
+            });
         }
 
 #if OUTRA_VERSAO
