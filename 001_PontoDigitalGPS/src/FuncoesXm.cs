@@ -528,6 +528,7 @@ namespace Ponto_Digital_GPS
             App.Globais.ConexaoClienteCNPJ = CNPJModoGratuito;
             App.Globais.ConexaoClienteCrypt = "";
             App.Globais.EmailUsuarioLogado = email ?? "";
+            App.Globais.CodigoUsuarioLogado = 1;   // the base's owner, code 1 as the first user of a new base
             Preferences.Set("CNPJTexto01", CNPJModoGratuito);
             Preferences.Set("CNPJTexto02", "");
             Preferences.Set("OPCOESTexto02", "1");

@@ -70,6 +70,7 @@ namespace PontoDigitalGPS.Tests
             Assert.StartsWith("> show" + System.Environment.NewLine + "== LoginPage", tela);
             Assert.Contains("#CmdIrSejaPremium Button [Seja Premium]", tela);
             Assert.Contains("- COLETA DE PONTO", tela);
+            Assert.Contains("[tela] LoginPage", Depois(() => Executa("back", "tap CmdModogratis")));   // the signed-up user goes on to the menu
         }
 
         [Fact]
@@ -80,6 +81,7 @@ namespace PontoDigitalGPS.Tests
             var dados = new DadosFuncionarios();
             foreach (var nome in new[] { "Ana Souza", "Bruno Lima" })
                 dados.Gravarfuncionarios(new ItemFuncionarios { nome = nome, ativo = true, barras = "", cpf = "", datacadastro = "18/12/2026" }, App.Globais.tipobase, "");
+            Assert.Contains("[tela] LoginPage", Depois(() => Executa("back", "tap CmdModogratis")));   // back at the start: the menu, no new sign-up
 
             var saidaPadrao = Depois(() => Executa("tap CmdSelecionaFuncionarioPadrao", "tap CmdDesabilitafuncionariopadrao", "tap CmdAlternarModoFuncionario"));
             Assert.Contains("VOCÊ DEVE PRIMEIRO SELECIONAR O FUNCIONÁRIO PADRÃO", saidaPadrao);
@@ -117,6 +119,7 @@ namespace PontoDigitalGPS.Tests
             Assert.Contains("[toast] COMPROVANTE ENVIADO!", envio);
             var recebido = Directory.GetFiles(Path.Combine(maildir, "new")).Select(File.ReadAllText).Single(m => m.Contains("To: " + destino));
             Assert.Contains("From: ponto@empresa.example", recebido);
+            Assert.Contains("Subject: " + App.Globais.NomeAplicativo + " - www.nuvemsoftworks.example", recebido);
         }
 
         [Fact]

@@ -190,6 +190,7 @@ namespace Ponto_Digital_GPS.Views
                         break;
                     case 1:
                         App.Globais.EmailUsuarioLogado = Preferences.Get("EmailUsuarioLogado", "");
+                        App.Globais.CodigoUsuarioLogado = 1;
                         MessagingCenter.Send((Xamarin.Forms.Application.Current as App), "MENUUSUARIOGRATIS", "");
 
                         LoginViewModel login = new LoginViewModel();
@@ -234,7 +235,7 @@ namespace Ponto_Digital_GPS.Views
                 }
 
             }
-            else if (App.Globais.CodigoUsuarioLogado == 0)
+            else if (App.Globais.CodigoUsuarioLogado == 0 || App.Globais.ConexaoClienteCNPJ == "00.000.000/0000-00")
             {
                 FrameEscolheModoAppVisible.IsVisible = true;
             }

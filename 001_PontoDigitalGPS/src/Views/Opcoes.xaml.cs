@@ -459,7 +459,7 @@ namespace Ponto_Digital_GPS.Views
 
             // Success is judged by whether EnviarEmailSMTPNAORESPONDA returns numeric text. Any
             // other return shows no message.
-            if (FuncoesXm.IsNumeric(Utilitarios.EnviarEmailSMTPNAORESPONDA(_Body, _Subject, _emaildestino, false, null)) == true)
+            if (FuncoesXm.IsNumeric(Utilitarios.EnviarEmailSMTPNAORESPONDA(_Subject, _Body, _emaildestino, false, null)) == true)
             {
                 DependencyService.Get<IMessage>().ShortAlert("COMPROVANTE ENVIADO!");
             }
