@@ -971,7 +971,7 @@ namespace Ponto_Digital_GPS
         }
 
         /// <summary>
-        /// Fills the picker with the active employees as "NAME - code".
+        /// Fills the picker with an "all" entry, then the active employees as "NAME - code".
         /// </summary>
         public static void CarregaComboFuncionarios(Picker combo, bool baselocal)
         {
@@ -986,6 +986,7 @@ namespace Ponto_Digital_GPS
                 funcionarios = dadosfuncionarios.RetornaDadosFuncionarios(0, "", "", "", true, 0, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
             }
             combo.Items.Clear();
+            combo.Items.Add("TODOS OS FUNCIONÁRIOS - EMPRESA");   // no employee code: CarbonFace makes the company's QR code
             if (funcionarios == null)
             {
                 return;

@@ -107,16 +107,22 @@ namespace PontoDigitalGPS.Tests
                 Executa("tap CmdAjuda", "back", "tap CmdEmpresas", "tap Novo");
                 Assert.Contains("[toast] Identifique a empresa!", Executa("tap CMDSalvarEmpresa"));
                 Assert.Contains("[toast] Dados não disponíveis!", Executa("type TxtCNPJ 99888777000166"));
-                Assert.Contains("#TxtRazaoSocial Entry \"INDUSTRIA MODELO S.A.\"", Executa("type TxtCNPJ 44555666000181", "show"));
-                Executa("tap CMDSalvarEmpresa", "tap Novo", "type TxtCNPJ 77888999000181", "tap CMDSalvarEmpresa");
-
-                Executa("tap Buscar", "type TxtBuscaEmpresas MODELO", "tap Selecionar", "type Txtbairro[0] CENTRO", "tap Salvar Alterações");
-                Assert.Contains("SERVICOS DEMONSTRACAO EIRELI", Executa("tap Avançar", "tap Avançar", "show"));
+                var consulta = Executa("type TxtCNPJ 44555666000181", "show");
+                Assert.Contains("#TxtRazaoSocial Entry \"INDUSTRIA MODELO S.A.\"", consulta);
+                Assert.Contains("#ComboEstado Picker \"Estado (UF)\" = \"MG - Minas Gerais\"", consulta);   // the look-up's UF, chosen in the list
+                var salva = Executa("type TxtResponsavel CARLOS", "tap CMDSalvarEmpresa", "tap Novo", "type TxtCNPJ 77888999000181", "tap CMDSalvarEmpresa", "show");
+                foreach (var texto in new[] { "Label \"Código: 3\"", "Label \"Pessoa Jurídica\"", "SERVICOS DEMONSTRACAO EIRELI" })
+                    Assert.Contains(texto, salva);   // the card shows the company just saved
                 Assert.Contains("[toast] Empresa Excluído com Sucesso!", Executa("tap Excluir"));
 
-                var empresas = new DadosEmpresas().RetornaDadosEmpresas(0, false, 2, baseteste.Conexao);
-                Assert.Equal(new[] { 1, 2 }, empresas.Select(e => e.codigo));
-                Assert.Equal(("44.555.666/0001-81", "MODELO", "30.130-010", "CENTRO"), (empresas[1].cnpj, empresas[1].fantasia, empresas[1].cep, empresas[1].bairro));
+                // company 1 deleted too: Empresas opens on the new-company frame
+                Executa("tap Buscar", "type TxtBuscaEmpresas MODELO", "tap Selecionar", "type Txtbairro[0] FUNCIONARIOS", "tap Salvar Alterações",
+                    "tap Buscar", "type TxtBuscaEmpresas INICIAL", "tap Selecionar", "tap Excluir", "back");
+                Assert.Contains("#CMDSalvarEmpresa Button [Salvar Empresa]", Executa("tap CmdEmpresas", "show"));
+
+                var e = new DadosEmpresas().RetornaDadosEmpresas(0, false, 2, baseteste.Conexao).Single();
+                Assert.Equal((2, "44.555.666/0001-81", "MODELO", "30.130-010", "FUNCIONARIOS"), (e.codigo, e.cnpj, e.fantasia, e.cep, e.bairro));
+                Assert.Equal(("PRACA SETE DE SETEMBRO", "BELO HORIZONTE", "MG - Minas Gerais", "(31) 2222-5555", "CARLOS", 1), (e.logradouro, e.municipio, e.estado, e.tel, e.responsavel, e.tipopessoa));
             }
             finally
             {

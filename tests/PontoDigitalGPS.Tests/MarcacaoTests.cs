@@ -198,6 +198,25 @@ namespace PontoDigitalGPS.Tests
         }
 
         [Fact]
+        public void Quadrante_premium_excluido_logo_apos_gravar_sai_da_base_do_cliente()
+        {
+            using var b = new BaseMariaDb();
+            try
+            {
+                Inicia();
+                App.Globais.Premium = true; // the test begins behind the licence check
+                App.Globais.tipobase = 2;
+                App.Globais.ConexaoClienteCrypt = b.Conexao;
+                Assert.Contains("Quadrante Excluído com Sucesso!", Executa("tap CmdQuadrantes", "tap Preencher Localização GPS", "type IdentificacaoEntry Sede",
+                    "tap Salvar Quadrante", "answer OK", "tap Excluir[0]", "answer Sim", "answer OK"));
+                using var con = new MySqlConnection(b.Conexao);
+                con.Open();
+                Assert.Equal(0L, new MySqlCommand("SELECT COUNT(*) FROM quadrantes", con).ExecuteScalar());
+            }
+            finally { Encerra(); }
+        }
+
+        [Fact]
         public void QRCode_gerado_para_o_funcionario_e_lido_em_outro_aparelho_pede_a_licenca_e_e_recusado()
         {
             Assert.False(string.IsNullOrEmpty(FuncoesXm.RetornaConexaoClienteUso()), "PONTO_CENTRAL_DB is not set (the tests run through .ci/run)");
@@ -211,13 +230,18 @@ namespace PontoDigitalGPS.Tests
                 App.Globais.ConexaoClienteCrypt = b.Conexao;
                 App.Globais.ConexaoClienteCNPJ = "11.222.333/0001-81";
                 Funcionario("RITA ALVES", "2001", conexao: b.Conexao);
-                Executa("tap CmdCarbonface", "pick PickerFuncionarios RITA ALVES - 1", "tap CmdCompartilharQRCODE");
-
-                using var png = SKBitmap.Decode(Path.Combine(FileSystem.CacheDirectory, "qrcode.png"));   // the shared picture, read back
-                using var imagem = png.Copy(SKColorType.Rgba8888);
-                var fonte = new ZXing.RGBLuminanceSource(imagem.Bytes, imagem.Width, imagem.Height, ZXing.RGBLuminanceSource.BitmapFormat.RGBA32);
-                texto = new ZXing.QrCode.QRCodeReader().decode(new ZXing.BinaryBitmap(new ZXing.Common.HybridBinarizer(fonte))).Text;
+                string Compartilhado(string escolha)
+                {
+                    Executa("pick PickerFuncionarios " + escolha, "tap CmdCompartilharQRCODE");
+                    using var png = SKBitmap.Decode(Path.Combine(FileSystem.CacheDirectory, "qrcode.png"));   // the shared picture, read back
+                    using var imagem = png.Copy(SKColorType.Rgba8888);
+                    var fonte = new ZXing.RGBLuminanceSource(imagem.Bytes, imagem.Width, imagem.Height, ZXing.RGBLuminanceSource.BitmapFormat.RGBA32);
+                    return new ZXing.QrCode.QRCodeReader().decode(new ZXing.BinaryBitmap(new ZXing.Common.HybridBinarizer(fonte))).Text;
+                }
+                Executa("tap CmdCarbonface");
+                texto = Compartilhado("RITA ALVES - 1");
                 Assert.Equal("11.222.333/0001-81[" + System.DateTime.Now.ToString("dd/MM/yyyy") + "|21", ClsTripleDES.Decrypt(texto));
+                Assert.Equal("11.222.333/0001-81[" + System.DateTime.Now.ToString("dd/MM/yyyy") + "|10", ClsTripleDES.Decrypt(Compartilhado("TODOS OS FUNCIONÁRIOS - EMPRESA")));   // the company's code
             }
             finally { Encerra(); }
 

@@ -123,23 +123,29 @@ namespace PontoDigitalGPS.Tests
             {
                 Inicia();
                 Premium(b);
+                Assert.True(Utilitarios.CriarUsuariosIniciaisMySql(b.Conexao, "ADMIN", "EMPRESA INICIAL", CNPJ));   // the first start's users 1 and 2, every permission
+                App.Globais.CodigoUsuarioLogado = 1;
                 Xamarin.Forms.Application.Current.MainPage = new Xamarin.Forms.NavigationPage(new LoginPage());
-                var cadastro = Executa("wait 1", "tap CmdUsuarios", "type TxtNome ANA GERENTE", "type TxtSenha 4321", "tap CMDSalvarUsuario",
+                var cadastro = Executa("wait 1", "tap CmdUsuarios", "tap Cadastrar", "type TxtNome ANA GERENTE", "type TxtSenha 4321", "tap CMDSalvarUsuario",
                     "tap Cadastrar", "type TxtNome JOAO OPERADOR", "tap CMDSalvarUsuario", "type TxtSenha abc", "tap CMDSalvarUsuario", "show");
                 Assert.Contains("[toast] Obrigatório definir senha de acesso!", cadastro);
-                Assert.Contains("Label \"2\"", cadastro.Substring(cadastro.LastIndexOf("== Usuarios")));   // the new user's record
-                Executa("tap CmdPermissoes[0]", "toggle OptFUNCIONARIOS", "tap CmdConfirmaPermissoes",
+                Assert.Contains("Label \"4\"", cadastro.Substring(cadastro.LastIndexOf("== Usuarios")));   // the new user's record
+                Executa("tap CmdPermissoes[0]", "toggle OptFUNCIONARIOS", "toggle OptDadosUsuarios", "tap CmdConfirmaPermissoes",
                     "tap CmdAlterarSenha[0]", "type TxtAlteraSenha joao2026", "tap CmdConfirmaSenha");
 
                 AbreLogin();
-                Assert.Contains("[tela] LoginPage", Executa("pick Combousuarios 1", "type Txtsenha joao2026"));
+                Assert.Contains("[tela] LoginPage", Executa("pick Combousuarios JOAO OPERADOR - 4", "type Txtsenha joao2026"));
                 Assert.Contains("[tela] Funcionarios", Executa("tap CmdFuncioarios", "wait 1", "back"));
                 Assert.Contains("[toast] Usuário não possui permissão", Executa("tap CmdConfiguracoes"));
 
+                // JOAO has permission 139 (permissions), not 138 (password): the buttons follow them
+                var usuarios = Executa("tap CmdUsuarios", "show");
+                Assert.Contains("#CmdPermissoes[0] Button [Permissões de Acesso]" + System.Environment.NewLine, usuarios);
+                Assert.Contains("#CmdAlterarSenha[0] Button [Alterar Senha] (desabilitado)", usuarios);
                 // revoked: the same user is shown (codigobusca), Funcionários is stopped
-                Executa("tap CmdUsuarios", "tap CmdPermissoes[0]", "toggle OptFUNCIONARIOS", "tap CmdConfirmaPermissoes", "back");
+                Executa("tap CmdPermissoes[0]", "toggle OptFUNCIONARIOS", "tap CmdConfirmaPermissoes", "back");
                 Assert.Contains("[toast] Usuário não possui permissão", Executa("tap CmdFuncioarios"));
-                Assert.False(FuncoesXm.Verificaseusuariotempermissao(2, 1, 2, b.Conexao));   // ANA got no rows
+                Assert.False(FuncoesXm.Verificaseusuariotempermissao(2, 3, 2, b.Conexao));   // ANA got no rows
             }
             finally { Encerra(); }
         }

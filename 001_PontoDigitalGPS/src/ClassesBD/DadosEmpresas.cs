@@ -412,7 +412,9 @@ namespace Ponto_Digital_GPS.ClassesBD
                     cmd.ExecuteNonQuery();
                     cn.Close();
                 }
-                return "1";
+                //RETORNA O CODIGO CADASTRADO (o maior da lista de códigos)
+                List<string> codigos = RetornalistadecodigoscadastradosEmpresas(tipobase, strConexao);
+                return Convert.ToInt32(codigos[codigos.Count - 1]).ToString();
             }
             catch (Exception er)
             {

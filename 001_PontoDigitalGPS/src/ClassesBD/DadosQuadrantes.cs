@@ -43,6 +43,7 @@ namespace Ponto_Digital_GPS.ClassesBD
 
                     conMySQL.Open();
                     comandoMySQL.ExecuteNonQuery();
+                    item.codigo = (int)comandoMySQL.LastInsertedId; // o código gerado, para excluir em seguida
                     conMySQL.Close();
                 }
                 else // SQL SERVER
@@ -57,6 +58,7 @@ namespace Ponto_Digital_GPS.ClassesBD
 
                     conBD.Open();
                     comandoBD.ExecuteNonQuery();
+                    item.codigo = Convert.ToInt32(new SqlCommand("SELECT @@IDENTITY", conBD).ExecuteScalar());
                     conBD.Close();
                 }
 

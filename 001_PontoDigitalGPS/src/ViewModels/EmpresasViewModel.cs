@@ -179,6 +179,12 @@ namespace Ponto_Digital_GPS.ViewModels
                 DadosEmpresas dados = new DadosEmpresas();
 
                 table = dados.RetornaDadosEmpresas(codigoemtela, somenteativos, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+                if (table == null)
+                {
+                    // No company with this code (or none at all): the new-company frame, as CarregaDadosEmpresa(0)
+                    CarregaDadosEmpresa(0);
+                    return null;
+                }
 
                 List<ItemEmpresas> temp = new List<ItemEmpresas>();
 

@@ -54,8 +54,9 @@ namespace Ponto_Digital_GPS.ViewModels
             DadosUsuarioItemTapped = new Command<ItemUsuarios>(OnDadosUsuarioItemSelected);
             SalvarUsuarioTapped = new Command<ItemUsuarios>(SalvarUsuarioItemSelected);
             ExcluirUsuarioTapped = new Command<ItemUsuarios>(ExcluirUsuario);
-            AlterarSenhaUsuarioTapped = new Command<ItemUsuarios>(AlterarSenhaItemSelected);
-            PermissoesUsuarioTapped = new Command<ItemUsuarios>(PermissoesItemSelected);
+            // CanExecute sets the buttons' IsEnabled, so it follows the logged user's permissions 138 and 139
+            AlterarSenhaUsuarioTapped = new Command<ItemUsuarios>(AlterarSenhaItemSelected, obj => obj != null && obj.SenhaEnable);
+            PermissoesUsuarioTapped = new Command<ItemUsuarios>(PermissoesItemSelected, obj => obj != null && obj.PermissoesEnable);
         }
 
         void OnDadosUsuarioItemSelected(ItemUsuarios obj)

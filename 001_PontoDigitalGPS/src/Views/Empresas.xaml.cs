@@ -91,10 +91,10 @@ namespace Ponto_Digital_GPS.Views
             {
                 if (App.Globais.codigobusca > 0)
                 {
-                    _viewModel.CarregaDadosEmpresa(App.Globais.codigobusca);
                     _viewModel.FrameDadosEmpresaVisible = true;
                     _viewModel.FrameBuscaEmpresasVisible = false;
                     _viewModel.FrameCadastroNovoEmpresaVisible = false;
+                    _viewModel.CarregaDadosEmpresa(App.Globais.codigobusca);   // last: with no such company it shows the new-company frame
                 }
                 else
                 {
@@ -220,6 +220,13 @@ namespace Ponto_Digital_GPS.Views
 
             _itemdados.fantasia = TxtFantasia.Text;
             _itemdados.cnpj = TxtCNPJ.Text;
+            _itemdados.tipopessoa = OptTipoPessoa.IsToggled ? 1 : 0;
+            _itemdados.responsavel = TxtResponsavel.Text;
+            _itemdados.tel = TxtTelefone.Text;
+            _itemdados.logradouro = TxtLogradouro.Text;
+            _itemdados.bairro = TxtBairro.Text;
+            _itemdados.municipio = TxtMunicipio.Text;
+            _itemdados.estado = Convert.ToString(ComboEstado.SelectedItem);
 
 
             //Grava e atualiza lista de empresas - Retorn o código gerado

@@ -236,7 +236,8 @@ namespace Ponto_Digital_GPS.Views {
             TxtMunicipio = new Entry { Text = "" };
             stackCamposEmpresa.Children.Add(TxtMunicipio);
 
-            ComboEstado = new Picker { Title = "Estado (UF)", TextColor = Color.Black };
+            ComboEstado = new Picker { Title = "Estado (UF)", TextColor = Color.Black,
+                ItemsSource = System.Array.ConvertAll("AC AL AP AM BA CE DF ES GO MA MT MS MG PA PB PR PE PI RJ RN RS RO RR SC SP SE TO".Split(' '), Utilitarios.Retornaestadopelasigla) };
             stackCamposEmpresa.Children.Add(ComboEstado);
 
             var scrollCamposEmpresa = new ScrollView { Content = stackCamposEmpresa };
