@@ -437,6 +437,7 @@ namespace Ponto_Digital_GPS
             string nomefuncionario = dadosfuncionario.nome;
             string pis = dadosfuncionario.PIS;
             string codempresa = dadosfuncionario.codempresa?.ToString();
+            if (string.IsNullOrEmpty(codempresa)) codempresa = "1";
             string cpf = dadosfuncionario.cpf;
 
             List<Models.ItemEmpresas> empresabuscada = new List<Models.ItemEmpresas>();

@@ -56,7 +56,10 @@ namespace PontoDigitalGPS.Tests
             string foto = Path.Combine(home, "foto.png");
             using (var bmp = new SkiaSharp.SKBitmap(40, 60))
             using (var arq = File.OpenWrite(foto))
+            {
+                bmp.Erase(new SkiaSharp.SKColor(200, 40, 40));   // a coloured photo
                 bmp.Encode(arq, SkiaSharp.SKEncodedImageFormat.Png, 100);
+            }
 
             Executa("tap CmdFuncioarios");
             Assert.Contains("[toast] DIGITE O NOME DO FUNCIONÁRIO!", Executa("tap Novo", "tap CMDSalvarFuncionario"));
@@ -73,7 +76,9 @@ namespace PontoDigitalGPS.Tests
             Assert.Equal(("Caixa", false, "7891234567895"), (maria.cargo, maria.ativo, maria.barras));
             Assert.True(db.Table<ItemFuncionarios>().Single(f => f.codigo == 2).ativo);
             Assert.True(File.Exists(Path.Combine(home, "appdata", "fotos", "1_funcionarios.jpg")));
-            Assert.True(File.Exists(Path.Combine(home, "appdata", "fotos", "1_funcionarios_pb.jpg")));
+            using var pb = SkiaSharp.SKBitmap.Decode(Path.Combine(home, "appdata", "fotos", "1_funcionarios_pb.jpg"));
+            var cinza = pb.GetPixel(5, 5);   // the black-and-white copy is grey: R = G = B
+            Assert.True(System.Math.Abs(cinza.Red - cinza.Green) <= 2 && System.Math.Abs(cinza.Green - cinza.Blue) <= 2, cinza.ToString());
         }
 
         [Fact]
@@ -81,6 +86,7 @@ namespace PontoDigitalGPS.Tests
         {
             Inicia();
             Executa("tap CmdFuncioarios", "tap Novo", "type TxtNome Ana Pereira", "tap CMDSalvarFuncionario");
+            Assert.DoesNotContain("[erro]", Executa("tap Consultar CEP", "back"));   // a new employee has no CEP yet
 
             Assert.Contains("[alerta] Erro | CEP não encontrado ou inválido.", Executa("type Txtcep[0] 99999999"));
             Executa("answer OK", "tap Consultar CEP");

@@ -109,11 +109,15 @@ namespace PontoDigitalGPS.Tests
         {
             string ftp = System.Environment.GetEnvironmentVariable("PONTO_TEST_FTP_DIR");
             Assert.False(string.IsNullOrEmpty(ftp) || string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("PONTO_FTP_PORT")), "PONTO_FTP_*/PONTO_TEST_FTP_DIR are not set (the tests run through .ci/run)");
+            string smtp = System.Environment.GetEnvironmentVariable("PONTO_TEST_SMTP"), maildir = System.Environment.GetEnvironmentVariable("PONTO_TEST_MAILDIR");
+            Assert.False(string.IsNullOrEmpty(smtp) || string.IsNullOrEmpty(maildir), "PONTO_TEST_SMTP/PONTO_TEST_MAILDIR are not set (the tests run through .ci/run)");
+            string email = "luiz" + System.Guid.NewGuid().ToString("N").Substring(0, 8) + "@empresa.example";
             using var b = new BaseMariaDb();
             try
             {
                 Inicia();
-                Executa("tap CmdConfiguracoes", "toggle chkhabilitabarras", "toggle chkfotografaponto", "toggle chkhabilitaNFC", "tap CmdSalvar");
+                Executa("tap CmdConfiguracoes", "toggle chkhabilitabarras", "toggle chkfotografaponto", "toggle chkhabilitaNFC", "toggle Optservidorsmtp", "type ServerAddressEntry " + smtp.Split(':')[0],
+                    "type PortEntry " + smtp.Split(':')[1], "type UsernameEntry rh", "type RemetenteEntry ponto@empresa.example", "tap CmdSalvar");
                 App.Globais.Premium = true; // the test begins behind the licence check
                 App.Globais.tipobase = 2;
                 App.Globais.ConexaoClienteCrypt = b.Conexao;
@@ -144,8 +148,20 @@ namespace PontoDigitalGPS.Tests
 
                 Assert.Contains("NFC não Cadastrado ou INATIVO!", Executa("nfc C0FFEE01"));   // an inactive employee's card
                 Assert.Equal(1L, new MySqlCommand("SELECT COUNT(*) FROM inseridos", con).ExecuteScalar());
+
+                // an employee made by NovoFuncionario (no company code) with the receipt flag: the receipt goes out and the terminal goes on
+                Assert.True(Utilitarios.CriarUsuariosIniciaisMySql(b.Conexao, "ADMIN", "EMPRESA INICIAL", "11.222.333/0001-81"));
+                App.Globais.CodigoUsuarioLogado = 1;
+                Executa("go PRINCIPAL", "tap CmdFuncioarios", "tap Novo", "type TxtNome LUIZ MELO", "tap CMDSalvarFuncionario", "back");
+                var recibo = new MySqlCommand("UPDATE funcionarios SET he04 = 1, email = @email WHERE nome = 'LUIZ MELO'", con);
+                recibo.Parameters.AddWithValue("@email", email);
+                Assert.Equal(1, recibo.ExecuteNonQuery());
+                var luiz = Executa("tap CmdColetaPonto", "wait 1.5", "type Txtcodigobarras 3", "wait 1", "show");
+                Assert.Contains("[toast] COMPROVANTE ENVIADO!", luiz);
+                Assert.Contains("#LblContador Label", luiz);   // the countdown back to badge entry runs
+                Assert.Contains(Directory.GetFiles(Path.Combine(maildir, "new")), m => File.ReadAllText(m).Contains("To: " + email));
             }
-            finally { Executa("go PRINCIPAL"); Encerra(); }
+            finally { Executa("go PRINCIPAL"); Encerra(); App.Globais.CodigoUsuarioLogado = 0; }
         }
 
         [Fact]

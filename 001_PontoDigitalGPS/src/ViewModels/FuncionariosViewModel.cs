@@ -489,9 +489,9 @@ namespace Ponto_Digital_GPS.ViewModels
                 {
                     float[] colorMatrix = new float[]
                     {
-                0.3f, 0.3f, 0.3f, 0, 0, // Red
-                0.59f, 0.59f, 0.59f, 0, 0, // Green
-                0.11f, 0.11f, 0.11f, 0, 0, // Blue
+                0.3f, 0.59f, 0.11f, 0, 0, // Red
+                0.3f, 0.59f, 0.11f, 0, 0, // Green
+                0.3f, 0.59f, 0.11f, 0, 0, // Blue
                 0, 0, 0, 1, 0
                     };
                     // The filter is applied to each pixel as DrawBitmap runs, so the target
@@ -524,9 +524,9 @@ namespace Ponto_Digital_GPS.ViewModels
                 {
                     float[] colorMatrix = new float[]
                     {
-            0.3f, 0.3f, 0.3f, 0, 0, // Vermelho
-            0.59f, 0.59f, 0.59f, 0, 0, // Verde
-            0.11f, 0.11f, 0.11f, 0, 0, // Azul
+            0.3f, 0.59f, 0.11f, 0, 0, // Vermelho
+            0.3f, 0.59f, 0.11f, 0, 0, // Verde
+            0.3f, 0.59f, 0.11f, 0, 0, // Azul
             0, 0, 0, 1, 0            // Alfa
                     };
                     paint.ColorFilter = SkiaSharp.SKColorFilter.CreateColorMatrix(colorMatrix);
@@ -750,9 +750,9 @@ namespace Ponto_Digital_GPS.ViewModels
                 {
                     float[] colorMatrix = new float[]
                     {
-                0.3f, 0.3f, 0.3f, 0, 0, // Red
-                0.59f, 0.59f, 0.59f, 0, 0, // Green
-                0.11f, 0.11f, 0.11f, 0, 0, // Blue
+                0.3f, 0.59f, 0.11f, 0, 0, // Red
+                0.3f, 0.59f, 0.11f, 0, 0, // Green
+                0.3f, 0.59f, 0.11f, 0, 0, // Blue
                 0, 0, 0, 1, 0
                     };
                     paint.ColorFilter = SkiaSharp.SKColorFilter.CreateColorMatrix(colorMatrix);
@@ -1169,9 +1169,9 @@ namespace Ponto_Digital_GPS.ViewModels
             {
                 float[] colorMatrix = new float[]
                 {
-            0.3f, 0.3f, 0.3f, 0, 0, // Vermelho
-            0.59f, 0.59f, 0.59f, 0, 0, // Verde
-            0.11f, 0.11f, 0.11f, 0, 0, // Azul
+            0.3f, 0.59f, 0.11f, 0, 0, // Vermelho
+            0.3f, 0.59f, 0.11f, 0, 0, // Verde
+            0.3f, 0.59f, 0.11f, 0, 0, // Azul
             0, 0, 0, 1, 0            // Alpha
                 };
                 paint.ColorFilter = SkiaSharp.SKColorFilter.CreateColorMatrix(colorMatrix);

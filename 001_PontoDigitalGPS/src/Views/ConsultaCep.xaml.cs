@@ -49,7 +49,7 @@ namespace Ponto_Digital_GPS.Views
         /// <param name="e"></param>
         private async void OnCEPTextChanged(object sender, TextChangedEventArgs e)
         {
-            if (e.NewTextValue.Trim() == "")
+            if (string.IsNullOrWhiteSpace(e.NewTextValue))
             {
                 return;
             }
