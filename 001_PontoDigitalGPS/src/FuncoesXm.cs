@@ -414,7 +414,7 @@ namespace Ponto_Digital_GPS
         public static List<ItemFerias> Retornadadosferiasnalista(DateTime data, List<ItemFerias> lista, int codigofuncionario)
         {
             if (lista == null) { return new List<ItemFerias>(); }
-            return lista.Where(f => f.codfuncionario == codigofuncionario && DataNoPeriodo(data, f.inicio, f.fim, "ddMMyyyy")).ToList();
+            return lista.Where(f => f.codfuncionario == codigofuncionario && DataNoPeriodo(data, f.inicio?.Replace("/", ""), f.fim?.Replace("/", ""), "ddMMyyyy")).ToList();
         }
 
         public static bool VerificasedataeFERIASnalista(string data, List<ItemFerias> lista, int codigofuncionario)
