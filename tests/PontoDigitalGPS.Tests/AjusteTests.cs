@@ -142,7 +142,7 @@ namespace PontoDigitalGPS.Tests
             var excluida = Executa("tap icon_close.png[0]", "show");
             Assert.Contains("[toast] Registro Manual Excluído com Sucesso!", excluida);
             Assert.DoesNotContain("Label \"08:00\"", excluida);
-            Assert.Equal("14/12/2026 17:10 1 0:esqueceu 22", string.Join("|", FuncoesDataBaseOffline.RetornadadosInseridos_OFFLINE(0, App.Globais.ConexaoClienteCNPJ)
+            Assert.Equal("14/12/2026 17:10 1 1:esqueceu 22", string.Join("|", FuncoesDataBaseOffline.RetornadadosInseridos_OFFLINE(0, App.Globais.ConexaoClienteCNPJ)
                 .Select(i => $"{i.data} {i.hora} {i.codigofuncionario} {i.motivo} {i.origem}")));
 
             var ajuste = Executa("back", "tap CmdAjustedePonto", "type TxtCodFuncionario 1", "date TxtData 14/12/2026", "tap CmdVerificarData", "show");
