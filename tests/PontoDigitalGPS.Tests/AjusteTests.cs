@@ -73,6 +73,11 @@ namespace PontoDigitalGPS.Tests
                 Assert.Equal("1", Consulta(b, "SELECT COUNT(*) FROM inseridos WHERE hora='17:10'"));
 
                 Assert.Contains("[toast] Mapa não disponível!", Executa("tap icon_web.png[2]"));   // a manual punch has no map
+                var console = System.Console.Out;
+                var aberto = new StringWriter();
+                System.Console.SetOut(aberto);
+                try { Executa("tap icon_web.png[0]"); } finally { System.Console.SetOut(console); }
+                Assert.Contains("[open] " + App.Globais.CaminhoWeb + "plataformaX/geolocalor.htm?-23.5=-46.6", aberto.ToString());   // the web folder's map page
                 var excluida = Executa("tap icon_close.png[2]", "show");
                 Assert.Contains("[toast] Registro Manual Excluído com Sucesso!", excluida);
                 Assert.DoesNotContain("Label \"17:10\"", excluida);

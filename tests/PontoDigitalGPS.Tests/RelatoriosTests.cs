@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Ponto_Digital_GPS;
+using Ponto_Digital_GPS.ClassesBD;
 using Ponto_Digital_GPS.Host;
 using Ponto_Digital_GPS.Models;
 using Ponto_Digital_GPS.ViewModels;
@@ -135,8 +136,13 @@ namespace PontoDigitalGPS.Tests
             // the photo of punch 5 (BRUNO, 02/03 08:00), where a free-mode punch keeps it
             string cnpj = App.Globais.ConexaoClienteCNPJ.Replace(".", "").Replace("/", "").Replace("-", "");
             string foto = Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, cnpj + "_" + cnpj + "_5_marcacao.jpg");
-            using (var bitmap = new SkiaSharp.SKBitmap(40, 30))
-            using (var arquivo = File.Create(foto)) bitmap.Encode(arquivo, SkiaSharp.SKEncodedImageFormat.Jpeg, 80);
+            void Jpeg(string caminho)
+            {
+                using var bitmap = new SkiaSharp.SKBitmap(40, 30);
+                using var arquivo = File.Create(caminho);
+                bitmap.Encode(arquivo, SkiaSharp.SKEncodedImageFormat.Jpeg, 80);
+            }
+            Jpeg(foto);
             host.Run("tap CmdRelatorios");
             host.Run("tap CmdFuncioarios");
             host.Run("type TxtCodFuncionario 2");
@@ -148,6 +154,29 @@ namespace PontoDigitalGPS.Tests
             Assert.Contains("<img src='" + new Uri(foto).AbsoluteUri + "' alt='Foto' width='400' height='300'/>", html);
             Assert.Equal(4, Regex.Matches(html, "Data e Hora:</b> 02/03/2026").Count);
             Assert.Equal(3, Regex.Matches(html, "Foto não disponível").Count);
+
+            // Premium, behind the check: punch 1 on the server base, its photo where the terminal uploads it
+            using var b = new BaseMariaDb();
+            try
+            {
+                App.Globais.Premium = true;
+                App.Globais.tipobase = 2;
+                App.Globais.ConexaoClienteCrypt = b.Conexao;
+                new DadosFuncionarios().Gravarfuncionarios(new ItemFuncionarios { nome = "BRUNO", ativo = true, codempresa = "1", datacadastro = "01/01/2026" }, 2, b.Conexao);
+                new DadosInseridos().GravarPontoInserido("02/03/2026", "08:00", 0, 1, "-22.9:-47.06", "79", 2, b.Conexao);
+                Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("PONTO_WEB_DIR"), "fotos"));
+                Jpeg(Path.Combine(Environment.GetEnvironmentVariable("PONTO_WEB_DIR"), "fotos", cnpj + "_1_marcacao.jpg"));
+                host.Run("back");
+                host.Run("type TxtCodFuncionario 1");
+                host.Run("tap CmdGerarRelatorio");
+                html = RelatorioNoVisualizador(host);
+
+                Assert.Contains("<a href='" + App.Globais.CaminhoWebFotos + cnpj + "_1_marcacao.jpg'", html);
+                Assert.Matches("<img src='[^']+' alt='Foto' width='400' height='300'/>", html);
+                Assert.DoesNotContain("Foto não disponível", html);
+                Assert.Contains("<iframe src='" + App.Globais.CaminhoWeb + "plataformaX/geolocalor.htm?-22.9=-47.06'", html);
+            }
+            finally { App.Globais.Premium = false; App.Globais.ConexaoClienteCrypt = ""; }
         }
 
         [Fact]

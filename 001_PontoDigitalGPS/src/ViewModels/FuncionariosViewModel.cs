@@ -1568,7 +1568,7 @@ namespace Ponto_Digital_GPS.ViewModels
                             longitude = Motivo.Substring(localizador_latitude + 1);
                         }
                     }
-                    string telalocalizacao = "https://www.geolocal.example/plataformaX/geolocalor.htm?" + latitude.Replace(",", ".") + "=" + longitude.Replace(",", ".");
+                    string telalocalizacao = App.Globais.CaminhoWeb + "plataformaX/geolocalor.htm?" + latitude.Replace(",", ".") + "=" + longitude.Replace(",", ".");
                     bool inserido = false;
                     bool desconsiderado = false;
 

@@ -681,6 +681,8 @@ namespace Ponto_Digital_GPS.Views
 								return;
 							}
 							Lblaguarde.Text = "Analisando Marcações...";
+							// Only the punches of the employees written in the '03' lines.
+							if (!listadadosfuncionarios.Exists(f => f.codigo.ToString() == listadadosinseridos[t + 3])) continue;
 							//contador contar as linhas 05
 							ContadorRegistro05_1++;
 							// Though named as a CPF, this value is matched against employee codes

@@ -158,15 +158,15 @@ namespace Ponto_Digital_GPS.Views
         }
 
         /// <summary>
-        /// Builds the address of one clock-in photo: the CNPJ appears twice in the name, then the
-        /// record code, so record 7 ends in "_7_marcacao.jpg". Unlike employee photos, the local
-        /// copy sits directly in pasta, not in "fotos".
+        /// Builds the address of one clock-in photo: the CNPJ, then the record code, as the upload
+        /// names it, so record 7 ends in "_7_marcacao.jpg". The local copy holds the CNPJ twice and,
+        /// unlike employee photos, sits directly in pasta, not in "fotos".
         /// </summary>
         private string GerarCaminhoFotoMarcacao(int codigoMarcacao, string CnpjNovo, string pasta)
         {
             if (App.Globais.Premium == true)
             {
-                return $"{App.Globais.CaminhoWebFotos}{CnpjNovo}_{CnpjNovo}_{codigoMarcacao}_marcacao.jpg";
+                return $"{App.Globais.CaminhoWebFotos}{CnpjNovo}_{codigoMarcacao}_marcacao.jpg";
             }
             else
             {
@@ -197,7 +197,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 // Commas become dots, so a coordinate stored with a decimal comma, such as
                 // "-23,55", goes into the query as "-23.55".
-                mapUrl = $"https://www.mapasponto.example/plataformaX/geolocalor.htm?{marcacao.latitude.Replace(",", ".")}={marcacao.longitude.Replace(",", ".")}";
+                mapUrl = $"{App.Globais.CaminhoWeb}plataformaX/geolocalor.htm?{marcacao.latitude.Replace(",", ".")}={marcacao.longitude.Replace(",", ".")}";
                 // Encoded once and used for both the link and the iframe, so characters in the
                 // coordinates cannot end the quoted attribute.
                 var mapUrlHtml = WebUtility.HtmlEncode(mapUrl);
@@ -402,7 +402,7 @@ namespace Ponto_Digital_GPS.Views
                             string mapUrl;
                             if (!string.IsNullOrWhiteSpace(latitude) && !string.IsNullOrWhiteSpace(longitude))
                             {
-                                mapUrl = $"https://www.mapasponto.example/plataformaX/geolocalor.htm?{latitude.Replace(",", ".")}={longitude.Replace(",",".")}";
+                                mapUrl = $"{App.Globais.CaminhoWeb}plataformaX/geolocalor.htm?{latitude.Replace(",", ".")}={longitude.Replace(",",".")}";
                         
                                 paginahtml = paginahtml + "<div style='display: flex; gap: 20px; align-items: flex-start;'>";
  
@@ -417,7 +417,7 @@ namespace Ponto_Digital_GPS.Views
                             }
                             // Built the same way as GerarCaminhoFotoMarcacao: the Premium web
                             // address first, replaced by a local file under pasta otherwise.
-                            string fotoMarcacaoUrl = $"{App.Globais.CaminhoWebFotos}{CnpjNovo}_{CnpjNovo}_{marcacao.codigo}_marcacao.jpg";
+                            string fotoMarcacaoUrl = $"{App.Globais.CaminhoWebFotos}{CnpjNovo}_{marcacao.codigo}_marcacao.jpg";
                             if (App.Globais.Premium == false)
                             {
                                 fotoMarcacaoUrl = Path.Combine(pasta, $"{CnpjNovo}_{CnpjNovo}_{marcacao.codigo}_marcacao.jpg");
