@@ -4,7 +4,6 @@ using Ponto_Digital_GPS;
 using Ponto_Digital_GPS.ClassesBD;
 using Ponto_Digital_GPS.Host;
 using Ponto_Digital_GPS.Models;
-using Ponto_Digital_GPS.ViewModels;
 using Xunit;
 
 namespace PontoDigitalGPS.Tests
@@ -80,7 +79,8 @@ namespace PontoDigitalGPS.Tests
             Assert.DoesNotContain("Foram Geradas", Depois("date PickerDataInicial 01/03/2027", "date PickerDataFinal 01/12/2026", "tap CmdGerarEscala"));
             Assert.Equal(0, Sql<int>("SELECT count(*) FROM ItemCargaporMes"));
 
-            Assert.Contains("[toast] Foram Geradas 03 Escalas Mensais!", Depois("date PickerDataInicial 01/12/2026", "date PickerDataFinal 01/03/2027", "tap CmdGerarEscala"));
+            Assert.Contains("[toast] Foram Geradas 04 Escalas Mensais!", Depois("date PickerDataInicial 01/12/2026", "date PickerDataFinal 01/03/2027", "tap CmdGerarEscala"));
+            Assert.Equal(1, Sql<int>("SELECT count(*) FROM ItemCargaporMes WHERE codigogerado = '0320271'"));   // the period's last month
             Assert.Equal("1", Sql<string>("SELECT cargahoraria FROM ItemFuncionarios WHERE codigo = 2"));
             // Tuesday 01/12 to Sunday 06/12: Thursday and Friday take their own shift
             Assert.Equal("0001,0001,0002,0002,0000,0000", Sql<string>("SELECT d01||','||d02||','||d03||','||d04||','||d05||','||d06 FROM ItemCargaporMes WHERE codigogerado = '1220261'"));
@@ -94,7 +94,14 @@ namespace PontoDigitalGPS.Tests
             var tela = Depois("back", "tap CmdCargaHoraria", "date PickerDataInicial 01/12/2026", "date PickerDataFinal 06/12/2026", "show");
             Assert.DoesNotContain("Carga Horária não encontrada!", tela);
             Assert.Equal("CARGA HORARIA (Bruno Lima)", Sql<string>("SELECT nome FROM ItemCargaHoraria WHERE codigo = 1"));
-            Assert.Contains("Label \"05/12/2026\"", tela);
+            Assert.Contains("Label \"06/12/2026\"", tela);   // the period's final day
+            // no shift can be chosen here: a tapped day keeps its shift
+            Executa("select ListaItemsdadosCargaHoraria 0");
+            Assert.Equal("0001", Sql<string>("SELECT d01 FROM ItemCargaporMes WHERE codigogerado = '1220261'"));
+            // a period of three months shows the middle month from its record
+            tela = Depois("date PickerDataFinal 01/02/2027", "show");
+            Assert.Contains("Label \"15/01/2027\"", tela);
+            Assert.DoesNotContain("AJUSTAR", tela);
 
             // the employee's card again opens the employee's own schedule, not the main menu's view
             Assert.Contains("Label \"Bruno Lima\"", Depois("back", "tap CmdFuncioarios", "tap CargaHorariaFuncionarioTapped[0]", "show"));
@@ -121,19 +128,21 @@ namespace PontoDigitalGPS.Tests
             Inicia();
             new DadosSubCadastros().GravarSubCadastros(new ItemSubCadastros { tipo = 5, descricao = "ADMINISTRATIVO", valor = "", valor2 = "" }, App.Globais.tipobase, "", "0", "");
             new DadosSubCadastros().GravarSubCadastros(new ItemSubCadastros { tipo = 5, descricao = "VENDAS", valor = "", valor2 = "" }, App.Globais.tipobase, "", "0", "");
-            Executa("tap CmdFuncioarios", "type Txtsetor[0] VENDAS", "tap SalvarFuncionarioTapped[0]", "back");   // Bruno in VENDAS
+            Executa("tap CmdFuncioarios", "type Txtsetor[0] ADMINISTRATIVO", "tap SalvarFuncionarioTapped[0]", "back");   // Bruno in the first sector
 
             Assert.Contains("[toast] SELECIONE O FUNCIONÁRIO", Depois("tap CmdFerias", "tap CMDSalvarFerias"));
             Assert.Contains("[toast] Férias cadastrada com sucesso!", Depois("type TxtCodFuncionario 1",
                 "date CalendarioDataInicio 04/01/2027", "date CalendarioDataFim 23/01/2027", "tap CMDSalvarFerias"));
-            Assert.Contains("[toast] 01 Registros realizados com sucesso!", Depois("tap CmdFerias", "toggle OptColetiva", "pick ComboSetores VENDAS",
+            Assert.Contains("[toast] 01 Registros realizados com sucesso!", Depois("tap CmdFerias", "toggle OptColetiva", "pick ComboSetores ADMINISTRATIVO",
                 "toggle OptLicenca", "date CalendarioDataInicio 10/02/2027", "date CalendarioDataFim 12/02/2027", "tap CMDSalvarFerias"));
             Assert.Equal("1:04012027-23012027:0,2:10022027-12022027:1",
                 Sql<string>("SELECT group_concat(codfuncionario || ':' || inicio || '-' || fim || ':' || tipo) FROM (SELECT * FROM ItemFerias ORDER BY codigo)"));
 
-            // found by the search, opened on its card (Ferias.5) and deleted
-            Assert.Contains("[toast] Período de Férias/Licença Excluído com Sucesso!",
-                Depois("tap CmdFerias", "tap Buscar", "type TxtBuscaFerias Bruno", "tap Selecionar[0]", "tap Excluir Cadastro"));
+            // found by the search, opened on its card (Ferias.5) with its dates, and deleted
+            var cartao = Depois("tap CmdFerias", "tap Buscar", "type TxtBuscaFerias Bruno", "tap Selecionar[0]", "show");
+            Assert.Contains("DatePicker 10/02/2027", cartao);
+            Assert.Contains("DatePicker 12/02/2027", cartao);
+            Assert.Contains("[toast] Período de Férias/Licença Excluído com Sucesso!", Depois("tap Excluir Cadastro"));
             Assert.Equal(1, Sql<int>("SELECT count(*) FROM ItemFerias"));
         }
 
@@ -146,11 +155,18 @@ namespace PontoDigitalGPS.Tests
                 "date CalendarioDataInicio 07/12/2026", "date CalendarioDataFim 09/12/2026", "type TxtOBS Atestado 3 dias", "tap CMDSalvarJustificativas", "show");
             Assert.Contains("[toast] Justificativa cadastrada com sucesso!", tela);
             Assert.Contains("Label \"ATESTADO\"", tela);
+            Assert.Contains("Label \"DATA INÍCIO\"", tela);   // the card's captions
             Assert.Equal("1|7|1|07/12/2026|09/12/2026", Sql<string>("SELECT codfuncionario||'|'||tipo||'|'||opcaotipo||'|'||datainicio||'|'||datafim FROM ItemJustificativas"));
 
-            // the card's delete button (no text on the card) runs the view model's command
-            new JustificativasViewModel().ExcluirJustificativasTapped.Execute(new ItemJustificativas { codigo = 1 });
+            // deleted by the card's own button
+            Assert.Contains("[toast] JUSTIFICATIVA Excluída com Sucesso!", Depois("tap EXCLUIR JUSTIFICATIVA[0]"));
             Assert.Equal(0, Sql<int>("SELECT count(*) FROM ItemJustificativas"));
+
+            // collective by the first sector of the list: only its employee (Bruno)
+            new DadosSubCadastros().GravarSubCadastros(new ItemSubCadastros { tipo = 5, descricao = "ADMINISTRATIVO", valor = "", valor2 = "" }, App.Globais.tipobase, "", "0", "");
+            Executa("back", "tap CmdFuncioarios", "type Txtsetor[0] ADMINISTRATIVO", "tap SalvarFuncionarioTapped[0]", "back");
+            Assert.Contains("[toast] 01 Justificativas cadastradas com sucesso!", Depois("tap CmdJustificativas", "toggle OptColetiva", "pick ComboSetores ADMINISTRATIVO",
+                "toggle OptAtestado", "date CalendarioDataInicio 07/12/2026", "tap CMDSalvarJustificativas"));
         }
 
         [Fact]
@@ -176,12 +192,23 @@ namespace PontoDigitalGPS.Tests
 
                 var ferias = new DadosFerias();
                 Assert.True(FuncoesXm.IsNumeric(ferias.Gravarferias(new ItemFerias { codfuncionario = 1, inicio = "04012027", fim = "23012027", tipo = "0", obs = "", datacadastro = "18/12/2026", codusuario = "1" }, 2, baseteste.Conexao, "1", "ADMIN")));
+                Assert.Equal("1[04012027|23012027]1", Crypto.Decrypt(ferias.Retornadadosferias(1, "", 2, baseteste.Conexao).Single().hash));
+                // the vacations search finds it by the employee's name
+                new DadosFuncionarios().Gravarfuncionarios(new ItemFuncionarios { nome = "ANA SOUZA", ativo = true, codempresa = "1", datacadastro = "18/12/2026" }, 2, baseteste.Conexao);
+                Utilitarios.CriarUsuariosIniciaisMySql(baseteste.Conexao, "Joao", "EMPRESA TESTE", "11.222.333/0001-81");
+                App.Globais.CodigoUsuarioLogado = 1;
+                System.Environment.SetEnvironmentVariable("PONTO_HOME", Directory.CreateTempSubdirectory("ponto-jornada").FullName);
+                host = HostSession.StartApp(saida);
+                Xamarin.Forms.Application.Current.MainPage = new Xamarin.Forms.NavigationPage(new Ponto_Digital_GPS.Views.LoginPage());
+                Assert.Contains("Label \"04/01/2027\"", Depois("wait 1", "tap CmdFerias", "tap Buscar", "type TxtBuscaFerias ANA", "show"));
+                Assert.Contains("DatePicker 23/01/2027", Depois("tap Selecionar[0]", "show"));   // its card
                 Assert.True(FuncoesXm.IsNumeric(new DadosJustificativas().GravarJustificativas(new ItemJustificativas { codfuncionario = "1", tipo = 7, opcaotipo = 1, datainicio = "07/12/2026", datafim = "09/12/2026", descricao = "ATESTADO", datacadastro = "18/12/2026", funcionariologado = "1" }, 2, baseteste.Conexao, "1", "ADMIN")));
             }
             finally
             {
                 App.Globais.Premium = false;
                 App.Globais.ConexaoClienteCrypt = "";
+                App.Globais.CodigoUsuarioLogado = 0;
             }
         }
     }

@@ -52,22 +52,22 @@ namespace Ponto_Digital_GPS.ClassesBD
                 {
                     if (stringbusca != null && stringbusca.Trim() != "")
                     {
-
+                        strInstrucao = "SELECT * FROM ferias";
 
                         if (strInstrucao.IndexOf("WHERE") > 0 && !FuncoesXm.IsNumeric(stringbusca))
                         {
-                            strInstrucao = strInstrucao + " AND descricao LIKE @busca";
+                            strInstrucao = strInstrucao + " AND obs LIKE @busca";
                         }
                         else
                         {
-                            strInstrucao = strInstrucao + " WHERE descricao LIKE @busca";
+                            strInstrucao = strInstrucao + " WHERE obs LIKE @busca";
                         }
 
 
 
-                        strInstrucao = strInstrucao + " OR datainicio LIKE @busca";
-                        strInstrucao = strInstrucao + " OR datafim LIKE @busca";
-                        strInstrucao = strInstrucao + " OR nomefuncionario LIKE @busca";
+                        strInstrucao = strInstrucao + " OR inicio LIKE @busca";
+                        strInstrucao = strInstrucao + " OR fim LIKE @busca";
+                        strInstrucao = strInstrucao + " OR codfuncionario IN (SELECT codigo FROM funcionarios WHERE nome LIKE @busca)";
 
                         consultaSQL.Parameters.AddWithValue("@busca", "%" + stringbusca + "%");
                         consultaSQLite.Parameters.AddWithValue("@busca", "%" + stringbusca + "%");
@@ -381,7 +381,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                     consultaSQLite.Parameters.AddWithValue("@tipo", ferias.tipo);
                     consultaSQLite.Parameters.AddWithValue("@datacadastro", ferias.datacadastro);
                     consultaSQLite.Parameters.AddWithValue("@codusuario", ferias.codusuario);
-                    consultaSQLite.Parameters.AddWithValue("@hash", ferias.hash);
+                    consultaSQLite.Parameters.AddWithValue("@hash", key);
 
 
                     //abre conexão com banco MySQL

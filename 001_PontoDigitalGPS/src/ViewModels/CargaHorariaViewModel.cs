@@ -766,11 +766,12 @@ namespace Ponto_Digital_GPS.ViewModels
         /// Writes the shift held in CH into the tapped date of the schedule's month record. For a
         /// date string with day 7, the month "03" (from "0#" formatting) and the year, it reads
         /// that month's records and sets d07 to CH. An existing record is updated and the list
-        /// reloaded; otherwise a new record is created and saved. A null tap does nothing.
+        /// reloaded; otherwise a new record is created and saved. A null tap, or a tap with no
+        /// shift chosen (CH blank), does nothing.
         /// </summary>
         private void DataSelecionadanaLista(ItemEscala escala)
         {
-            if (escala == null) return;
+            if (escala == null || string.IsNullOrEmpty(CH)) return;
 
             ItemEscala diastela = new ItemEscala();
             diastela.CorEscala = "Transparent";
@@ -1155,10 +1156,10 @@ namespace Ponto_Digital_GPS.ViewModels
         }
 
         /// <summary>
-        /// Builds one ItemEscala per day from datainicio up to, but not including, datafim. When
+        /// Builds one ItemEscala per day from datainicio up to and including datafim. When
         /// JanelaCargaHoraria is set it first checks that the schedule code exists and loads its
-        /// name, returning null if not. It then keeps month records whose month and year match the
-        /// start or the end of the period, and fills each day from them or with a placeholder.
+        /// name, returning null if not. It then keeps month records whose month lies from the
+        /// start to the end of the period, and fills each day from them or with a placeholder.
         /// </summary>
         internal System.Collections.IEnumerable CarregaEscalaMensal(DateTime datainicio, DateTime datafim, int Codigocargahoraria)
         {
@@ -1231,19 +1232,11 @@ namespace Ponto_Digital_GPS.ViewModels
                 {
                     DateTime dtatualizstr = DateTime.ParseExact(templatedatacompleta, "dd/MM/yyyy", null);
 
-                    // A record is kept if it matches the start month and year, or else the end
-                    // month and year; for a period spanning two consecutive months, both months
-                    // are kept.
-                    if (dtatualizstr.Date.Month != datainicio.Date.Month || dtatualizstr.Date.Year != datainicio.Date.Year)
+                    // A record is kept if its month lies from the start month to the end month
+                    // of the period, the months between them included.
+                    if (dtatualizstr.Date < datainicio.Date.AddDays(1 - datainicio.Day) || dtatualizstr.Date > datafim.Date)
                     {
-                        if (dtatualizstr.Date.Month != datafim.Date.Month)
-                        {
-                            continue;
-                        }
-                        else if (dtatualizstr.Date.Year != datafim.Date.Year)
-                        {
-                            continue;
-                        }
+                        continue;
                     }
 
                     carg_na_lista.Add(CargaHorariaFiltradaOFFLINE[i]);
@@ -1252,11 +1245,11 @@ namespace Ponto_Digital_GPS.ViewModels
 
             List<ItemEscala> itenescalafinal = new List<ItemEscala>();
 
-            // Only whole days count, so a period from day 1 to day 5 of a month lists days 1 to 4;
-            // an end before the start gives a negative count and an empty list.
+            // Only whole days count and the end day is included, so a period from day 1 to day 5
+            // of a month lists days 1 to 5; an end before the start gives an empty list.
             var daydiff = datafim - datainicio;
 
-            for (int i = 0; i < daydiff.Days; i++)
+            for (int i = 0; i <= daydiff.Days; i++)
             {
                 DateTime dataatual = datainicio.AddDays(i);
 

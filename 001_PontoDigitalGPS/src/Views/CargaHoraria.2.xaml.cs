@@ -85,7 +85,7 @@ public partial class CargaHoraria : ContentPage
         {
             int qtdmesess = 0;
             qtdmesess = ((dtPdataFinal.Year - DTpDataInicial.Year) *12) + dtPdataFinal.Month - DTpDataInicial.Month;
-            for (y = 0; y < qtdmesess; y++) // um registro para cada mes do periodo
+            for (y = 0; y <= qtdmesess; y++) // um registro para cada mes do periodo
             {
                 
                 DateTime datamesss = teste1.AddMonths(y); // primeiro dia do mes y do periodo.

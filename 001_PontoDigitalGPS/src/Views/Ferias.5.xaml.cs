@@ -1,4 +1,6 @@
 using Ponto_Digital_GPS.ViewModels;
+using System;
+using System.Globalization;
 using Xamarin.Forms;
 
 namespace Ponto_Digital_GPS.Views
@@ -8,6 +10,14 @@ namespace Ponto_Digital_GPS.Views
         private static RelativeBindingSource FeriasViewModelSource()
         {
             return new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(FeriasViewModel));
+        }
+
+        // inicio and fim are text, ddMMyyyy (dd/MM/yyyy from the server); the date pickers take them as dates.
+        private sealed class DataTextoConverter : IValueConverter
+        {
+            public object Convert(object value, Type targetType, object parameter, CultureInfo culture) =>
+                DateTime.TryParseExact($"{value}".Replace("/", ""), "ddMMyyyy", null, DateTimeStyles.None, out DateTime data) ? data : Binding.DoNothing;
+            public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => ((DateTime)value).ToString("ddMMyyyy");
         }
 
         private Frame CreateFeriasItemView()
@@ -116,13 +126,13 @@ namespace Ponto_Digital_GPS.Views
             lblDataInicio.SetBinding(Label.TextProperty, "STRINGDATAINICIO");
 
             var dtInicio = new DatePicker();
-            dtInicio.SetBinding(DatePicker.DateProperty, "inicio", BindingMode.TwoWay);
+            dtInicio.SetBinding(DatePicker.DateProperty, "inicio", BindingMode.TwoWay, new DataTextoConverter());
 
             var lblDataFinal = new Label();
             lblDataFinal.SetBinding(Label.TextProperty, "STRINGDATAFINAL");
 
             var dtFim = new DatePicker();
-            dtFim.SetBinding(DatePicker.DateProperty, "fim", BindingMode.TwoWay);
+            dtFim.SetBinding(DatePicker.DateProperty, "fim", BindingMode.TwoWay, new DataTextoConverter());
 
             var lblObservacoes = new Label();
             lblObservacoes.SetBinding(Label.TextProperty, "STRINGOBSERVACOES");

@@ -362,7 +362,7 @@ namespace Ponto_Digital_GPS.Views
                 if (OptColetiva.IsChecked)
                 {
                     string setor = "";
-                    if (ComboSetores.Items.Count > 0 && ComboSetores.SelectedIndex > 0)
+                    if (ComboSetores.Items.Count > 0 && ComboSetores.SelectedIndex >= 0)
                         setor = ComboSetores.SelectedItem.ToString();
 
                     ListaFuncionarios = funci.RetornaDadosFuncionarios(0, "", "", setor, true, 0, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);

@@ -13,9 +13,10 @@ namespace Ponto_Digital_GPS.Views
 
             internal object LoadDataTemplate()
             {
+                // Captions (upper-case names) come from the view model, the other fields from the record.
                 T Bound<T>(T view, BindableProperty property, string path) where T : BindableObject
                 {
-                    view.SetBinding(property, path);
+                    view.SetBinding(property, path == path.ToUpper() ? new Binding(path, source: ViewModelSource()) : new Binding(path));
                     return view;
                 }
 
@@ -153,8 +154,7 @@ namespace Ponto_Digital_GPS.Views
                     {
                         Children =
                         {
-                            cmdExcluir,
-                            Bound(new Label { BackgroundColor = Color.Transparent, HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center }, Label.TextProperty, "EXCLUIRJUSTIFICATIVA")
+                            Bound(cmdExcluir, Button.TextProperty, "EXCLUIRJUSTIFICATIVA")
                         }
                     }
                 };

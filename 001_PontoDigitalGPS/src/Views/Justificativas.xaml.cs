@@ -343,7 +343,7 @@ namespace Ponto_Digital_GPS.Views
                 if (OptColetiva.IsChecked)
                 {
                     string setor = "";
-                    if (ComboSetores.Items.Count > 0 && ComboSetores.SelectedIndex > 0)
+                    if (ComboSetores.Items.Count > 0 && ComboSetores.SelectedIndex >= 0)
                     {
                         setor = ComboSetores.SelectedItem.ToString();
 
