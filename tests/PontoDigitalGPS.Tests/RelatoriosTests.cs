@@ -162,6 +162,7 @@ namespace PontoDigitalGPS.Tests
                 App.Globais.Premium = true;
                 App.Globais.tipobase = 2;
                 App.Globais.ConexaoClienteCrypt = b.Conexao;
+                Utilitarios.CriarUsuariosIniciaisMySql(b.Conexao, "ADMIN", "EMPRESA INICIAL", App.Globais.ConexaoClienteCNPJ);   // user 1 may issue reports
                 new DadosFuncionarios().Gravarfuncionarios(new ItemFuncionarios { nome = "BRUNO", ativo = true, codempresa = "1", datacadastro = "01/01/2026" }, 2, b.Conexao);
                 new DadosInseridos().GravarPontoInserido("02/03/2026", "08:00", 0, 1, "-22.9:-47.06", "79", 2, b.Conexao);
                 Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("PONTO_WEB_DIR"), "fotos"));
