@@ -193,6 +193,7 @@ namespace PontoDigitalGPS.Tests
                 var ferias = new DadosFerias();
                 Assert.True(FuncoesXm.IsNumeric(ferias.Gravarferias(new ItemFerias { codfuncionario = 1, inicio = "04012027", fim = "23012027", tipo = "0", obs = "", datacadastro = "18/12/2026", codusuario = "1" }, 2, baseteste.Conexao, "1", "ADMIN")));
                 Assert.Equal("1[04012027|23012027]1", Crypto.Decrypt(ferias.Retornadadosferias(1, "", 2, baseteste.Conexao).Single().hash));
+                Assert.Single(FuncoesXm.Retornadadosferiasnalista(new System.DateTime(2027, 1, 10), ferias.Retornadadosferias(0, "", 2, baseteste.Conexao), 1));   // as the reports look it up
                 // the vacations search finds it by the employee's name
                 new DadosFuncionarios().Gravarfuncionarios(new ItemFuncionarios { nome = "ANA SOUZA", ativo = true, codempresa = "1", datacadastro = "18/12/2026" }, 2, baseteste.Conexao);
                 Utilitarios.CriarUsuariosIniciaisMySql(baseteste.Conexao, "Joao", "EMPRESA TESTE", "11.222.333/0001-81");
