@@ -1264,7 +1264,8 @@ namespace Ponto_Digital_GPS
                 return -1;
             }
         }
-        internal static bool ExcluirPontoInserido_OFFLINE(int codigo, string CNPJ)
+        // deletes the row of one code from a local table (ItemInserido, ItemDesconsiderado)
+        internal static bool ExcluirPorCodigo_OFFLINE(string tabela, int codigo, string CNPJ)
         {
             var BasePath = FileSystem.AppDataDirectory;
             var CNPJ2 = CNPJ.Replace(".", "").Replace("/", "").Replace("-", "").Trim();
@@ -1273,7 +1274,7 @@ namespace Ponto_Digital_GPS
                 var dbPath = Path.Combine(BasePath, "cadastros" + CNPJ2 + ".db");
                 using (SQLite.SQLiteConnection conexao = new SQLite.SQLiteConnection(dbPath, storeDateTimeAsTicks: true))
                 {
-                    return conexao.Execute("DELETE FROM ItemInserido WHERE codigo=?", codigo) > 0;
+                    return conexao.Execute("DELETE FROM " + tabela + " WHERE codigo=?", codigo) > 0;
                 }
             }
             catch (Exception)
@@ -2535,23 +2536,6 @@ namespace Ponto_Digital_GPS
             catch (Exception ex)
             {
                 return ex.Message;
-            }
-        }
-        internal static bool ExcluirPontoDesconsiderado_OFFLINE(int codigo, string CNPJ)
-        {
-            var BasePath = FileSystem.AppDataDirectory;
-            var CNPJ2 = CNPJ.Replace(".", "").Replace("/", "").Replace("-", "").Trim();
-            try
-            {
-                var dbPath = Path.Combine(BasePath, "cadastros" + CNPJ2 + ".db");
-                using (SQLite.SQLiteConnection conexao = new SQLite.SQLiteConnection(dbPath, storeDateTimeAsTicks: true))
-                {
-                    return conexao.Execute("DELETE FROM ItemDesconsiderado WHERE codigo=?", codigo) > 0;
-                }
-            }
-            catch (Exception)
-            {
-                return false;
             }
         }
         internal static List<ItemAssinaturas> RetornaDadosAssinaturas_OFFLINE(int codigo, string CNPJ)

@@ -34,6 +34,24 @@ namespace PontoDigitalGPS.Tests
             Executa("tap CmdModogratis", "type Txtnomeusuario Teste", "tap CmdIniciarUsoGratis");
         }
 
+        /// <summary>Inicia, then Premium behind the licence check on the customer's base, with its first users (1 logged in).</summary>
+        void IniciaPremium(BaseMariaDb baseteste)
+        {
+            Inicia();
+            App.Globais.Premium = true; // the test begins behind the licence check
+            App.Globais.tipobase = 2;
+            App.Globais.ConexaoClienteCrypt = baseteste.Conexao;
+            App.Globais.CodigoUsuarioLogado = 1;
+            Assert.True(Utilitarios.CriarUsuariosIniciaisMySql(baseteste.Conexao, "ADMIN", "EMPRESA INICIAL", "11.222.333/0001-81"));
+        }
+
+        static void EncerraPremium()
+        {
+            App.Globais.Premium = false;
+            App.Globais.ConexaoClienteCrypt = "";
+            App.Globais.CodigoUsuarioLogado = 0;
+        }
+
         string Executa(params string[] comandos)
         {
             int inicio = saida.ToString().Length;
@@ -102,14 +120,9 @@ namespace PontoDigitalGPS.Tests
         public void Empresas_premium_cadastra_pelo_CNPJ_altera_e_exclui_na_base_do_cliente()
         {
             using var baseteste = new BaseMariaDb();
-            Inicia();
-            App.Globais.Premium = true; // the test begins behind the licence check
-            App.Globais.tipobase = 2;
-            App.Globais.ConexaoClienteCrypt = baseteste.Conexao;
-            App.Globais.CodigoUsuarioLogado = 1;
+            IniciaPremium(baseteste);
             try
             {
-                Assert.True(Utilitarios.CriarUsuariosIniciaisMySql(baseteste.Conexao, "ADMIN", "EMPRESA INICIAL", "11.222.333/0001-81"));
                 Executa("tap CmdAjuda", "back", "tap CmdEmpresas", "tap Novo");
                 Assert.Contains("[toast] Identifique a empresa!", Executa("tap CMDSalvarEmpresa"));
                 Assert.Contains("[toast] Dados não disponíveis!", Executa("type TxtCNPJ 99888777000166"));
@@ -130,38 +143,23 @@ namespace PontoDigitalGPS.Tests
                 Assert.Equal((2, "44.555.666/0001-81", "MODELO", "30.130-010", "FUNCIONARIOS"), (e.codigo, e.cnpj, e.fantasia, e.cep, e.bairro));
                 Assert.Equal(("PRACA SETE DE SETEMBRO", "BELO HORIZONTE", "MG - Minas Gerais", "(31) 2222-5555", "CARLOS", 1), (e.logradouro, e.municipio, e.estado, e.tel, e.responsavel, e.tipopessoa));
             }
-            finally
-            {
-                App.Globais.Premium = false;
-                App.Globais.ConexaoClienteCrypt = "";
-                App.Globais.CodigoUsuarioLogado = 0;
-            }
+            finally { EncerraPremium(); }
         }
 
         [Fact]
         public void Funcionarios_premium_cartao_com_foto_da_web_abre_carga_horaria_e_cep()
         {
             using var baseteste = new BaseMariaDb();
-            Inicia();
-            App.Globais.Premium = true; // the test begins behind the licence check
-            App.Globais.tipobase = 2;
-            App.Globais.ConexaoClienteCrypt = baseteste.Conexao;
-            App.Globais.CodigoUsuarioLogado = 1;
+            IniciaPremium(baseteste);
             try
             {
-                Assert.True(Utilitarios.CriarUsuariosIniciaisMySql(baseteste.Conexao, "ADMIN", "EMPRESA INICIAL", "11.222.333/0001-81"));
                 var cartao = Executa("tap CmdAjuda", "back", "tap CmdFuncioarios", "tap Novo", "type TxtNome Maria Souza", "tap CMDSalvarFuncionario", "wait 1", "show");
                 Assert.Contains("_1_funcionarios.jpg", cartao);   // the photo from the web folder
                 Assert.Contains("#Txtnome[0] Entry \"Maria Souza\"", cartao);
                 Assert.Contains("#Lblinformacaoselecionadata", Executa("tap Carga Horária", "wait 1", "show"));
                 Assert.Contains("#LblNomeFuncionario Label \"Maria Souza\"", Executa("back", "tap Consultar CEP", "wait 1", "show"));
             }
-            finally
-            {
-                App.Globais.Premium = false;
-                App.Globais.ConexaoClienteCrypt = "";
-                App.Globais.CodigoUsuarioLogado = 0;
-            }
+            finally { EncerraPremium(); }
         }
 
         [Fact]

@@ -477,7 +477,7 @@ namespace Ponto_Digital_GPS.ClassesBD
         {
             if (!App.Globais.Premium)
             {
-                return FuncoesDataBaseOffline.ExcluirPontoDesconsiderado_OFFLINE(codigo, App.Globais.ConexaoClienteCNPJ);
+                return FuncoesDataBaseOffline.ExcluirPorCodigo_OFFLINE("ItemDesconsiderado", codigo, App.Globais.ConexaoClienteCNPJ);
             }
 
             SqlConnection Conn_SqlServer = new SqlConnection(strConexao);

@@ -951,7 +951,7 @@ namespace Ponto_Digital_GPS.ClassesBD
         {
             if (App.Globais.Premium == false)
             {
-                return FuncoesDataBaseOffline.ExcluirPontoInserido_OFFLINE(codigo, App.Globais.ConexaoClienteCNPJ);
+                return FuncoesDataBaseOffline.ExcluirPorCodigo_OFFLINE("ItemInserido", codigo, App.Globais.ConexaoClienteCNPJ);
             }
             SqlConnection conexao = new SqlConnection(strConexao);
             SqlCommand cmd = new SqlCommand(strInstrucao, conexao);
