@@ -858,7 +858,11 @@ namespace Ponto_Digital_GPS
                 return FuncoesDataBaseOffline.RetornaDadosBuscaFerias(textobusca ?? "", App.Globais.ConexaoClienteCNPJ);
             }
             DadosFerias dadosferias = new DadosFerias();
-            return dadosferias.Retornadadosferias(0, textobusca ?? "", App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+            List<ItemFerias> lista = dadosferias.Retornadadosferias(0, textobusca ?? "", App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+            // the server table has no employee name: taken from the employee, as the vacation card does
+            List<ItemFuncionarios> funcionarios = CarregaListaFuncionarioscomBusca("");
+            lista?.ForEach(item => item.NomeFuncionario = Retornadadosfuncionarionalista(item.codfuncionario, funcionarios)?.nome);
+            return lista;
         }
 
         public static List<ItemFuncionarios> CarregaListaFuncionarioscomBusca(string textobusca, bool somenteativos = false)

@@ -145,14 +145,14 @@ namespace PontoDigitalGPS.Tests
             System.Environment.SetEnvironmentVariable("PONTO_HOME", home);   // issue 16: free mode, punches as ColetaX keeps them
             host = HostSession.StartApp(saida);
             Executa("tap CmdModogratis", "type Txtnomeusuario Maria", "tap CmdIniciarUsoGratis", "wait 1");
-            new Ponto_Digital_GPS.ClassesBD.DadosFuncionarios().Gravarfuncionarios(new Ponto_Digital_GPS.Models.ItemFuncionarios { nome = "Ana Souza", banco = "101", ativo = true, barras = "", cpf = "", datacadastro = "01/12/2026" }, App.Globais.tipobase, "");
+            Executa("tap CmdFuncioarios", "tap Novo", "type TxtNome Ana Souza", "tap CMDSalvarFuncionario", "back");   // no matrícula
             foreach (var (dia, hora) in new[] { (1, 8), (1, 17), (2, 7), (5, 9) })
                 FuncoesDataBaseOffline.GravarPontoInserido_OFFLINE(new DateTime(2026, 12, dia, hora, 5, 0), 1, "-22.9:-47.06", "99", App.Globais.ConexaoClienteCNPJ);
             string pasta = Directory.CreateTempSubdirectory("ponto-folha").FullName;
             var tela = Executa("tap CmdArquivoFiscal", "tap CmdMarcacoesExporta", "type TxtCaminhoPadrão " + pasta, "date TxtDataInicio 01/12/2026",
                 "date TxtDataFim 02/12/2026", "tap CmdGerarRelatorioExportacao", "wait 2.5");
             Assert.Contains("[toast] Arquivo Gerado com Sucesso!", tela);
-            Assert.Equal(new[] { "0000000000010101122608050000000", "0000000000010101122617050000000", "0000000000010102122607050000000", "" },
+            Assert.Equal(new[] { "0000000000000001122608050000000", "0000000000000001122617050000000", "0000000000000002122607050000000", "" },
                 Linhas(Directory.GetFiles(pasta).Single()));
         }
 

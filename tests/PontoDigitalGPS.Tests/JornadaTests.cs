@@ -196,14 +196,18 @@ namespace PontoDigitalGPS.Tests
                 Assert.Single(FuncoesXm.Retornadadosferiasnalista(new System.DateTime(2027, 1, 10), ferias.Retornadadosferias(0, "", 2, baseteste.Conexao), 1));   // as the reports look it up
                 // the vacations search finds it by the employee's name
                 new DadosFuncionarios().Gravarfuncionarios(new ItemFuncionarios { nome = "ANA SOUZA", ativo = true, codempresa = "1", datacadastro = "18/12/2026" }, 2, baseteste.Conexao);
+                Assert.True(FuncoesXm.IsNumeric(new DadosJustificativas().GravarJustificativas(new ItemJustificativas { codfuncionario = "1", tipo = 7, opcaotipo = 1, datainicio = "07/12/2026", datafim = "09/12/2026", descricao = "ATESTADO MEDICO", datacadastro = "18/12/2026", funcionariologado = "1" }, 2, baseteste.Conexao, "1", "ADMIN")));
                 Utilitarios.CriarUsuariosIniciaisMySql(baseteste.Conexao, "Joao", "EMPRESA TESTE", "11.222.333/0001-81");
                 App.Globais.CodigoUsuarioLogado = 1;
                 System.Environment.SetEnvironmentVariable("PONTO_HOME", Directory.CreateTempSubdirectory("ponto-jornada").FullName);
                 host = HostSession.StartApp(saida);
                 Xamarin.Forms.Application.Current.MainPage = new Xamarin.Forms.NavigationPage(new Ponto_Digital_GPS.Views.LoginPage());
-                Assert.Contains("Label \"04/01/2027\"", Depois("wait 1", "tap CmdFerias", "tap Buscar", "type TxtBuscaFerias ANA", "show"));
+                var busca = Depois("wait 1", "tap CmdFerias", "tap Buscar", "type TxtBuscaFerias ANA", "show");
+                Assert.Contains("Label \"04/01/2027\"", busca);
+                Assert.Contains("Label \"ANA SOUZA\"", busca);   // the employee's name, which the server table lacks
                 Assert.Contains("DatePicker 23/01/2027", Depois("tap Selecionar[0]", "show"));   // its card
-                Assert.True(FuncoesXm.IsNumeric(new DadosJustificativas().GravarJustificativas(new ItemJustificativas { codfuncionario = "1", tipo = 7, opcaotipo = 1, datainicio = "07/12/2026", datafim = "09/12/2026", descricao = "ATESTADO", datacadastro = "18/12/2026", funcionariologado = "1" }, 2, baseteste.Conexao, "1", "ADMIN")));
+                // the justifications search finds the atestado by a word of its description
+                Assert.Contains("Label \"ATESTADO MEDICO\"", Depois("back", "tap CmdJustificativas", "tap Buscar", "type TxtBuscaJustificativas Atestado", "show"));
             }
             finally
             {

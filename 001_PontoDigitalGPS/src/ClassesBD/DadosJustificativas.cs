@@ -34,6 +34,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                 }
                 else if (stringbusca != null && stringbusca.Trim() != "")
                 {
+                    strInstrucao = "SELECT * FROM apresentacoes";
                     if (strInstrucao.IndexOf("WHERE") > 0 && !FuncoesXm.IsNumeric(stringbusca))
                     {
                         strInstrucao = strInstrucao + " AND descricao LIKE @busca";

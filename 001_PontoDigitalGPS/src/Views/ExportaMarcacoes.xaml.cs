@@ -136,7 +136,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 if (ListaitemFuncionarios[b].codigo == codigo)
                 {
-                    return ListaitemFuncionarios[b].banco;
+                    return ListaitemFuncionarios[b].banco ?? "";
                 }
             }
             return "";
