@@ -614,8 +614,16 @@ namespace Ponto_Digital_GPS.ClassesBD
                 objeto_comandoMySQL.Parameters.AddWithValue("@cnpj", cnpj ?? "");
 
                 objeto_conexaoMySQL.Open();
-                MySqlDataAdapter objeto_dataAdapterMySQL = new MySqlDataAdapter(objeto_comandoMySQL);
-                objeto_dataAdapterMySQL.Fill(dstsoma);
+                try
+                {
+                    MySqlDataAdapter objeto_dataAdapterMySQL = new MySqlDataAdapter(objeto_comandoMySQL);
+                    objeto_dataAdapterMySQL.Fill(dstsoma);
+                }
+                catch
+                {
+                    objeto_conexaoMySQL.Close();
+                    throw;
+                }
                 dtbprincipal = dstsoma.Tables[0];
                 objeto_conexaoMySQL.Close();                
 	        }
@@ -634,7 +642,7 @@ namespace Ponto_Digital_GPS.ClassesBD
 
             foreach (DataRow item in dtbprincipal.Rows)
             {
-                return ((byte[])item["arquivo"]);
+                return item["arquivo"] as byte[];
             }
 
             return null;
