@@ -49,10 +49,16 @@ namespace Ponto_Digital_GPS.ClassesBD
                 cmd2.CommandText = strInstrucao;
                 cmd2.Connection = conn2;
                 conn2.Open();
-                MySqlDataAdapter da2 = new MySqlDataAdapter(cmd2);
-                da2.Fill(ds);
-                dt = ds.Tables[0];
-                conn2.Close();
+                try
+                {
+                    MySqlDataAdapter da2 = new MySqlDataAdapter(cmd2);
+                    da2.Fill(ds);
+                    dt = ds.Tables[0];
+                }
+                finally
+                {
+                    conn2.Close();
+                }
             }
             else
             {
@@ -60,10 +66,16 @@ namespace Ponto_Digital_GPS.ClassesBD
                 cmd.CommandText = strInstrucao;
                 cmd.Connection = conn;
                 conn.Open();
-                SqlDataAdapter da = new SqlDataAdapter(cmd);
-                da.Fill(ds);
-                dt = ds.Tables[0];
-                conn.Close();
+                try
+                {
+                    SqlDataAdapter da = new SqlDataAdapter(cmd);
+                    da.Fill(ds);
+                    dt = ds.Tables[0];
+                }
+                finally
+                {
+                    conn.Close();
+                }
             }
 
 
@@ -106,12 +118,14 @@ namespace Ponto_Digital_GPS.ClassesBD
         }
         public List<string> Retornadadosapresentacoesdofuncionario(string codigofuncionario, int tipobase, string strConexao)
         {
+            SqlConnection conn = null;
+            MySqlConnection conn2 = null;
             try
             {
-                SqlConnection conn = new SqlConnection(strConexao);
+                conn = new SqlConnection(strConexao);
                 SqlCommand cmd = new SqlCommand(strInstrucao, conn);
 
-                MySqlConnection conn2 = new MySqlConnection(strConexao);
+                conn2 = new MySqlConnection(strConexao);
                 MySqlCommand cmd2 = new MySqlCommand(strInstrucao, conn2);
 
                 //MONTA A TABELA PADRAO
@@ -168,12 +182,12 @@ namespace Ponto_Digital_GPS.ClassesBD
 
 
                     //SE A DATA DE INICIO NAO ESTIVER FORMATADA, FORMATA COMO dd/MM/yyyy
-                    if (FuncoesXm.IsDate(ini) == false)
+                    if (FuncoesXm.IsDate(ini) == false && ini.Length >= 8)
                     {
                         ini = $"{ini.Substring(0, 2)}/{ini.Substring(2, 2)}/{ini.Substring(4, 4)}";
                     }
                     //SE A DATA DE FIM NAO ESTIVER FORMATADA, FORMATA COMO dd/MM/yyyy
-                    if (FuncoesXm.IsDate(fim) == false)
+                    if (FuncoesXm.IsDate(fim) == false && fim.Length >= 8)
                     {
                         fim = $"{fim.Substring(0, 2)}/{fim.Substring(2, 2)}/{fim.Substring(4, 4)}";
                     }
@@ -191,6 +205,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             catch (Exception ex)
             {
                 return new List<string>() { "ERRO", ex.Message };
+            }
+            finally
+            {
+                conn?.Close();
+                conn2?.Close();
             }
         }
 
@@ -259,6 +278,11 @@ namespace Ponto_Digital_GPS.ClassesBD
                 string erro = ex.Message;
                 return "ERRO: Atualizando Justificativa: " + erro;
             }
+            finally
+            {
+                conn.Close();
+                conn2.Close();
+            }
 
         }
 
@@ -301,6 +325,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             catch (Exception)
             {
                 return false;
+            }
+            finally
+            {
+                conn.Close();
+                conn2.Close();
             }
 
         }
@@ -366,6 +395,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             {
                 string msgerro = ex.Message;
                 return "ERRO: Não foi possível SALVAR apresentacoe! " + msgerro;
+            }
+            finally
+            {
+                conn.Close();
+                conn2.Close();
             }
 
         }
@@ -434,6 +468,11 @@ namespace Ponto_Digital_GPS.ClassesBD
 
                 return -1;
             }
+            finally
+            {
+                conn.Close();
+                conn2.Close();
+            }
 
         }
 
@@ -496,6 +535,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             {
                 string erro = ex.Message;
                 return "ERRO: " + erro;
+            }
+            finally
+            {
+                conn.Close();
+                conn2.Close();
             }
 
         }
@@ -593,6 +637,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             catch (Exception)
             {
                 return false;
+            }
+            finally
+            {
+                conn.Close();
+                conn2.Close();
             }
 
         }
