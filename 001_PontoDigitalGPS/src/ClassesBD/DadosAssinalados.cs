@@ -41,18 +41,30 @@ namespace Ponto_Digital_GPS.ClassesBD
                     mysqlcmd.CommandText = strInstrucao;
                     mysqlcmd.Connection = conexaoMySql;
                     conexaoMySql.Open();
-                    new MySqlDataAdapter(mysqlcmd).Fill(dataSet);
-                    dt = dataSet.Tables[0];
-                    conexaoMySql.Close();
+                    try
+                    {
+                        new MySqlDataAdapter(mysqlcmd).Fill(dataSet);
+                        dt = dataSet.Tables[0];
+                    }
+                    finally
+                    {
+                        conexaoMySql.Close();
+                    }
                 }
                 else
                 {
                     sqlcmd.CommandText = strInstrucao;
                     sqlcmd.Connection = conexaoSql;
                     conexaoSql.Open();
-                    new SqlDataAdapter(sqlcmd).Fill(dataSet);
-                    dt = dataSet.Tables[0];
-                    conexaoSql.Close();
+                    try
+                    {
+                        new SqlDataAdapter(sqlcmd).Fill(dataSet);
+                        dt = dataSet.Tables[0];
+                    }
+                    finally
+                    {
+                        conexaoSql.Close();
+                    }
                 }
 
                 List<ItemPreAssinalados> lista = new List<ItemPreAssinalados>();
@@ -130,6 +142,11 @@ namespace Ponto_Digital_GPS.ClassesBD
                 string mesage = erro.Message;
                 return "ERRO: Atualizando Intervalo Pré-Assinalado: " + mesage;
             }
+            finally
+            {
+                conexaoSql.Close();
+                conexaoMySql.Close();
+            }
         }
 
         public bool Excluirassinalado(int codigo, int tipobase, string strConexao)
@@ -167,6 +184,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             catch (Exception)
             {
                 return false;
+            }
+            finally
+            {
+                conexaoSql.Close();
+                conexaoMySql.Close();
             }
         }
 
@@ -214,6 +236,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             {
                 string mesage = erro.Message;
                 return "ERRO: Não foi possível SALVAR assinalado! " + mesage;
+            }
+            finally
+            {
+                conexaoSql.Close();
+                conexaoMySql.Close();
             }
         }
 
