@@ -86,17 +86,19 @@ namespace PontoDigitalGPS.Tests
                 // an employee of company 2 punching in the period: not in company 1's AEJ
                 Sql(@"INSERT INTO funcionarios (codigo, datacadastro, nome, cpf, codempresa, ativo, afastado, preassinalado, vale, tiposalario)
                         VALUES (4, '01/12/2026', 'Davi Reis', '987.654.321-00', '2', 1, 0, 0, 0, 1);
-                      INSERT INTO inseridos (data, hora, codigofuncionario, motivo, origem) VALUES ('01/12/2026','09:00',4,'-22.9:-47.06','79');");
+                      INSERT INTO inseridos (data, hora, codigofuncionario, motivo, origem) VALUES ('01/12/2026','09:00',4,'-22.9:-47.06','79');
+                      INSERT INTO bancodehoras (datacadastro, codfuncionario, descricao, tipo, tempo, origem, datainicio, datafim) VALUES ('18/12/2026','1','FOLGA',0,'02:00',0,'01/12/2026','01/12/2026');");
                 var tela = Executa("tap CmdArquivoFiscal", "tap CMDArquivosFiscais", "tap Opções", "date TxtDataInicio 01/12/2026",
                     "date TxtDataFim 02/12/2026", "tap CMDGerarArquivo", "wait 3");
                 var aej = Linhas(Directory.GetFiles(Path.Combine(home, "appdata"), "AEJ_*.txt").Single());
-                Sql("DELETE FROM inseridos WHERE codigofuncionario = 4; DELETE FROM funcionarios WHERE codigo = 4");   // the AFD below is of all companies
+                Sql("DELETE FROM inseridos WHERE codigofuncionario = 4; DELETE FROM funcionarios WHERE codigo = 4; DELETE FROM bancodehoras");   // the AFD below is of all companies
                 tela += Executa("toggle ChkAFD", "tap CMDGerarArquivo", "wait 4");
                 Assert.Contains("[toast] Arquivo Gerado com Sucesso!", tela);
                 Assert.Equal(2, Directory.GetFiles(Path.Combine(home, "shared"), "A*_*.txt").Length);   // AEJ and AFD shared
 
                 Assert.Equal("0300000000152998224725Ana Souza".PadRight(172), aej[2]);    // numbers zero-filled left, text blank-filled right
                 Assert.Equal(4, aej.Count(l => l.StartsWith("05")));
+                Assert.Equal("07000000001301/12/2026000000000120" + "2", aej.Single(l => l.StartsWith("07")));   // the hour-bank entry of the period
                 Assert.Equal("000000004", aej.First(l => l.StartsWith("09")).Substring(38, 9));   // the trailer's count of 05 lines
                 Assert.StartsWith("050000000012026-12-01T17:05:00-0300000000001S002O", aej.First(l => l.Contains("17:05")));
 

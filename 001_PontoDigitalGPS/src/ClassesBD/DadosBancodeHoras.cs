@@ -52,12 +52,17 @@ namespace Ponto_Digital_GPS.ClassesBD
                         comandoMysql.Connection = conexaoMySql;
 
                         conexaoMySql.Open();
-                        MySqlDataAdapter adapter = new MySqlDataAdapter(comandoMysql);
-                        adapter.Fill(ds);
+                        try
+                        {
+                            MySqlDataAdapter adapter = new MySqlDataAdapter(comandoMysql);
+                            adapter.Fill(ds);
 
-                        vPesq = ds.Tables[0];
-
-                        conexaoMySql.Close();
+                            vPesq = ds.Tables[0];
+                        }
+                        finally
+                        {
+                            conexaoMySql.Close();
+                        }
                     }
                     else
                     {
@@ -616,11 +621,11 @@ namespace Ponto_Digital_GPS.ClassesBD
                 string _periodosql2 = datafim.Year.ToString() + "-" + datafim.Month.ToString("0#") + "-" + datafim.Day.ToString("0#") + " 23:59:59";
                 if (SQL.IndexOf("WHERE") > 0)
                 {
-                    SQL = SQL + " AND STR_TO_DATE(data, '%d/%m/%Y') between '" + _periodosql1 + "' and '" + _periodosql2 + "'";
+                    SQL = SQL + " AND STR_TO_DATE(datainicio, '%d/%m/%Y') between '" + _periodosql1 + "' and '" + _periodosql2 + "'";
                 }
                 else
                 {
-                    SQL = SQL + " WHERE STR_TO_DATE(data, '%d/%m/%Y') between '" + _periodosql1 + "' and '" + _periodosql2 + "'";
+                    SQL = SQL + " WHERE STR_TO_DATE(datainicio, '%d/%m/%Y') between '" + _periodosql1 + "' and '" + _periodosql2 + "'";
                 }
                 if (tipobase == 2)   // se for MYSQL
                 {
