@@ -17,7 +17,7 @@ namespace Ponto_Digital_GPS.ClassesBD
             System.Data.DataTable vPesq = new DataTable();
             DataSet ds = new DataSet();
 
-            SqlConnection conexaoSQL = new SqlConnection(strConexao);
+            SqlConnection conexaoSQL = new SqlConnection(tipobase == 2 ? "" : strConexao);
             SqlCommand comandoSQL = new SqlCommand(SQL, conexaoSQL);
 
             MySqlConnection conexaoMySql = new MySqlConnection(strConexao);
@@ -77,6 +77,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             catch (Exception ex)
             {
                 return "";
+            }
+            finally
+            {
+                conexaoMySql.Dispose();
+                conexaoSQL.Dispose();
             }
         }
 
