@@ -531,6 +531,8 @@ namespace Ponto_Digital_GPS.ClassesBD
             catch (Exception ex)
             {
                 string erro = ex.Message;
+                mySqlConnectionconnString.Close();
+                connString.Close();
                 return false;
             }
         }
@@ -572,6 +574,8 @@ namespace Ponto_Digital_GPS.ClassesBD
             catch (Exception ex)
             {
                 string strErro = ex.Message;
+                mySqlConnectionconnString.Close();
+                connString.Close();
                 return false;
             }
 
@@ -728,6 +732,8 @@ namespace Ponto_Digital_GPS.ClassesBD
                 string strErro = ex.Message;
 
 
+                mySqlConnectionconnString.Close();
+                connString.Close();
                 return "ERRO: Não foi possível SALVAR cargaporms! " + strErro;
             }
         }
@@ -922,7 +928,11 @@ namespace Ponto_Digital_GPS.ClassesBD
                     cargapormes.cargahoraria = novocodigo;
                     cargapormes.codigogerado = novocodigogerado;
 
-                    dataCargapormes.GravarCargaporMes(cargapormes, tipobasedados, strConexao);
+                    string resultadogravacao = dataCargapormes.GravarCargaporMes(cargapormes, tipobasedados, strConexao);
+                    if (resultadogravacao != "1")
+                    {
+                        return resultadogravacao;
+                    }
                 }
                 return "1";
             }
