@@ -242,6 +242,11 @@ namespace Ponto_Digital_GPS.ClassesBD
 
                 return "ERRO: Atualizando Cliente: " + erro;
             }
+            finally
+            {
+                cnnPontoMYSQL.Close();
+                cnnPonto.Close();
+            }
 
         }
 
@@ -326,7 +331,7 @@ namespace Ponto_Digital_GPS.ClassesBD
             try
             {
                 //monta instrucao sql 
-                strInstrucao = "SELECT codigo, nome FROM clientes";
+                strInstrucao = "SELECT codigo, razaosocial AS nome FROM clientes";
 
                 if (tipobase == 2)
                 {
@@ -373,6 +378,9 @@ namespace Ponto_Digital_GPS.ClassesBD
 
             strInstrucao = "DELETE FROM clientes WHERE codigo = @codigo";
 
+            try
+            {
+
             if (tipobase == 2)
             {
 
@@ -409,6 +417,13 @@ namespace Ponto_Digital_GPS.ClassesBD
                 cmdPonto.ExecuteNonQuery();
 
                 //fecha a conexão
+                cnnPonto.Close();
+            }
+
+            }
+            finally
+            {
+                cnnPontoMYSQL.Close();
                 cnnPonto.Close();
             }
 
@@ -959,6 +974,9 @@ namespace Ponto_Digital_GPS.ClassesBD
                     break;
             }
 
+            try
+            {
+
             
             if (tipobase == 2)
             { 
@@ -991,6 +1009,13 @@ namespace Ponto_Digital_GPS.ClassesBD
            
 
 
+
+            }
+            finally
+            {
+                cnnPontoMYSQL.Close();
+                cnnPonto.Close();
+            }
 
             foreach (DataRow r in oTbl.Rows)
             {
