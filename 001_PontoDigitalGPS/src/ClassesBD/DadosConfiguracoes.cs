@@ -76,6 +76,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             {
                 return "";
             }
+            finally
+            {
+                mysqlconn.Dispose();
+                conn.Dispose();
+            }
 
         }
 
@@ -157,6 +162,11 @@ namespace Ponto_Digital_GPS.ClassesBD
                 lista.Add("ERRO" + ex.Message);
                 return lista;
             }
+            finally
+            {
+                mysqlconn.Dispose();
+                conn.Dispose();
+            }
         }
 
         internal List<ItemConfiguracoes> RetornaListaConfiguracoes(string tipo, string chave, int tipobase, string strConexao) //Esta rotina busca toda a tabela de dados
@@ -165,6 +175,8 @@ namespace Ponto_Digital_GPS.ClassesBD
             if (App.Globais.Premium == false)
                 return FuncoesDataBaseOffline.RetornaListaConfiguracoesOFFLINE(App.Globais.ConexaoClienteCNPJ);
 
+            SqlConnection conn = null;
+            MySqlConnection mysqlconn = null;
             try
             {
                 string cmd = "SELECT * FROM configuracoes ";
@@ -173,9 +185,9 @@ namespace Ponto_Digital_GPS.ClassesBD
                 else if (tipo.Trim() != "")
                     cmd = cmd + " WHERE tipo=@tipo";
 
-                SqlConnection conn = new SqlConnection(strConexao);
+                conn = new SqlConnection(strConexao);
                 SqlCommand oCmd = new SqlCommand(cmd, conn);
-                MySqlConnection mysqlconn = new MySqlConnection(strConexao);
+                mysqlconn = new MySqlConnection(strConexao);
                 MySqlCommand mysqlCmd = new MySqlCommand(cmd, mysqlconn);
 
                 DataTable dataTable;
@@ -221,8 +233,8 @@ namespace Ponto_Digital_GPS.ClassesBD
                     item.tipo = oRowPai["tipo"].ToString();
                     item.chave = oRowPai["chave"].ToString();
                     item.valorstring = oRowPai["valorstring"].ToString();
-                    item.valorint = Convert.ToInt32(oRowPai["valorint"].ToString());
-                    item.valorbool = Convert.ToBoolean(oRowPai["valorbool"].ToString());
+                    item.valorint = oRowPai["valorint"] == DBNull.Value ? 0 : Convert.ToInt32(oRowPai["valorint"].ToString());
+                    item.valorbool = oRowPai["valorbool"] == DBNull.Value ? false : Convert.ToBoolean(oRowPai["valorbool"].ToString());
                     lista.Add(item);
                 }
 
@@ -233,6 +245,11 @@ namespace Ponto_Digital_GPS.ClassesBD
                 string erro = ex.Message;
                 return null;
 
+            }
+            finally
+            {
+                mysqlconn?.Dispose();
+                conn?.Dispose();
             }
         }
 
@@ -345,7 +362,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                 return;
             }
 
-            string cmd = "INSERT INTO configuracoes VALUES(codigo, @tipo ,  @chave , @valorstring,  @valorint, @valorbool)";
+            string cmd = "INSERT INTO configuracoes (tipo, chave, valorstring, valorint, valorbool) VALUES(@tipo ,  @chave , @valorstring,  @valorint, @valorbool)";
 
             SqlConnection conn = new SqlConnection(strConexao);
             SqlCommand oCmd = new SqlCommand(cmd, conn);
@@ -391,6 +408,11 @@ namespace Ponto_Digital_GPS.ClassesBD
                     SnackbarHelper.ShowAsync("Tabela Configurações não existe!", 3000);
                 }
 
+            }
+            finally
+            {
+                mysqlconn.Dispose();
+                conn.Dispose();
             }
         }
 
