@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using Ponto_Digital_GPS.Models;
 using System.Data.SqlClient;
+using System.Globalization;
 using App = Ponto_Digital_GPS.App;
 namespace Ponto_Digital_GPS.ClassesBD
 {
@@ -36,10 +37,16 @@ namespace Ponto_Digital_GPS.ClassesBD
                     cmd_MySQL.CommandText = strInstrucao;
                     cmd_MySQL.Connection = Conn_MySQL;
                     Conn_MySQL.Open();
-                    MySqlDataAdapter da = new MySqlDataAdapter(cmd_MySQL);
-                    da.Fill(ds);
-                    dt_Nota = ds.Tables[0];
-                    Conn_MySQL.Close();
+                    try
+                    {
+                        MySqlDataAdapter da = new MySqlDataAdapter(cmd_MySQL);
+                        da.Fill(ds);
+                        dt_Nota = ds.Tables[0];
+                    }
+                    finally
+                    {
+                        Conn_MySQL.Close();
+                    }
                 }
                 else
                 {
@@ -110,10 +117,16 @@ namespace Ponto_Digital_GPS.ClassesBD
                     cmd_MySQL.CommandText = strInstrucao;
                     cmd_MySQL.Connection = Conn_MySQL;
                     Conn_MySQL.Open();
-                    MySqlDataAdapter da = new MySqlDataAdapter(cmd_MySQL);
-                    da.Fill(ds);
-                    dt_Nota = ds.Tables[0];
-                    Conn_MySQL.Close();
+                    try
+                    {
+                        MySqlDataAdapter da = new MySqlDataAdapter(cmd_MySQL);
+                        da.Fill(ds);
+                        dt_Nota = ds.Tables[0];
+                    }
+                    finally
+                    {
+                        Conn_MySQL.Close();
+                    }
                 }
                 else
                 {
@@ -140,7 +153,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                     desconsiderado.motivo = myDataRow["motivo"].ToString();
                     desconsiderado.origem = Convert.ToInt32(myDataRow["origem"].ToString());
                     String datastr = desconsiderado.data + " " + desconsiderado.hora + ":00";
-                    desconsiderado.datahora = Convert.ToDateTime(datastr);
+                    desconsiderado.datahora = DateTime.ParseExact(datastr, "dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 
 
                     desconsiderados.Add(desconsiderado);
@@ -167,7 +180,7 @@ namespace Ponto_Digital_GPS.ClassesBD
         {
             if (!App.Globais.Premium)
             {
-                return FuncoesDataBaseOffline.RetornaListaDesconsideradosnoPeriodo(datainicio, datafim, App.Globais.ConexaoClienteCNPJ);
+                return FuncoesDataBaseOffline.RetornaListaDesconsideradosnoPeriodo(datainicio, datafim, App.Globais.ConexaoClienteCNPJ)?.FindAll(d => codigofuncionario <= 0 || d.codigofuncionario == codigofuncionario);
             }
 
             try
@@ -178,14 +191,14 @@ namespace Ponto_Digital_GPS.ClassesBD
                 {
                     strInstrucao = strInstrucao + " WHERE codigofuncionario ='" + codigofuncionario + "' ";
 
-                    strInstrucao = strInstrucao + " AND STR_TO_DATE(data, '%d/%m/%Y') >= STR_TO_DATE('"+datainicio.ToString("dd/MM/yyyy") + "', '%d/%m/%Y')";
-                    strInstrucao = strInstrucao + " AND STR_TO_DATE(data, '%d/%m/%Y') <= STR_TO_DATE('"+datafim.ToString("dd/MM/yyyy") + "', '%d/%m/%Y')";
+                    strInstrucao = strInstrucao + (tipobase == 2 ? " AND STR_TO_DATE(data, '%d/%m/%Y') >= STR_TO_DATE('"+datainicio.ToString("dd/MM/yyyy") + "', '%d/%m/%Y')" : " AND CONVERT(date, data, 103) >= CONVERT(date, '" + datainicio.ToString("dd/MM/yyyy") + "', 103)");
+                    strInstrucao = strInstrucao + (tipobase == 2 ? " AND STR_TO_DATE(data, '%d/%m/%Y') <= STR_TO_DATE('"+datafim.ToString("dd/MM/yyyy") + "', '%d/%m/%Y')" : " AND CONVERT(date, data, 103) <= CONVERT(date, '" + datafim.ToString("dd/MM/yyyy") + "', 103)");
                 }
                 else
                 {
 
-                    strInstrucao = strInstrucao + "  WHERE STR_TO_DATE(data, '%d/%m/%Y') >= STR_TO_DATE('"+datainicio.ToString("dd/MM/yyyy") + "', '%d/%m/%Y')";
-                    strInstrucao = strInstrucao + " AND STR_TO_DATE(data, '%d/%m/%Y') <= STR_TO_DATE('"+datafim.ToString("dd/MM/yyyy") +"', '%d/%m/%Y')";
+                    strInstrucao = strInstrucao + (tipobase == 2 ? "  WHERE STR_TO_DATE(data, '%d/%m/%Y') >= STR_TO_DATE('"+datainicio.ToString("dd/MM/yyyy") + "', '%d/%m/%Y')" : "  WHERE CONVERT(date, data, 103) >= CONVERT(date, '" + datainicio.ToString("dd/MM/yyyy") + "', 103)");
+                    strInstrucao = strInstrucao + (tipobase == 2 ? " AND STR_TO_DATE(data, '%d/%m/%Y') <= STR_TO_DATE('"+datafim.ToString("dd/MM/yyyy") +"', '%d/%m/%Y')" : " AND CONVERT(date, data, 103) <= CONVERT(date, '" + datafim.ToString("dd/MM/yyyy") + "', 103)");
 
                 }
 
@@ -464,6 +477,8 @@ namespace Ponto_Digital_GPS.ClassesBD
             catch (Exception ex)
             {
                 string msgerro = ex.Message;
+                Conn_MySQL.Close();
+                Conn_SqlServer.Close();
                 return "ERRO: Atualizando Desconsiderado: " + msgerro;
             }
         }
@@ -572,7 +587,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                 else
                 {
                     //'Código utiliows SQLServer
-                    cmd_SqlServer.CommandText = strInstrucao;
+                    cmd_SqlServer.CommandText = "INSERT INTO desconsiderados (codigogerado, data, hora, codigofuncionario, motivo, origem) VALUES(@codigogerado, @data, @hora , @codigofuncionario, @motivo, @origem)";
                     cmd_SqlServer.Connection = Conn_SqlServer;
                     cmd_SqlServer.Parameters.AddWithValue("@codigogerado", desconsiderados.codigogerado);
                     cmd_SqlServer.Parameters.AddWithValue("@data", desconsiderados.data);
@@ -591,6 +606,8 @@ namespace Ponto_Digital_GPS.ClassesBD
             catch (Exception ex)
             {
                 string msgerro = ex.Message;
+                Conn_MySQL.Close();
+                Conn_SqlServer.Close();
                 return "ERRO: Não foi possível SALVAR desconsiderado! " + msgerro;
             }
 
@@ -757,15 +774,12 @@ namespace Ponto_Digital_GPS.ClassesBD
             if (tipo == 0)
             {
                 // atualizar desconsiderado
-                baseDadosdesconsiderados.Atualizardesconsiderado(desconsiderados, tipobase, Strconexao);
-                return true;
+                return int.TryParse(baseDadosdesconsiderados.Atualizardesconsiderado(desconsiderados, tipobase, Strconexao), out _);
             }
             else
             {
 
-                baseDadosdesconsiderados.Gravardesconsiderado(desconsiderados, tipobase, Strconexao);
-
-                return true;
+                return int.TryParse(baseDadosdesconsiderados.Gravardesconsiderado(desconsiderados, tipobase, Strconexao), out _);
             }
         }
 
