@@ -15,13 +15,15 @@ namespace Ponto_Digital_GPS.ClassesBD
             if (App.Globais.Premium == false)
                 return FuncoesDataBaseOffline.RetornaDadosEmpresasOFFLINE(codigoempresa, App.Globais.ConexaoClienteCNPJ);
 
+            SqlConnection cn = null;
+            MySqlConnection cn2 = null;
             try
             {
                 string strSQLString = "SELECT * FROM empresas ";
 
-                SqlConnection cn = new SqlConnection(strConexao);
+                cn = new SqlConnection(strConexao);
                 SqlCommand cmd = new SqlCommand(strSQLString, cn);
-                MySqlConnection cn2 = new MySqlConnection(strConexao);
+                cn2 = new MySqlConnection(strConexao);
                 MySqlCommand cmd2 = new MySqlCommand(strSQLString, cn2);
                 DataTable dtbTable;
                 DataSet ds = new DataSet();
@@ -171,6 +173,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             {
                 string errorete = er.Message;
                 return null;
+            }
+            finally
+            {
+                cn?.Dispose();
+                cn2?.Dispose();
             }
         }
 
@@ -421,6 +428,11 @@ namespace Ponto_Digital_GPS.ClassesBD
                 string errorete = er.Message;
                 return "ERRO: Não foi possível SALVAR usuário! " + errorete;
             }
+            finally
+            {
+                cn.Dispose();
+                cn2.Dispose();
+            }
         }
 
         /// <summary>
@@ -521,8 +533,14 @@ namespace Ponto_Digital_GPS.ClassesBD
                 cmd2.Parameters.AddWithValue("@codigo", codigo);
 
                 cn2.Open();
-                cmd2.ExecuteNonQuery();
-                cn2.Close();
+                try
+                {
+                    cmd2.ExecuteNonQuery();
+                }
+                finally
+                {
+                    cn2.Close();
+                }
 
                 return true;
             }
@@ -533,8 +551,14 @@ namespace Ponto_Digital_GPS.ClassesBD
                 cmd.Parameters.AddWithValue("@codigo", codigo);
 
                 cn.Open();
-                cmd.ExecuteNonQuery();
-                cn.Close();
+                try
+                {
+                    cmd.ExecuteNonQuery();
+                }
+                finally
+                {
+                    cn.Close();
+                }
 
                 return true;
             }
