@@ -15,11 +15,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             try
             {
                 //Variáveis sqlserver
-                SqlConnection sqlConnection = new SqlConnection(strConexao);
+                using SqlConnection sqlConnection = new SqlConnection(strConexao);
                 SqlCommand sqlComando = new SqlCommand(strInstrucao, sqlConnection);
 
                 //Variáveis MySql
-                MySqlConnection mySqlConnection = new MySqlConnection(strConexao);
+                using MySqlConnection mySqlConnection = new MySqlConnection(strConexao);
                 MySqlCommand mySqlComando = new MySqlCommand(strInstrucao, mySqlConnection);
 
                 strInstrucao = "SELECT data, repetir FROM feriados";
@@ -59,12 +59,15 @@ namespace Ponto_Digital_GPS.ClassesBD
                         string datacompleta = datarow["data"].ToString();
                         string datasemano   = datacompleta.Substring(4, 4);
                         string repetir      = datarow["repetir"].ToString();
+                        bool repete         = repetir == "True" || repetir == "1" || repetir == "-1";
 
                         if (feriadosanterior == 0)
                         {
                             string dataferiado = datacompleta.Substring(0, 2) + "/" + datacompleta.Substring(2, 2) + "/" + datainicio.Year.ToString();
-                            if (Convert.ToDateTime(dataferiado) >= datainicio
-                            &&  Convert.ToDateTime(dataferiado) <= datafim)
+                            if ((repete || datasemano == datainicio.Year.ToString())
+                            &&  Convert.ToDateTime(dataferiado) >= datainicio
+                            &&  Convert.ToDateTime(dataferiado) <= datafim
+                            &&  !feriados.Contains(dataferiado))
                             {
                                 feriados.Add(dataferiado);
                             }
@@ -72,8 +75,10 @@ namespace Ponto_Digital_GPS.ClassesBD
                         else
                         {
                             string dataferiado = datacompleta.Substring(0, 2) + "/" + datacompleta.Substring(2, 2) + "/" + datafim.Year.ToString();
-                            if (Convert.ToDateTime(dataferiado) >= datainicio
-                            &&  Convert.ToDateTime(dataferiado) <= datafim)
+                            if ((repete || datasemano == datafim.Year.ToString())
+                            &&  Convert.ToDateTime(dataferiado) >= datainicio
+                            &&  Convert.ToDateTime(dataferiado) <= datafim
+                            &&  !feriados.Contains(dataferiado))
                             {
                                 feriados.Add(dataferiado);
                             }
@@ -84,7 +89,8 @@ namespace Ponto_Digital_GPS.ClassesBD
 
                             string dataferiado = datacompleta.Substring(0, 2) + "/" + datacompleta.Substring(2, 2) + "/" + DateTime.Now.Year.ToString();
                             if (Convert.ToDateTime(dataferiado) >= datainicio
-                            &&  Convert.ToDateTime(dataferiado) <= datafim)
+                            &&  Convert.ToDateTime(dataferiado) <= datafim
+                            &&  !feriados.Contains(dataferiado))
                             {
                                 feriados.Add(dataferiado);
                             }
@@ -104,11 +110,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             //Realiza a atualização dos dados do feriado
             //************************************************
             //Variáveis sqlserver
-            SqlConnection sqlConnection = new SqlConnection(strConexao);
+            using SqlConnection sqlConnection = new SqlConnection(strConexao);
             SqlCommand sqlComando = new SqlCommand(strInstrucao, sqlConnection);
 
             //Variáveis MySql
-            MySqlConnection mySqlConnection = new MySqlConnection(strConexao);
+            using MySqlConnection mySqlConnection = new MySqlConnection(strConexao);
             MySqlCommand mySqlComando = new MySqlCommand(strInstrucao, mySqlConnection);
 
             try
@@ -158,11 +164,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             //Realiza a exclusão do feriado
             //************************************************
             //Variáveis sqlserver
-            SqlConnection sqlConnection = new SqlConnection(strConexao);
+            using SqlConnection sqlConnection = new SqlConnection(strConexao);
             SqlCommand sqlComando = new SqlCommand(strInstrucao, sqlConnection);
 
             //Variáveis MySql
-            MySqlConnection mySqlConnection = new MySqlConnection(strConexao);
+            using MySqlConnection mySqlConnection = new MySqlConnection(strConexao);
             MySqlCommand mySqlComando = new MySqlCommand(strInstrucao, mySqlConnection);
 
             strInstrucao = "DELETE FROM feriados WHERE codigo = @codigo";
@@ -220,11 +226,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             }
 
             //Variáveis sqlserver
-            SqlConnection sqlConnection = new SqlConnection(strConexao);
+            using SqlConnection sqlConnection = new SqlConnection(strConexao);
             SqlCommand sqlComando = new SqlCommand(strInstrucao, sqlConnection);
 
             //Variáveis MySql
-            MySqlConnection mySqlConnection = new MySqlConnection(strConexao);
+            using MySqlConnection mySqlConnection = new MySqlConnection(strConexao);
             MySqlCommand mySqlComando = new MySqlCommand(strInstrucao, mySqlConnection);
 
             try
@@ -247,7 +253,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                 }
                 else
                 {   //SQLSER
-                    sqlComando.CommandText = strInstrucao;
+                    sqlComando.CommandText = "INSERT INTO feriados (data, repetir, motivo) VALUES(@data, @repetir ,@motivo )";
                     sqlComando.Connection  = sqlConnection;
 
                     sqlComando.Parameters.AddWithValue("@data", feriados.data);
@@ -274,11 +280,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             DataSet dsDados = new DataSet();
 
             //Variáveis sqlserver
-            SqlConnection sqlConnection = new SqlConnection(strConexao);
+            using SqlConnection sqlConnection = new SqlConnection(strConexao);
             SqlCommand sqlComando = new SqlCommand(strInstrucao, sqlConnection);
 
             //Variáveis MySql
-            MySqlConnection mySqlConnection = new MySqlConnection(strConexao);
+            using MySqlConnection mySqlConnection = new MySqlConnection(strConexao);
             MySqlCommand mySqlComando = new MySqlCommand(strInstrucao, mySqlConnection);
 
             try
@@ -335,11 +341,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             DataSet dsDados = new DataSet();
             
             //Variáveis sqlserver
-            SqlConnection sqlConnection = new SqlConnection(strConexao);
+            using SqlConnection sqlConnection = new SqlConnection(strConexao);
             SqlCommand sqlComando = new SqlCommand(strInstrucao, sqlConnection);
 
             //Variáveis MySql
-            MySqlConnection mySqlConnection = new MySqlConnection(strConexao);
+            using MySqlConnection mySqlConnection = new MySqlConnection(strConexao);
             MySqlCommand mySqlComando = new MySqlCommand(strInstrucao, mySqlConnection);
 
             try
@@ -399,11 +405,11 @@ namespace Ponto_Digital_GPS.ClassesBD
                 DataSet dsDados = new DataSet();
 
                 //Variáveis sqlserver
-                SqlConnection sqlConnection = new SqlConnection(strConexao);
+                using SqlConnection sqlConnection = new SqlConnection(strConexao);
                 SqlCommand sqlComando = new SqlCommand(strInstrucao, sqlConnection);
 
                 //Variáveis MySql
-                MySqlConnection mySqlConnection = new MySqlConnection(strConexao);
+                using MySqlConnection mySqlConnection = new MySqlConnection(strConexao);
                 MySqlCommand mySqlComando = new MySqlCommand(strInstrucao, mySqlConnection);
 
                 DataTable dataTable;
