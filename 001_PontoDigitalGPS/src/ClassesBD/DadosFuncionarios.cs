@@ -213,7 +213,12 @@ namespace Ponto_Digital_GPS.ClassesBD
             catch (Exception ex)
             {
                 string a = ex.Message;
-                return "ERRO: tualizando Funcionario: " + (a.Length > 101 ? a.Substring(1, 100) : a);
+                return "ERRO: tualizando Funcionario: " + (a.Length > 101 ? a.Substring(0, 100) : a);
+            }
+            finally
+            {
+                cnMYAD.Close();
+                cnSQLAD.Close();
             }
         }
 
@@ -541,7 +546,7 @@ namespace Ponto_Digital_GPS.ClassesBD
             catch (Exception ex)
             {
                 string a = ex.Message;
-                return "ERRO: Atualizando Impressão Digital Funcionário: " + (a.Length > 101 ? a.Substring(1, 100) : a);
+                return "ERRO: Atualizando Impressão Digital Funcionário: " + (a.Length > 101 ? a.Substring(0, 100) : a);
             }
         }
 
@@ -805,7 +810,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                     cnMY.Close();
 
                     //RECUPERA CODIGO CADASTRADO
-                    int a = RetornaUltimoIDCadastrado(tipobase, strConexao);
+                    int a = Convert.ToInt32(mycmdMYSQL.LastInsertedId);
 
                     //RETORNA O CODIGO CADASTRADO
                     return a.ToString();
@@ -813,7 +818,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                 }
                 else
                 {
-                    sqlcmdSQL.CommandText = strInstrucao;
+                    sqlcmdSQL.CommandText = strInstrucao.Replace("VALUES(codigo,  ", "VALUES(");
                     sqlcmdSQL.Connection = cnSQL;
 
                     sqlcmdSQL.Parameters.AddWithValue("@datacadastro", funcionarios.datacadastro);
@@ -904,7 +909,7 @@ namespace Ponto_Digital_GPS.ClassesBD
             }
             catch (Exception ex)
             {
-                return "ERRO: Não foi possível SALVAR o Funcionário! " + (ex.Message.Length > 101 ? ex.Message.Substring(1, 100) : ex.Message);
+                return "ERRO: Não foi possível SALVAR o Funcionário! " + (ex.Message.Length > 101 ? ex.Message.Substring(0, 100) : ex.Message);
             }
 
 
@@ -1087,7 +1092,7 @@ namespace Ponto_Digital_GPS.ClassesBD
             catch (Exception ex)
             {
                     string nn = ex.Message;
-                    return "ERRO: "+ (nn.Length > 101 ? nn.Substring(1, 100) : nn);
+                    return "ERRO: "+ (nn.Length > 101 ? nn.Substring(0, 100) : nn);
             }
         }
 
@@ -1133,17 +1138,17 @@ namespace Ponto_Digital_GPS.ClassesBD
                 {
                     if (strinstrucao.IndexOf("WHERE") > 0 && !FuncoesXm.IsNumeric(stringbusca))
                     {
-                        strinstrucao = strinstrucao + " AND nome LIKE @stringbusca";
+                        strinstrucao = strinstrucao + " AND (nome LIKE @stringbusca";
                     }
                     else
                     {
-                        strinstrucao = strinstrucao + " WHERE nome LIKE @stringbusca";
+                        strinstrucao = strinstrucao + " WHERE (nome LIKE @stringbusca";
                     }
 
                     strinstrucao = strinstrucao + " OR municipio LIKE @stringbusca";
                     strinstrucao = strinstrucao + " OR bairro LIKE @stringbusca";
                     strinstrucao = strinstrucao + " OR PIS LIKE @stringbusca";
-                    strinstrucao = strinstrucao + " OR CPF LIKE @stringbusca";
+                    strinstrucao = strinstrucao + " OR CPF LIKE @stringbusca)";
 
 
                 }
@@ -1993,10 +1998,10 @@ namespace Ponto_Digital_GPS.ClassesBD
                 return tt;
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
 
-                return tt;
+                return new List<string>() { "ERRO", ex.Message };
             }
 
         }
@@ -2604,7 +2609,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                                 {
                                     string itemsetor = listasetores[i];
                                     //Caso Encontre o Setor
-                                    if (SETORFUNC.Trim() != "" && SETORFUNC.IndexOf(itemsetor) > 0)
+                                    if (SETORFUNC.Trim() != "" && SETORFUNC.IndexOf(itemsetor) >= 0)
                                     {
                                         //Setor Encotrado
                                         ll.Add(registro["codigo"].ToString());
@@ -2657,7 +2662,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                                 {
                                     string itemsetor = listasetores[i];
                                     //Caso Encontre o Setor
-                                    if (SETORFUNC.Trim() != "" && SETORFUNC.IndexOf(itemsetor) > 0)
+                                    if (SETORFUNC.Trim() != "" && SETORFUNC.IndexOf(itemsetor) >= 0)
                                     {
                                         //Setor Encotrado
                                         ll.Add(registro["codigo"].ToString());
