@@ -118,11 +118,11 @@ namespace Ponto_Digital_GPS.ClassesBD
                "Where codigo = @codigo";
 
 
-            SqlConnection StrConexaoSqlserver = new SqlConnection(strConexao);
+            SqlConnection StrConexaoSqlserver = tipobase == 2 ? null : new SqlConnection(strConexao);
             SqlCommand cmdsql = new SqlCommand(STRINSERT, StrConexaoSqlserver);
 
 
-            MySqlConnection StrConexaoMysql = new MySqlConnection(strConexao);
+            MySqlConnection StrConexaoMysql = tipobase == 2 ? new MySqlConnection(strConexao) : null;
             MySqlCommand cmdmysql = new MySqlCommand(STRINSERT, StrConexaoMysql);
 
 
@@ -176,6 +176,11 @@ namespace Ponto_Digital_GPS.ClassesBD
                 String erroMsg;
                 erroMsg = ex.Message;
                 return "ERRO: Atualizando Usuário: " + erroMsg;
+            }
+            finally
+            {
+                StrConexaoMysql?.Close();
+                StrConexaoSqlserver?.Close();
             }
 
         }
@@ -343,8 +348,9 @@ namespace Ponto_Digital_GPS.ClassesBD
                 }
                 else
                 {
-                    cmdsql.CommandText = STRINSERT;
+                    cmdsql.CommandText = STRINSERT.Replace("VALUES(codigo,  ", "VALUES(") + "; SET @novoid = SCOPE_IDENTITY()";
                     cmdsql.Connection = StrConexaoSqlserver;
+                    cmdsql.Parameters.Add("@novoid", SqlDbType.Int).Direction = ParameterDirection.Output;
                     
                     cmdsql.Parameters.AddWithValue("@CH", horarios.CH);
                     cmdsql.Parameters.AddWithValue("@cor", horarios.cor);
@@ -360,7 +366,7 @@ namespace Ponto_Digital_GPS.ClassesBD
 
                 {
                     int ultimocadastro;
-                    ultimocadastro = RetornaUltimoIDCadastrado(tipobase, strConexao);
+                    ultimocadastro = tipobase == 2 ? (int)cmdmysql.LastInsertedId : Convert.ToInt32(cmdsql.Parameters["@novoid"].Value);
                     return ultimocadastro.ToString();
 
                 }
@@ -688,6 +694,8 @@ namespace Ponto_Digital_GPS.ClassesBD
                     cmdsql.Parameters.AddWithValue("@datacadastro", DateTime.Now.ToString("dd/MM/yyyy"));
                     cmdsql.Parameters.AddWithValue("@nome", nome);
                     cmdsql.Parameters.AddWithValue("@ativo", 1);
+                    cmdsql.CommandText = STRINSERT.Replace("VALUES(codigo,  ", "VALUES(") + "; SET @novoid = SCOPE_IDENTITY()";
+                    cmdsql.Parameters.Add("@novoid", SqlDbType.Int).Direction = ParameterDirection.Output;
 
 
                     StrConexaoSqlserver.Open();
@@ -697,7 +705,7 @@ namespace Ponto_Digital_GPS.ClassesBD
 
                 {
                     int ultimocadastro;
-                    ultimocadastro = RetornaUltimoIDCadastrado(tipobase, strConexao);
+                    ultimocadastro = tipobase == 2 ? (int)cmdmysql.LastInsertedId : Convert.ToInt32(cmdsql.Parameters["@novoid"].Value);
                     return ultimocadastro.ToString();
 
                 }
