@@ -178,21 +178,33 @@ namespace Ponto_Digital_GPS.ClassesBD
                 {
                     cmd2.CommandText = strInstrucao;
                     cmd2.Connection = conexao2;
-                    conexao2.Open();
-                    MySqlDataAdapter adapter2 = new MySqlDataAdapter(cmd2);
-                    adapter2.Fill(dt2);
-                    dsSQLServer = dt2.Tables[0];
-                    conexao2.Close();
+                    try
+                    {
+                        conexao2.Open();
+                        MySqlDataAdapter adapter2 = new MySqlDataAdapter(cmd2);
+                        adapter2.Fill(dt2);
+                        dsSQLServer = dt2.Tables[0];
+                    }
+                    finally
+                    {
+                        conexao2.Close();
+                    }
                 }
                 else
                 {
                     cmd.CommandText = strInstrucao;
                     cmd.Connection = conexao;
-                    conexao.Open();
-                    SqlDataAdapter adapter = new SqlDataAdapter(cmd);
-                    adapter.Fill(dt);
-                    dsSQLServer = dt.Tables[0];
-                    conexao.Close();
+                    try
+                    {
+                        conexao.Open();
+                        SqlDataAdapter adapter = new SqlDataAdapter(cmd);
+                        adapter.Fill(dt);
+                        dsSQLServer = dt.Tables[0];
+                    }
+                    finally
+                    {
+                        conexao.Close();
+                    }
                 }
 
 
@@ -439,7 +451,9 @@ namespace Ponto_Digital_GPS.ClassesBD
 
                     itemmarcacao.codigo = Convert.ToInt32(row["codigo"].ToString());
 
-                    int codfun = Convert.ToInt32(row["codigofuncionario"].ToString());
+                    string codfunstr = row["codigofuncionario"].ToString();
+                    if (codfunstr.Trim() == "" || !FuncoesXm.IsNumeric(codfunstr)) continue;
+                    int codfun = Convert.ToInt32(codfunstr);
                     itemmarcacao.codfuncionario = codfun;
 
 
@@ -605,6 +619,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                     return FuncoesDataBaseOffline.GravarPontoInserido_OFFLINE(DateTime.ParseExact(inseridos.data + " " + inseridos.hora, "dd/MM/yyyy HH:mm", null), inseridos.codigofuncionario, inseridos.motivo, inseridos.origem, App.Globais.ConexaoClienteCNPJ).ToString();
                 }
 
+                int result;
                 strInstrucao = "INSERT INTO inseridos VALUES(codigo, @data,  @hora, @codigofuncionario,  @motivo,   @origem)";
                 if (tipobase == 2)
                 {
@@ -617,11 +632,12 @@ namespace Ponto_Digital_GPS.ClassesBD
                     cmd2.Parameters.AddWithValue("@origem", inseridos.origem);
                     conexao2.Open();
                     cmd2.ExecuteNonQuery();
+                    result = (int)cmd2.LastInsertedId;
                     conexao2.Close();
                 }
                 else
                 {
-
+                    strInstrucao = "INSERT INTO inseridos (data, hora, codigofuncionario, motivo, origem) VALUES(@data, @hora, @codigofuncionario, @motivo, @origem); SELECT CAST(SCOPE_IDENTITY() AS int)";
                     cmd.CommandText = strInstrucao;
                     cmd.Connection = conexao;
                     cmd.Parameters.AddWithValue("@data", inseridos.data);
@@ -631,18 +647,21 @@ namespace Ponto_Digital_GPS.ClassesBD
                    
                     cmd.Parameters.AddWithValue("@origem", inseridos.origem);
                     conexao.Open();
-                    cmd.ExecuteNonQuery();
+                    result = Convert.ToInt32(cmd.ExecuteScalar());
                     conexao.Close();
                 }
 
-                int result = this.RetornaUltimoIDCadastrado(tipobase, strConexao);
-                
                 return result.ToString();
             }
             catch (Exception e)
             {
                 string msgerro = e.Message;
                 return "ERRO: Não foi possível SALVAR PONTO Inserido! ";
+            }
+            finally
+            {
+                conexao.Close();
+                conexao2.Close();
             }
 
         }
@@ -664,21 +683,33 @@ namespace Ponto_Digital_GPS.ClassesBD
             {
                 cmd2.CommandText = strInstructionMySQL;
                 cmd2.Connection = conexao2;
-                conexao2.Open();
-                MySqlDataAdapter adapter2 = new MySqlDataAdapter(cmd2);
-                adapter2.Fill(dt);
-                dataTablesql = dt.Tables[0];
-                conexao2.Close();
+                try
+                {
+                    conexao2.Open();
+                    MySqlDataAdapter adapter2 = new MySqlDataAdapter(cmd2);
+                    adapter2.Fill(dt);
+                    dataTablesql = dt.Tables[0];
+                }
+                finally
+                {
+                    conexao2.Close();
+                }
             }
             else
             {
                 cmd.CommandText = strInstructionMySQL;
                 cmd.Connection = conexao;
-                conexao.Open();
-                SqlDataAdapter adapter = new SqlDataAdapter(cmd);
-                adapter.Fill(dt);
-                dataTablesql = dt.Tables[0];
-                conexao.Close();
+                try
+                {
+                    conexao.Open();
+                    SqlDataAdapter adapter = new SqlDataAdapter(cmd);
+                    adapter.Fill(dt);
+                    dataTablesql = dt.Tables[0];
+                }
+                finally
+                {
+                    conexao.Close();
+                }
             }
 
             foreach (DataRow row in dataTablesql.Rows)
