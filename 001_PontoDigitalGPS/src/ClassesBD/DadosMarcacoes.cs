@@ -63,12 +63,16 @@ namespace Ponto_Digital_GPS.ClassesBD
 
                     cnn.Open();
 
-                    new MySqlConnector.MySqlDataAdapter(cmdmysql).Fill(ds);
+                    try
+                    {
+                        new MySqlConnector.MySqlDataAdapter(cmdmysql).Fill(ds);
 
-                    dt = ds.Tables[0];
-
-
-                    cnn.Close();
+                        dt = ds.Tables[0];
+                    }
+                    finally
+                    {
+                        cnn.Close();
+                    }
                 }
 
 
@@ -681,7 +685,7 @@ namespace Ponto_Digital_GPS.ClassesBD
 
         internal int RetornaCodigoAnteriorCadastradomarcacoes(int codigoatual, int tipobase, string strConexao)
         {
-            string SQL = "SELECT max(codigo) FROM marcacoes WHERE codigo <>'" + codigoatual + "'";
+            string SQL = "SELECT max(codigo) FROM marcacoes WHERE codigo <'" + codigoatual + "'";
 
             DataSet ds = new DataSet();
 
@@ -739,9 +743,9 @@ namespace Ponto_Digital_GPS.ClassesBD
         }
         internal int RetornaCodigoPosteriorCadastradomarcacoes(int codigoatual, int tipobase, string strConexao)
         {
-            string SQL = "SELECT min(marcacoes.codigo + 1) AS codigo FROM marcacoes LEFT JOIN marcacoes AS temp ON marcacoes.codigo + 1 = temp.codigo "+
+            string SQL = "SELECT min(codigo) AS codigo FROM marcacoes "+
 
-            " WHERE temp.codigo IS NULL";
+            " WHERE codigo > '" + codigoatual + "'";
 
 
 
