@@ -87,7 +87,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                     CriarBancoDeDados(CNPJ);
                     return GravarFuncionarioOFFLINE(funcionario, CNPJ);
                 }
-                return "ERRO: Não foi possível SALVAR Funcionário OFFLINE!" + (aux.Length > 101 ? aux.Substring(1, 100) : aux);
+                return "ERRO: Não foi possível SALVAR Funcionário OFFLINE!" + (aux.Length > 101 ? aux.Substring(0, 100) : aux);
             }
         }
 
@@ -194,7 +194,7 @@ namespace Ponto_Digital_GPS.ClassesBD
             {
                 using (var db = new SQLiteConnection(Path.Combine(pasta, "cadastros" + CNPJ + ".db")))
                 {
-                    return db.Query<DadosOffline.InseridosObj>("SELECT MAX(codigo) FROM Inseridos"); 
+                    return db.Query<DadosOffline.InseridosObj>("SELECT MAX(codigo) AS Codigo FROM InseridosObj"); 
                 }
             }
             catch (SQLiteException)
@@ -209,7 +209,7 @@ namespace Ponto_Digital_GPS.ClassesBD
             {
                 using (var db = new SQLiteConnection(Path.Combine(pasta, "cadastros" + CNPJ + ".db")))
                 {
-                    return db.Query<DadosOffline.FuncionariosObj>("SELECT MAX(codigo) FROM FuncionariosObj");
+                    return db.Query<DadosOffline.FuncionariosObj>("SELECT MAX(codigo) AS Codigo FROM FuncionariosObj");
                 }
             }
             catch (SQLiteException)
