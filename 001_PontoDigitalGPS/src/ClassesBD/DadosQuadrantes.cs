@@ -69,6 +69,11 @@ namespace Ponto_Digital_GPS.ClassesBD
                 string err = ex.Message;
                 return 0;
             }
+            finally
+            {
+                conMySQL.Dispose();
+                conBD.Dispose();
+            }
         }
         //FIM MODO DE CADASTRO USUARIO
 
@@ -111,6 +116,11 @@ namespace Ponto_Digital_GPS.ClassesBD
             catch (Exception)
             {
                 return false; // Retorna 'false' se ocorrer um erro
+            }
+            finally
+            {
+                conMySQL.Dispose();
+                conBD.Dispose();
             }
         }
         //FIM MODO EXCLUIR QUADRANTE
@@ -250,10 +260,16 @@ namespace Ponto_Digital_GPS.ClassesBD
                     comandoMySQL.CommandText = query;
                     comandoMySQL.Connection = conMySQL;
                     conMySQL.Open();
-                    MySqlDataAdapter da = new MySqlDataAdapter(comandoMySQL);
-                    da.Fill(ds);
-                    tb = ds.Tables[0];
-                    conMySQL.Close();
+                    try
+                    {
+                        MySqlDataAdapter da = new MySqlDataAdapter(comandoMySQL);
+                        da.Fill(ds);
+                        tb = ds.Tables[0];
+                    }
+                    finally
+                    {
+                        conMySQL.Close();
+                    }
                 }
                 else
                 {
