@@ -55,6 +55,8 @@ namespace Ponto_Digital_GPS.ClassesBD
             catch (Exception ex)
             {
                 string error = ex.Message;
+                mycn.Close();
+                cn.Close();
                     return "ERRO: Não foi possível SALVAR SUB-CADASTRO! " + error;
             }
         }
@@ -119,7 +121,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                 return "ERRO BASE LOCAL GRAVAR FUNCIONARIOS";
             }
 
-            string sqlINSERT = "INSERT INTO subcadastros VALUES(codigo, @tipo, @descricao, @valor , @valor2)";
+            string sqlINSERT = "INSERT INTO subcadastros (tipo, descricao, valor, valor2) VALUES(@tipo, @descricao, @valor , @valor2)";
 
             SqlConnection cn = new SqlConnection(strConexao);
             SqlCommand cmd = new SqlCommand(sqlINSERT, cn);
@@ -256,6 +258,8 @@ namespace Ponto_Digital_GPS.ClassesBD
 
             DataTable dt;
             DataSet ds = new DataSet();
+            try
+            {
             if (tipobase == 2)
             {
                 mycmd.CommandText = cmdtxt;
@@ -274,6 +278,12 @@ namespace Ponto_Digital_GPS.ClassesBD
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
                 da.Fill(ds);
                 dt = ds.Tables[0];
+                cn.Close();
+            }
+            }
+            finally
+            {
+                mycn.Close();
                 cn.Close();
             }
             foreach (DataRow dr in dt.Rows)
@@ -314,20 +324,20 @@ namespace Ponto_Digital_GPS.ClassesBD
                 {
                     if (cmdtxt.IndexOf("WHERE") > 0 && !FuncoesXm.IsNumeric(stringbusca) )
                     {
-                        cmdtxt += " AND descricao LIKE @busca";
+                        cmdtxt += " AND (descricao LIKE @busca";
                     }
                     else
                     {
-                        cmdtxt += " WHERE descricao LIKE @busca";
+                        cmdtxt += " WHERE (descricao LIKE @busca";
                     }
                     cmdtxt += " OR valor LIKE @busca";
-                    cmdtxt += " OR valor2 LIKE @busca";
+                    cmdtxt += " OR valor2 LIKE @busca)";
                 }
                 if (cmdtxt.IndexOf("WHERE") > 0 && tiposubcadastro > 0)
                 {
                     cmdtxt += " AND tipo = '" + tiposubcadastro.ToString()  + "'";
                 }
-                else
+                else if (cmdtxt.IndexOf("WHERE") < 0)
                 {
                     cmdtxt += " WHERE tipo = '" + tiposubcadastro.ToString() + "'";
                 }
