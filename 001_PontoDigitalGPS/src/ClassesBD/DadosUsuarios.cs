@@ -20,6 +20,8 @@ namespace Ponto_Digital_GPS.ClassesBD
             else//PREMIUM USE BASE ONLINE
             {
                
+                SqlConnection cnn = null;
+                MySqlConnection cnnmysql = null;
                 try
                 {
                     string strQuery = "SELECT * FROM usuarios ";
@@ -33,10 +35,10 @@ namespace Ponto_Digital_GPS.ClassesBD
                             strQuery += " WHERE ativo <> '0'";
                     }
 
-                    SqlConnection cnn = new SqlConnection(strConexao);
+                    cnn = new SqlConnection(strConexao);
                     SqlCommand cmd = new SqlCommand(strQuery, cnn);
 
-                    MySqlConnection cnnmysql = new MySqlConnection(strConexao);
+                    cnnmysql = new MySqlConnection(strConexao);
                     MySqlCommand cmdmysql = new MySqlCommand(strQuery, cnnmysql);
 
                     DataTable dtReader;
@@ -102,6 +104,11 @@ namespace Ponto_Digital_GPS.ClassesBD
                 catch (Exception)
                 {
                     return null;
+                }
+                finally
+                {
+                    cnn?.Dispose();
+                    cnnmysql?.Dispose();
                 }
             }
         }
@@ -170,8 +177,9 @@ namespace Ponto_Digital_GPS.ClassesBD
                     return listapermissoes;
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    System.Diagnostics.Debug.WriteLine(ex.Message);
                     return null;
                 }
             }
@@ -234,7 +242,7 @@ namespace Ponto_Digital_GPS.ClassesBD
         }
         public string GravarUsuarios(ItemUsuarios usuarios, int tipobase, string strConexao)
         {
-            string strQuery = "INSERT INTO usuarios VALUES(codigo,  @datacadastro, @nome , @cpf,    @codexterno,   @nascimento,@ativo,  @expiracao, @pass)";
+            string strQuery = "INSERT INTO usuarios (datacadastro, nome, cpf, codexterno, nascimento, ativo, expiracao, pass) VALUES(@datacadastro, @nome , @cpf,    @codexterno,   @nascimento,@ativo,  @expiracao, @pass)";
 
             SqlConnection cnn = new SqlConnection(strConexao);
             SqlCommand cmd = new SqlCommand(strQuery, cnn);
@@ -314,7 +322,8 @@ namespace Ponto_Digital_GPS.ClassesBD
                 }
                 else//SQLSERVER
                 {
-                    cmd.CommandText = strQuery;
+                    cmd.CommandText = "UPDATE acessos SET permite = @permite WHERE codigo = @codigo AND codigousuario = @codigousuario; " +
+                                      "IF @@ROWCOUNT = 0 INSERT INTO acessos VALUES(@codigo,  @codigousuario , @permite)";
                     cmd.Connection = cnn;
                     cmd.Parameters.AddWithValue("@codigo", item.Codigo);
                     cmd.Parameters.AddWithValue("@codigousuario", item.Codigousuario);
@@ -329,6 +338,7 @@ namespace Ponto_Digital_GPS.ClassesBD
             catch (Exception ex)
             {
                 string msg = ex.Message;
+                System.Diagnostics.Debug.WriteLine(msg);
                 return false;
             }
         }
