@@ -82,12 +82,16 @@ namespace Ponto_Digital_GPS.ClassesBD
                     SQLcommand.CommandText = strSql;
                     SQLcommand.Connection = MySQLConn;
                     MySQLConn.Open();
-
-                    MySqlDataAdapter adapt = new MySqlDataAdapter(SQLcommand);
-                    adapt.Fill(ds);
-                    dt = ds.Tables[0];
-
-                    MySQLConn.Close();
+                    try
+                    {
+                        MySqlDataAdapter adapt = new MySqlDataAdapter(SQLcommand);
+                        adapt.Fill(ds);
+                        dt = ds.Tables[0];
+                    }
+                    finally
+                    {
+                        MySQLConn.Close();
+                    }
                 }
 
                 List<ItemUsuariosMono> lstUsuariosMono = new List<ItemUsuariosMono>();
@@ -102,7 +106,8 @@ namespace Ponto_Digital_GPS.ClassesBD
                     oItemUsuariosMono.cpf = workRow["cpf"].ToString();
                     oItemUsuariosMono.rg = workRow["rg"].ToString();
                     oItemUsuariosMono.cnh = workRow["cnh"].ToString();
-                    oItemUsuariosMono.nascimento = Convert.ToDateTime(workRow["nascimento"].ToString());
+                    DateTime.TryParse(workRow["nascimento"].ToString(), out DateTime nascimento);
+                    oItemUsuariosMono.nascimento = nascimento;
                     oItemUsuariosMono.cep = workRow["cep"].ToString();
                     oItemUsuariosMono.logradouro = workRow["logradouro"].ToString();
                     oItemUsuariosMono.municipio = workRow["municipio"].ToString();
@@ -248,6 +253,7 @@ namespace Ponto_Digital_GPS.ClassesBD
             }
             catch (Exception P)
             {
+                MySQLConn.Close();
                 string ErroMsg = P.Message;
                 return "ERRO: Não foi possível SALVAR usuário! " + ErroMsg;
             }
@@ -364,6 +370,7 @@ namespace Ponto_Digital_GPS.ClassesBD
             }
             catch (Exception P)
             {
+                MySQLConn.Close();
                 string ErroMsg = P.Message;
                 return false;
             }
@@ -627,8 +634,11 @@ namespace Ponto_Digital_GPS.ClassesBD
 
                 return lstret;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                lstret.Clear();
+                lstret.Add("ERRO");
+                lstret.Add(ex.Message);
                 return lstret;
             }
         }
