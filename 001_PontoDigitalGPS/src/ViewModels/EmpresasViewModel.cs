@@ -106,7 +106,7 @@ namespace Ponto_Digital_GPS.ViewModels
         /// </summary>
         void SelecionaEmpresaItemSelected(ItemEmpresas obj)
         {
-            CarregaEmpresaUnico(obj.codigo, false);
+            ListaItemsdadosEmpresas = CarregaEmpresaUnico(obj.codigo, false);
             FrameDadosEmpresaVisible = true;
             FrameBuscaEmpresasVisible = false;
 
@@ -143,6 +143,7 @@ namespace Ponto_Digital_GPS.ViewModels
             {
                 FrameBuscaEmpresasVisible = true;
                 FrameDadosEmpresaVisible = false;
+                return;
             }
 
             ListaItemsdadosEmpresas = temp_lista_empresa;
