@@ -261,7 +261,7 @@ namespace Ponto_Digital_GPS.ViewModels
 
         /// <summary>
         /// Writes the tapped row's chdodia into the monthly record for that row's date. It reads
-        /// the record for escala.codigo, month and year. If a record exists, the day field in the
+        /// the record for App.Globais.CodigoCargaHoraria, month and year. If a record exists, the day field in the
         /// first returned record is overwritten and saved, and the bound list is reloaded. If no
         /// record exists, a new record is built and saved.
         /// </summary>
@@ -274,6 +274,7 @@ namespace Ponto_Digital_GPS.ViewModels
             // lookup below. CorCargaHoraria must be non-null here, or ToString throws.
             ItemEscala itemescala = new ItemEscala();
             itemescala.chdodia = CH;
+            escala.chdodia = itemescala.chdodia;
             itemescala.CorEscala = CorCargaHoraria.ToString();
 
 
@@ -284,7 +285,7 @@ namespace Ponto_Digital_GPS.ViewModels
             // lookup the month is formatted with "0#", so month 3 becomes "03" and month 11 stays
             // "11".
             itemescala.DataEscala = DateTime.ParseExact(escala.datacompleta, "dd/MM/yyyy", CultureInfo.InvariantCulture);
-            itemcargaporMes = dadoscargaporMes.RetornaDadosCargaporMes(escala.codigo, itemescala.DataEscala.Month.ToString("0#"), itemescala.DataEscala.Year.ToString(), App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+            itemcargaporMes = dadoscargaporMes.RetornaDadosCargaporMes(App.Globais.CodigoCargaHoraria, itemescala.DataEscala.Month.ToString("0#"), itemescala.DataEscala.Year.ToString(), App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
 
             // Only the first returned record is edited, even if the lookup returns several.
@@ -404,7 +405,7 @@ namespace Ponto_Digital_GPS.ViewModels
                 ItemCargaporMes itemcargaaporMes = new ItemCargaporMes();
 
 
-                itemcargaaporMes.cargahoraria = escala.CodigoCargaHoraria;
+                itemcargaaporMes.cargahoraria = App.Globais.CodigoCargaHoraria;
                 itemcargaaporMes.d01 = "XXXX";
                 itemcargaaporMes.d02 = "XXXX";
                 itemcargaaporMes.d03 = "XXXX";
@@ -436,9 +437,8 @@ namespace Ponto_Digital_GPS.ViewModels
                 itemcargaaporMes.d29 = "XXXX";
                 itemcargaaporMes.d30 = "XXXX";
                 itemcargaaporMes.d31 = "XXXX";
-                // This branch takes month and year from escala.DataEscala as passed in, not from
-                // the parsed datacompleta.
-                DateTime datacarga = escala.DataEscala;
+                // This branch takes month and year from the parsed datacompleta.
+                DateTime datacarga = itemescala.DataEscala;
                 itemcargaaporMes.mes = datacarga.Month.ToString("0#");
 
                 itemcargaaporMes.ano = datacarga.Year.ToString();
@@ -447,7 +447,7 @@ namespace Ponto_Digital_GPS.ViewModels
                 // digits, then "7".
                 itemcargaaporMes.codigogerado = itemcargaaporMes.mes.ToString() + itemcargaaporMes.ano.ToString() + codigocargahoraria.ToString();
 
-                switch (escala.DataEscala.Day)
+                switch (itemescala.DataEscala.Day)
                 {
                     case 1:
                         itemcargaaporMes.d01 = escala.chdodia;
@@ -668,8 +668,8 @@ namespace Ponto_Digital_GPS.ViewModels
                 string mescarga = Convert.ToInt32(itemcargaporMes[i].mes).ToString("0#");
                 string anocarga = "" + itemcargaporMes[i].ano;
                 string dataparametro = "01/" + mescarga + "/" + anocarga;
-                // A record is kept only when the first day of its month lies in the range, with
-                // times ignored. For example, a range from day 1 of month 3 to day 1 of month 4
+                // A record is kept when the first day of its month lies between the first day of
+                // datainicio's month and datafim, with times ignored. For example, a range from day 1 of month 3 to day 1 of month 4
                 // keeps the records of both months.
                 if (dataparametro.IsDate())
                 {
@@ -677,7 +677,7 @@ namespace Ponto_Digital_GPS.ViewModels
                     // the layout.
                     DateTime dataescala = DateTime.ParseExact(dataparametro, "dd/MM/yyyy", null);
 
-                    if (dataescala.Date >= datainicio.Date && dataescala.Date <= datafim.Date)
+                    if (dataescala.Date >= new DateTime(datainicio.Year, datainicio.Month, 1) && dataescala.Date <= datafim.Date)
                     {
                         listaretorno.Add(itemcargaporMes[i]);
                     }
