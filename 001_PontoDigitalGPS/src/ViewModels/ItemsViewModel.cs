@@ -115,7 +115,7 @@ namespace Ponto_Digital_GPS.ViewModels
 
             App.Globais.codigobusca = item.codigo;
             // Case 2 stores the employee code and returns without navigating. Case 4 sets
-            // tipobusca to 4, opens RelatoriosPonto, and then still runs the ".." navigation
+            // tipobusca to 4, opens RelatoriosPonto, and returns without the ".." navigation
             // below. Case 5 stores codigobusca again as an int. Any other value goes straight to
             // the ".." navigation.
             switch (App.Globais.janeladestino)
@@ -129,7 +129,7 @@ namespace Ponto_Digital_GPS.ViewModels
                     App.Globais.codigofuncionario = Convert.ToInt32(item.codigo);
                     App.Globais.tipobusca = 4;
                     await Shell.Current.GoToAsync($"RelatoriosPonto");
-                    break;
+                    return;
                 case 5:
                     App.Globais.janeladestino = 5;
                      App.Globais.codigobusca = Convert.ToInt32(item.codigo);
