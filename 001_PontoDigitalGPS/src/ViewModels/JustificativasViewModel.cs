@@ -464,17 +464,20 @@ namespace Ponto_Digital_GPS.ViewModels
                 var tabela = new ClassesBD.DadosOffline();
                 var retorno = new List<Models.ItemJustificativas>();
                 // The offline query takes the code, an empty filter and ConexaoClienteCNPJ; its
-                // result, possibly null or empty, is bound as returned, and the method ends with
-                // the details panel shown.
+                // result, possibly null or empty, is bound as returned, and the details panel is
+                // shown only when it holds items; otherwise the search panel is shown.
                 retorno = FuncoesDataBaseOffline.RetornaDadosJustificativasOFFLINE(codigobusca, "", App.Globais.ConexaoClienteCNPJ);
                 if (retorno == null || retorno.Count == 0)
                 {
                     FrameBuscaJustificativasVisible = true;
                     FrameDadosJustificativasVisible = false;
                 }
+                else
+                {
+                    FrameBuscaJustificativasVisible = false;
+                    FrameDadosJustificativasVisible = true;
+                }
                 ListaItemsdadosJustificativas = retorno;
-                FrameBuscaJustificativasVisible = false;
-                FrameDadosJustificativasVisible = true;
             }
         }
         /// <summary>
