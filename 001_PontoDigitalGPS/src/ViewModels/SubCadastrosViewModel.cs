@@ -434,11 +434,13 @@ namespace Ponto_Digital_GPS.ViewModels
                     FrameBuscaSubCadastrosVisible = true;
                     FrameDadosSubCadastrosVisible = false;
                 }
+                else
+                {
+                    FrameBuscaSubCadastrosVisible = false;
+                    FrameDadosSubCadastrosVisible = true;
+                }
 
                 ListaItemsdadosSubCadastros = retornaoffline;
-
-                FrameBuscaSubCadastrosVisible = false;
-                FrameDadosSubCadastrosVisible = true;
 
 
             }
@@ -475,11 +477,13 @@ namespace Ponto_Digital_GPS.ViewModels
                     FrameBuscaSubCadastrosVisible = true;
                     FrameDadosSubCadastrosVisible = false;
                 }
+                else
+                {
+                    FrameBuscaSubCadastrosVisible = false;
+                    FrameDadosSubCadastrosVisible = true;
+                }
 
                 ListaItemsdadosSubCadastros = retornaoffline;
-
-                FrameBuscaSubCadastrosVisible = false;
-                FrameDadosSubCadastrosVisible = true;
 
 
             }
