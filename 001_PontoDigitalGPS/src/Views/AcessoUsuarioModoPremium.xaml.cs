@@ -128,7 +128,7 @@ namespace Ponto_Digital_GPS.Views
                         }
                         catch (Exception)
                         {
-
+                            IniciaSelecaodeUsuario();
                         }
                     }
                     else
@@ -144,7 +144,7 @@ namespace Ponto_Digital_GPS.Views
         private void CmdEntrar_Clicked(object sender, EventArgs e)
         {
             
-            if (Txtsenha.Text.Trim() == "")
+            if (string.IsNullOrWhiteSpace(Txtsenha.Text))
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.OBRIGATORIOSENHA);                
                 return;
