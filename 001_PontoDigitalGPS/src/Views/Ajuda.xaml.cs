@@ -33,10 +33,12 @@ namespace Ponto_Digital_GPS.Views
             catch (FeatureNotSupportedException)
             {
                 // Email is not supported on this device
+                await DisplayAlert("Erro", "Não foi possível abrir o e-mail neste dispositivo.", "OK");
             }
             catch (Exception)
             {
                 // Some other exception occurred
+                await DisplayAlert("Erro", "Não foi possível abrir o e-mail.", "OK");
             }
         }
 
@@ -54,10 +56,12 @@ namespace Ponto_Digital_GPS.Views
             catch (FeatureNotSupportedException)
             {
                 // Email is not supported on this device
+                await DisplayAlert("Erro", "Não foi possível abrir o e-mail neste dispositivo.", "OK");
             }
             catch (Exception)
             {
                 // Some other exception occurred
+                await DisplayAlert("Erro", "Não foi possível abrir o e-mail.", "OK");
             }
         }
 
