@@ -22,7 +22,7 @@ namespace Ponto_Digital_GPS.Views
             TxtCodFuncionario.SetBinding(Entry.TextProperty, nameof(FuncionariosViewModel.CodigoFuncionario));
             Lblnomefuncionario.SetBinding(Label.TextProperty, nameof(FuncionariosViewModel.DATAASERAJUSTADA));
             CmdVerificarData.SetBinding(Button.TextProperty, nameof(FuncionariosViewModel.VERIFICAMARCACOESDATA));
-            MarcacoesListView.SetBinding(ItemsView.HeaderProperty, nameof(FuncionariosViewModel.LISTAMARCACOES));
+            MarcacoesListView.SetBinding(StructuredItemsView.HeaderProperty, nameof(FuncionariosViewModel.LISTAMARCACOES));
             MarcacoesListView.SetBinding(ItemsView.ItemsSourceProperty, nameof(FuncionariosViewModel.Items));
             Lblinfomarcacoes.SetBinding(Label.TextProperty, nameof(FuncionariosViewModel.OPCOESDEAJUSTE));
             CmdInserir.SetBinding(Button.TextProperty, nameof(FuncionariosViewModel.INSERIRMARCACAO));
