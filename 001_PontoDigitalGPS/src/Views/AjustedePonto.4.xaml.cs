@@ -89,7 +89,7 @@ public partial class AjustedePonto : ContentPage
         });
     }
 
-    private void TapCompartilha(object sender, EventArgs e)
+    private async void TapCompartilha(object sender, EventArgs e)
     {
         try
         {
@@ -106,15 +106,13 @@ public partial class AjustedePonto : ContentPage
 
             comp = $"Segue o seu espelho de ponto.\nData inicial {item.datainicial} e Data final: {item.datafinal} \nO Acesso ao PONTO WEB é REALIZADO atravÉs do seguinte link:\n{link}";
 
-            Share.RequestAsync(new ShareTextRequest
+            await Share.RequestAsync(new ShareTextRequest
             {
                 Uri = $"{link}",
                 Text = comp,
                 Title = "Compartilhar Espelho de Ponto"
-            }).GetAwaiter().OnCompleted(() =>
-            {
-                message.DisplayException("Código copiado no clipboard !!!", false, true);
             });
+            message.DisplayException("Código copiado no clipboard !!!", false, true);
         }
         catch (Exception ex)
         {
@@ -252,7 +250,7 @@ public partial class AjustedePonto : ContentPage
             }
 
             VW_MarcacoesDB myMarc = new();
-            var Intervencoes = myMarc.GetMarcacoes($"{App.Funcionario.nrecadastro}", $"({ultima_sexta.Date:yyyy-MM-dd})", $"{DateTime.Now.Date:yyyy-MM-dd}", 2);
+            var Intervencoes = myMarc.GetMarcacoes($"{App.Funcionario.nrecadastro}", $"{ultima_sexta.Date:yyyy-MM-dd}", $"{DateTime.Now.Date:yyyy-MM-dd}", 2);
 
             DataTableMarcacoes myDataTable = new DataTableMarcacoes();
             var marcacoes = myDataTable.GetDataTableIntervencoes(func.nrecadastro, func.nomefunc, func.nsqfunc, Intervencoes);
@@ -267,7 +265,10 @@ public partial class AjustedePonto : ContentPage
             };
 
             if (marcacoes == null || marcacoes.Count == 0)
+            {
+                ListViewHolder.Content = null;
                 return;
+            }
 
             this.containerPonto = new StackLayout()
             {
