@@ -119,6 +119,7 @@ namespace Ponto_Digital_GPS.Views
                 if (ListaFuncionario.Count > 0)
                 {
                     Lblnomefuncionario.Text = ListaFuncionario[0].nome;
+                    Lblnomefuncionario.TextColor = Color.White;
                     if (ListaFuncionario[0].ativo == false)
                     {
                         DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.CADASTROINATIVO);
@@ -137,14 +138,14 @@ namespace Ponto_Digital_GPS.Views
         
         void CmdConfirmaInserir_Clicked(System.Object sender, System.EventArgs e)
         {
-            if (TxtCodFuncionario.Text.Trim() == "")
+            if (string.IsNullOrWhiteSpace(TxtCodFuncionario.Text))
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.SELECIONEOFUNCIONARIO);
                 TxtCodFuncionario.Focus();
                 return;
             }
 
-            var CodFuncionario = TxtCodFuncionario.Text;
+            var CodFuncionario = App.Globais.codigofuncionario;
             if (App.Globais.Premium == true)
             {
                 var existeusuariopermissao = FuncoesXm.Verificaseusuariotempermissao(15, App.Globais.CodigoUsuarioLogado, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
@@ -193,7 +194,7 @@ namespace Ponto_Digital_GPS.Views
             if (resultado > 0)
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.INSERIDACOMSUCESSO);
-                _viewModel.VerificarData(Convert.ToInt32(TxtCodFuncionario.Text), TxtData.Date);
+                _viewModel.VerificarData(App.Globais.codigofuncionario, TxtData.Date);
                 return;
             }
             else
@@ -205,14 +206,14 @@ namespace Ponto_Digital_GPS.Views
         
         void CmdConfirmaDesconsiderar_Clicked(System.Object sender, System.EventArgs e)
         {
-            if (TxtCodFuncionario.Text.Trim() == "")
+            if (string.IsNullOrWhiteSpace(TxtCodFuncionario.Text))
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.SELECIONEOFUNCIONARIO);
                 TxtCodFuncionario.Focus();
                 return;
             }
 
-            var CodFuncionario = Convert.ToInt32((TxtCodFuncionario.Text));
+            var CodFuncionario = App.Globais.codigofuncionario;
             if (App.Globais.Premium == true)
             {
                 var existeusuariopermissao = FuncoesXm.Verificaseusuariotempermissao(15, App.Globais.CodigoUsuarioLogado, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
@@ -237,6 +238,10 @@ namespace Ponto_Digital_GPS.Views
             DataSelecionada = TxtData.Date.ToString("dd/MM/yyyy");
 
             string Hora;
+            if (ListaMarcacoesDesconsiderar.SelectedItem == null)
+            {
+                return;
+            }
             Hora = ListaMarcacoesDesconsiderar.SelectedItem.ToString();
 
             DateTime novadatarec;
@@ -253,7 +258,7 @@ namespace Ponto_Digital_GPS.Views
             if (resultado == true)
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.DESCONSIDERADACOMSUCESSO);
-                _viewModel.VerificarData(Convert.ToInt32(TxtCodFuncionario.Text), TxtData.Date);
+                _viewModel.VerificarData(App.Globais.codigofuncionario, TxtData.Date);
                 return;
             }
             else
@@ -278,15 +283,16 @@ namespace Ponto_Digital_GPS.Views
 
         private void CmdVerificarData_Clicked(object sender, EventArgs e)
         {
-            if (TxtCodFuncionario.Text.Trim() == "")
+            if (string.IsNullOrWhiteSpace(TxtCodFuncionario.Text))
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.SELECIONEOFUNCIONARIO);
                 TxtCodFuncionario.Focus();
                 return;
             }
-            _viewModel.VerificarData(Convert.ToInt32(TxtCodFuncionario.Text), TxtData.Date);
+            _viewModel.VerificarData(App.Globais.codigofuncionario, TxtData.Date);
             if (_viewModel.ListaMarcacoesDia != null)
             {
+                ListaMarcacoesDesconsiderar.IsVisible = true;
                 Lblinfomarcacoes.IsVisible = false;
                 TxtMotivoDesconsiderar.IsVisible = true;
                 CmdConfirmaDesconsiderar.IsVisible = true;
