@@ -340,7 +340,7 @@ namespace Ponto_Digital_GPS.Views
                             dataextraido[0] = DateTime.ParseExact(datasinicioETERMINO, "dd/MM/yyyy", null);
                             dataextraido[1] = DateTime.ParseExact(datasdaapresentacao, "dd/MM/yyyy", null);
 
-                            if (dataextraido[0] >= dataextraido[2] | dataextraido[1] <= dataextraido[2] | dataextraido[1] <= dataextraido[3] & dataextraido[1] >= dataextraido[2] && dataextraido[0] <= dataextraido[3] | dataextraido[1] <= dataextraido[3] & dataextraido[1] >= dataextraido[2] && dataextraido[1] >= dataextraido[2] | dataextraido[1] <= dataextraido[3] & dataextraido[1] >= dataextraido[2])
+                            if (dataextraido[0] <= dataextraido[3] && dataextraido[1] >= dataextraido[2])
                             {
                                 apresentacoesnoperiodo = true;
                                 int tipo = apresentacoesdofuncionario[i].tipo;
@@ -505,7 +505,7 @@ namespace Ponto_Digital_GPS.Views
 
                 if (cargahoraria != "" && ChkTodos.IsChecked == false)
                 {
-                    if (listachcompletacargashorarias == null || listachcompletacargashorarias.Count == 0) // se não existir a lista de horarios
+                    if (listachcompletacargashorarias == null || listachcompletacargashorarias.Count == 0 || v > 0) // se não existir a lista de horarios ou for outro funcionário
                     {
                         listachcompletacargashorarias = classebuscaCargapormes.RetornaDadosCargaporMes(Convert.ToInt32(cargahoraria), "", "", App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
                     }
@@ -620,9 +620,9 @@ namespace Ponto_Digital_GPS.Views
 
                         if (jornadaabonada == false)
                         {
-                            if (feriasemandamento == false & ehferiado == false)
+                            if (feriasemandamento == false & ehferiado == false & chdopdiaworth != "" & chdopdiaworth != "XXXX")
                             {
-                                totalizadorfinal[20] = FuncoesXm.Somahoras_old(totalizadorfinal[20], somatotalasertrabalhada); // soma as jornadas abonadas
+                                totalizadorfinal[20] = FuncoesXm.Somahoras_old(totalizadorfinal[20], FuncoesXm.Retornasomasertrabalhadach(FuncoesXm.Retornadadoshorariosnalista(chdopdiaworth, listahorarioscompleta))); // soma as jornadas abonadas
                                 if ((totalizadorfinal[20].IndexOf(".") > 0))
                                 {
                                     totalizadorfinal[20] = FuncoesXm.Convertetempototalemhoras(totalizadorfinal[20]);
@@ -658,6 +658,10 @@ namespace Ponto_Digital_GPS.Views
                         {
                             somatotalasertrabalhada = FuncoesXm.Retornasomasertrabalhadach(retornodehorarios);
                         }
+                    }
+                    else
+                    {
+                        somatotalasertrabalhada = "00:00:00";
                     }
 
 
@@ -823,7 +827,7 @@ namespace Ponto_Digital_GPS.Views
                                 textorelatorio = textorelatorio + "<font size=\"" + (tamanhofontepadrao + 2) + "\"" + " color=\"blue\">-" + saldobdia + "</font>";
                                 if ((totalizadorfinal[22].IndexOf(".") > 0))
                                 {
-                                    totalizadorfinal[15] = FuncoesXm.Convertetempototalemhoras(totalizadorfinal[15]);
+                                    totalizadorfinal[22] = FuncoesXm.Convertetempototalemhoras(totalizadorfinal[22]);
                                 }
                             }
                         }
@@ -890,7 +894,7 @@ namespace Ponto_Digital_GPS.Views
                                     int divider = 60;
                                     if (divider > 0)
                                     {
-                                        valortrab = Convert.ToInt32(vlrsalario) / Convert.ToDouble(divider.ToString("0.0000"));
+                                        valortrab = vlrsalario / Convert.ToDouble(divider.ToString("0.0000"));
                                         string strpgtntotrabalhado = FuncoesXm.Retornavalortempotrabalhado(somaperiodo, valortrab, "NO");
                                         textorelatorio = textorelatorio + "Contrato de Serviço por Tempo Trabalhado (Valor por Hora) R$ " + vlrsalario.ToString("0.00") + "<br>";
                                         textorelatorio = textorelatorio + "Valor a ser Recebido: R$ " + strpgtntotrabalhado + "<br>";
@@ -950,7 +954,7 @@ namespace Ponto_Digital_GPS.Views
                             if (listabancodehorasfuncionario[loopa].tipo == 0)
                             {
                                 tipodoevento = "-";
-                                lacosum[1] = FuncoesXm.Somahoras_old(lacosum[1] + ":00", temposaldo);
+                                lacosum[1] = FuncoesXm.Somahoras_old(lacosum[1], temposaldo);
                                 if ((lacosum[1].IndexOf(".") > 0))
                                 {
                                     lacosum[1] = FuncoesXm.Convertetempototalemhoras(lacosum[1]);
@@ -958,7 +962,7 @@ namespace Ponto_Digital_GPS.Views
                             }
                             else
                             {
-                                lacosum[0] = FuncoesXm.Somahoras_old(lacosum[0] + ":00", temposaldo);
+                                lacosum[0] = FuncoesXm.Somahoras_old(lacosum[0], temposaldo);
                                 if ((lacosum[0].IndexOf(".") > 0))
                                 {
                                     lacosum[0] = FuncoesXm.Convertetempototalemhoras(lacosum[0]);
@@ -1107,7 +1111,7 @@ namespace Ponto_Digital_GPS.Views
                         }
                     }
                     string semi;
-                    if (Convert.ToDateTime(totalizadorfinal[15]) > Convert.ToDateTime(totalizadorfinal[16]))
+                    if (Convert.ToInt64(totalizadorfinal[15].Replace(":", "")) > Convert.ToInt64(totalizadorfinal[16].Replace(":", "")))
                     {
                         semi = "TEMPO A SER DESCONTADO (" + FuncoesXm.Diferencadehoras(totalizadorfinal[15], totalizadorfinal[16]) + ":00)<br>";
                     }
@@ -1141,8 +1145,8 @@ namespace Ponto_Digital_GPS.Views
                     {
                         textoadicional = "<font face=\" Courier New\"><font size=\"" + (tamanhofontepadrao + 1) + "\"" + " color=\" red\">*Tempo Descontado de Faltas (" + totalizadorfinal[14] + ")<br>";
                         textorelatorio = textorelatorio + textoadicional;
-                        textorelatorio = textorelatorio + semi;
                     }
+                    textorelatorio = textorelatorio + semi;
 
 
                 }
