@@ -199,8 +199,16 @@ namespace Ponto_Digital_GPS.Views
             }
             else
             {
+                int codigodigitado;
+                if (!int.TryParse(numfuncionario, out codigodigitado))
+                {
+                    var toast = DependencyService.Get<IMessage>();
+                    toast.ShortAlert("Selecione ou Digite o código do Funcionário!");
+                    TxtCodFuncionario.Focus();
+                    return;
+                }
                 FuncionariosViewModel vm = new FuncionariosViewModel();
-                App.Globais.codigobusca = System.Convert.ToInt32(numfuncionario);
+                App.Globais.codigobusca = codigodigitado;
 
                 vm.ListaItemsdadosFuncionarios = vm.CarregaFuncionarioUnico(System.Convert.ToInt32(numfuncionario), false);                
 
