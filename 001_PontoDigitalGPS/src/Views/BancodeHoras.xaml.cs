@@ -253,7 +253,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 DependencyService.Get<IMessage>().ShortAlert("Ajustar Tabela Parâmetros");
             }
-            if (parametros103.Count < 4)
+            if (parametros103.Count < 10)
             {
                 parametros103.Clear();
                 parametros103.Add("103");
@@ -269,8 +269,9 @@ namespace Ponto_Digital_GPS.Views
             }
             DadosConfiguracoes dadosconfig = new DadosConfiguracoes();
             List<string> parametros = dadosconfig.RetornaParametrosLocal(104, App.Globais.tipobase, StrConexao);
-            if (parametros.Count < 4)
+            if (parametros.Count < 9)
             {
+                parametros.Clear();
                 parametros.Add("104");
                 parametros.Add("false");
                 parametros.Add("true");
