@@ -52,7 +52,7 @@ public partial class CargaHoraria : ContentPage
         DateTime DTpDataInicial = PickerDataInicial.Date;
         DateTime dtPdataFinal = PickerDataFinal.Date;
 
-        DateTime teste1 = DateTime.ParseExact($"01/{DTpDataInicial.Month.ToString("0#")}/{DTpDataInicial.Year.ToString()}", "dd/MM/yyyy", null);
+        DateTime teste1 = DateTime.ParseExact($"01/{DTpDataInicial.Month.ToString("0#")}/{DTpDataInicial.Year.ToString()}", "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
         if (codigogeradohorario == 0)
         {
@@ -170,7 +170,7 @@ public partial class CargaHoraria : ContentPage
     }
     static DateTime ObterUltimoDiaDoMes(DateTime data)
     {
-        return data.AddMonths(1).AddDays(-data.Day);
+        return new DateTime(data.Year, data.Month, DateTime.DaysInMonth(data.Year, data.Month));
     }
 }
 }
