@@ -604,6 +604,7 @@ namespace Ponto_Digital_GPS.Views
             if (App.Globais.JanelaCargaHoraria)
             {
 
+                App.Globais.CodigoCargaHoraria = codigoaverificar;
                 _viewModel.ListaItemsdadosCargaHoraria = _viewModel.CarregaEscalaMensal(PickerDataInicial.Date, PickerDataFinal.Date, codigoaverificar);
 
                 if (codigoaverificar == 0)
