@@ -239,7 +239,7 @@ namespace Ponto_Digital_GPS.Views
 
             if (chkhabilitabiometria.IsToggled == true)
             {
-                if (TxtCPF.Text.Trim() == "")
+                if (string.IsNullOrWhiteSpace(TxtCPF.Text))
                 {
                     chkhabilitabiometria.IsToggled = false;
                     DependencyService.Get<IMessage>().ShortAlert("Digite o CPF do Funcionário!");
@@ -305,7 +305,7 @@ namespace Ponto_Digital_GPS.Views
         }
         async void CmdFinaliza_Clicked(System.Object sender, System.EventArgs e)
         {
-            if (TxtCPF.Text.Replace(".", "").Replace("-", "").Trim() == "")
+            if ((TxtCPF.Text ?? "").Replace(".", "").Replace("-", "").Trim() == "" || !FrameFuncionarioLocalizado.IsVisible || _viewModel.CodigoFuncionario == 0)
             {
                 DependencyService.Get<IMessage>().ShortAlert("Você deve digitar o CPF de um funcionário PRÉ-CADASTRADO!");
                 return;
