@@ -15,7 +15,7 @@ namespace Ponto_Digital_GPS.Views
             try
             {
                 Teams = new ObservableCollection<Busca>();
-                for (int c = 0; c <= items.Count - 1; c = c + 6, c++)
+                for (int c = 0; c <= items.Count - 1; c = c + 6)
                 {
                     Teams.Add(new Busca()
                     {
