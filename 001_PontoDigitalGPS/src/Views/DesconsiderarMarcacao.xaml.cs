@@ -104,6 +104,7 @@ namespace Ponto_Digital_GPS.Views
             if (itemfuncionario != null && itemfuncionario.Count > 0)
             {
                 Lblnomefuncionario.Text = itemfuncionario[0].nome;
+                Lblnomefuncionario.TextColor = Color.White;
                 if (itemfuncionario[0].ativo == false)
                 {
                     DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.CADASTROINATIVO);
@@ -125,13 +126,13 @@ namespace Ponto_Digital_GPS.Views
                 DependencyService.Get<IMessage>().ShortAlert("Lista de Marcações realizadas vazia!");
                 return;
             }
-            if (TxtCodFuncionario.Text.Trim() == "")
+            if (string.IsNullOrWhiteSpace(TxtCodFuncionario.Text))
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.SELECIONEOFUNCIONARIO);
                 TxtCodFuncionario.Focus();
                 return;
             }
-            int Codfuncionario = Convert.ToInt32(TxtCodFuncionario.Text);
+            int Codfuncionario = App.Globais.codigofuncionario;
             if (App.Globais.Premium == true)
             {
                 if (!FuncoesXm.Verificaseusuariotempermissao(15, App.Globais.CodigoUsuarioLogado, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt))
@@ -159,7 +160,7 @@ namespace Ponto_Digital_GPS.Views
                                                                     maiorcodigo, Convert.ToInt32(Codfuncionario), motivo, 22, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt))
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.DESCONSIDERADACOMSUCESSO);
-                _viewModel.VerificarData(Convert.ToInt32(TxtCodFuncionario.Text), TxtData.Date);
+                _viewModel.VerificarData(Codfuncionario, TxtData.Date);
             }
             else
             {
@@ -169,15 +170,16 @@ namespace Ponto_Digital_GPS.Views
 
         private void CmdVerificarData_Clicked(object sender, EventArgs e)
         {
-            if (TxtCodFuncionario.Text.Trim() == "")
+            if (string.IsNullOrWhiteSpace(TxtCodFuncionario.Text))
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.SELECIONEOFUNCIONARIO);
                 TxtCodFuncionario.Focus();
                 return;
             }
-            _viewModel.VerificarData(Convert.ToInt32(TxtCodFuncionario.Text), TxtData.Date);
+            _viewModel.VerificarData(App.Globais.codigofuncionario, TxtData.Date);
             if (_viewModel.ListaMarcacoesDia != null)
             {
+                ListaMarcacoesDesconsiderar.IsVisible = true;
                 Lblinfomarcacoes.IsVisible = false;
                 TxtMotivoDesconsiderar.IsVisible = true;
                 CmdConfirmaDesconsiderar.IsVisible = true;
