@@ -128,6 +128,8 @@ namespace Ponto_Digital_GPS.Views
             int _codigoaverificar = _viewModel.CodigoEmpresaemTela;
             if (_codigoaverificar == 0)
             {
+                if (_listacodigoscadastros.Count == 0)
+                    return;
                 _codigoaverificar = Convert.ToInt32(_listacodigoscadastros[_listacodigoscadastros.Count - 1]);
             }
             VoltarRegistroEmpresas(Convert.ToInt32(_codigoaverificar), _listacodigoscadastros);
@@ -161,6 +163,8 @@ namespace Ponto_Digital_GPS.Views
             }
             if (_codigoaverificar == 0)
             {
+                if (_listacodigoscadastros.Count == 0)
+                    return;
                 _codigoaverificar = Convert.ToInt32(_listacodigoscadastros[0]);
             }
             AvancarRegistroEmpresas(Convert.ToInt32(_codigoaverificar), _listacodigoscadastros);
@@ -188,7 +192,7 @@ namespace Ponto_Digital_GPS.Views
 
         private void CMDSalvarEmpresa_Clicked(object sender, EventArgs e)
         {
-            if (TxtRazaoSocial.Text.Trim() == "")
+            if (string.IsNullOrWhiteSpace(TxtRazaoSocial.Text))
             {
                 DependencyService.Get<IMessage>().ShortAlert("Identifique a empresa!");
                 TxtRazaoSocial.Focus();
@@ -269,7 +273,7 @@ namespace Ponto_Digital_GPS.Views
                 if (strTemp.Length > 14)
                     strTemp = strTemp.Remove(14);
 
-                if (texto.Length == 14)
+                if (System.Text.RegularExpressions.Regex.Replace(texto, "[^0-9]", "").Length == 11)
                 {
                     strTemp = strTemp.Insert(3, ".").Insert(7, ".").Insert(11, "-")
                            .TrimEnd(new char[] { ' ', '.', '-', '/' });
