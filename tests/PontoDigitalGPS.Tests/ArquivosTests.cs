@@ -154,7 +154,7 @@ namespace PontoDigitalGPS.Tests
             var tela = Executa("tap CmdArquivoFiscal", "tap CmdMarcacoesExporta", "type TxtCaminhoPadrão " + pasta, "date TxtDataInicio 01/12/2026",
                 "date TxtDataFim 02/12/2026", "tap CmdGerarRelatorioExportacao", "wait 2.5");
             Assert.Contains("[toast] Arquivo Gerado com Sucesso!", tela);
-            Assert.Equal(new[] { "0000000000000001122608050000000", "0000000000000001122617050000000", "0000000000000002122607050000000", "" },
+            Assert.Equal(new[] { "VERIFICARMATRICULAFUNCIONARIOCODIGO:1", "VERIFICARMATRICULAFUNCIONARIOCODIGO:1", "VERIFICARMATRICULAFUNCIONARIOCODIGO:1", "" },
                 Linhas(Directory.GetFiles(pasta).Single()));
         }
 

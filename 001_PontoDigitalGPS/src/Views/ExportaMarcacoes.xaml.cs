@@ -33,7 +33,7 @@ namespace Ponto_Digital_GPS.Views
             DadosFuncionarios DadosFuncionarios = new DadosFuncionarios();
             List<ItemFuncionarios> ListaitemFuncionarios = DadosFuncionarios.RetornaDadosFuncionarios(0, "", "", "", false, 0, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
             string descricaopasta = Xamarin.Essentials.FileSystem.AppDataDirectory;
-            if (TxtCaminhoPadrão.Text.Trim()!="")
+            if ((TxtCaminhoPadrão.Text ?? "").Trim()!="")
             {
                 descricaopasta = TxtCaminhoPadrão.Text;
                 Xamarin.Essentials.Preferences.Set("caminhopadraoexporta", descricaopasta);
@@ -42,7 +42,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 Xamarin.Essentials.Preferences.Set("caminhopadraoexporta", "");
             }
-            string caminhoarquivo = System.IO.Path.Combine(descricaopasta, "ponto_" + DateTime.Now.ToString("ddMMyyyyhhmmss") + ".txt");
+            string caminhoarquivo = System.IO.Path.Combine(descricaopasta, "ponto_" + DateTime.Now.ToString("ddMMyyyyHHmmss") + ".txt");
             var platform = DeviceInfo.Platform;
             string plataforma = platform.ToString();
             if (plataforma != "UWP")
@@ -119,7 +119,7 @@ namespace Ponto_Digital_GPS.Views
             string matricula = RetornaMatriculaFuncionario(item.codigofuncionario, ListaitemFuncionarios);
             matricula = matricula.Replace("/", "");
             matricula = matricula.Trim();
-            matricula = FuncoesXm.Espacoadireita(matricula, 5, "0");
+            matricula = matricula == "" ? "" : FuncoesXm.Espacoadireita(matricula, 5, "0");
             if (matricula.Trim() != "")
             {
                 return "000000000" + matricula + dia + mes + ano + hora + minuto + "0000000";
