@@ -45,7 +45,7 @@ namespace Ponto_Digital_GPS.Views
                     _dadosferiado.repetir = false;
                 }
 
-                if (TxtMotivo.Text.Trim() != "")
+                if (!string.IsNullOrWhiteSpace(TxtMotivo.Text))
                 {
                     _dadosferiado.motivo = TxtMotivo.Text.Trim();
                 }
@@ -69,7 +69,6 @@ namespace Ponto_Digital_GPS.Views
             {
 
                 DependencyService.Get<IMessage>().ShortAlert("Não foi possível SALVAR novo Feriado..." + Environment.NewLine + "Tente Novamente!");
-                throw;
             }
         }
 
