@@ -131,6 +131,7 @@ namespace PontoDigitalGPS.Tests
             Executa("tap CmdFuncioarios", "type Txtsetor[0] ADMINISTRATIVO", "tap SalvarFuncionarioTapped[0]", "back");   // Bruno in the first sector
 
             Assert.Contains("[toast] SELECIONE O FUNCIONÁRIO", Depois("tap CmdFerias", "tap CMDSalvarFerias"));
+            Assert.Contains("[toast] SELECIONE UM FUNCIONÁRIO CADASTRADO", Depois("type TxtCodFuncionario xyz", "tap CMDSalvarFerias"));
             Assert.Contains("[toast] Férias cadastrada com sucesso!", Depois("type TxtCodFuncionario 1",
                 "date CalendarioDataInicio 04/01/2027", "date CalendarioDataFim 23/01/2027", "tap CMDSalvarFerias"));
             Assert.Contains("[toast] 01 Registros realizados com sucesso!", Depois("tap CmdFerias", "toggle OptColetiva", "pick ComboSetores ADMINISTRATIVO",

@@ -204,7 +204,7 @@ namespace Ponto_Digital_GPS.Views
                 {
                     str = str.Remove(14);
                 }
-                if (oldvalue.Length == 14)
+                if (Regex.Replace(oldvalue, "[^0-9]", "").Length == 11)
                 {
                     str = str.Insert(3, ".").Insert(7, ".").Insert(11, "-").TrimEnd(' ', '.', '-', '/');
                 }
@@ -335,7 +335,7 @@ namespace Ponto_Digital_GPS.Views
 
         private async void CMDSalvarFerias_Clicked(object sender, EventArgs e)
         {
-            if (OptIndividual.IsChecked && (TxtCodFuncionario.Text.Trim() == ""))
+            if (OptIndividual.IsChecked && ((TxtCodFuncionario.Text ?? "").Trim() == ""))
             {
                 DependencyService.Get<IMessage>().ShortAlert("SELECIONE O FUNCIONÁRIO");
                 TxtCodFuncionario.Focus();
@@ -345,7 +345,14 @@ namespace Ponto_Digital_GPS.Views
             if (OptIndividual.IsChecked && (TxtCodFuncionario.Text.Trim() != ""))
             {
                 Ponto_Digital_GPS.ClassesBD.DadosFuncionarios funci = new Ponto_Digital_GPS.ClassesBD.DadosFuncionarios();
-                List<Ponto_Digital_GPS.Models.ItemFuncionarios> dadosfuncionario = funci.RetornaDadosFuncionarios(System.Convert.ToInt32(TxtCodFuncionario.Text.Trim()), "", "", "", false, 0, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+                int codfuncionario;
+                if (!int.TryParse(TxtCodFuncionario.Text.Trim(), out codfuncionario))
+                {
+                    DependencyService.Get<IMessage>().ShortAlert("SELECIONE UM FUNCIONÁRIO CADASTRADO");
+                    TxtCodFuncionario.Focus();
+                    return;
+                }
+                List<Ponto_Digital_GPS.Models.ItemFuncionarios> dadosfuncionario = funci.RetornaDadosFuncionarios(codfuncionario, "", "", "", false, 0, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
                 if (dadosfuncionario == null || dadosfuncionario.Count == 0)
                 {
                     DependencyService.Get<IMessage>().ShortAlert("SELECIONE UM FUNCIONÁRIO CADASTRADO");
@@ -394,10 +401,13 @@ namespace Ponto_Digital_GPS.Views
                     itemFerias.NomeFuncionario = itemfunc.nome;
 
 
-                    retorno = feria.Gravarferias(itemFerias, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt, App.Globais.CodigoUsuarioLogado.ToString(), App.Globais.NomeUsuarioLogado);
+                    string resultado = feria.Gravarferias(itemFerias, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt, App.Globais.CodigoUsuarioLogado.ToString(), App.Globais.NomeUsuarioLogado);
 
-                    if (FuncoesXm.IsNumeric(retorno))
+                    if (FuncoesXm.IsNumeric(resultado))
+                    {
                         contasalvo++;
+                        retorno = resultado;
+                    }
                 }
 
                 if (FuncoesXm.IsNumeric(retorno))
@@ -442,7 +452,7 @@ namespace Ponto_Digital_GPS.Views
         private async void CmdAbreCadastroFuncionarios_Clicked(object sender, EventArgs e)
         {
             string code = TxtCodFuncionario.Text;
-            if (code == null || code.Trim() == "")
+            if (!int.TryParse(code, out _))
             {
                 DependencyService.Get<IMessage>().ShortAlert("Selecione ou Digite o código do Funcionário!");
                 TxtCodFuncionario.Focus();
