@@ -346,7 +346,7 @@ namespace Ponto_Digital_GPS.Views
         private async void ContentPage_Disappearing(object sender, EventArgs e)
         {
             UZ_NavigationBar = "null";
-            AppShell AS = new AppShell();
+            Shell AS = Shell.Current;
             await AS.GoToAsync("//MenuPage_Off", true);
         }
 #endif
