@@ -172,7 +172,7 @@ namespace Ponto_Digital_GPS.Views
 
         public void UpdatePageData()
         {
-            base.OnAppearing();
+            OnAppearing();
         }
 
         protected override void OnAppearing()
@@ -301,7 +301,7 @@ namespace Ponto_Digital_GPS.Views
                 entry = entry.PadRight(14);
                 if (entry.Length > 14)
                     entry = entry.Remove(14);
-                if (number.Length == 14)
+                if (System.Text.RegularExpressions.Regex.Replace(number, "[^0-9]", "").Length == 11)
                 {
                     entry = entry.Insert(3, ".").Insert(7, ".").Insert(11, "-").TrimEnd(' ', '.', '-', '/');
                 }
@@ -362,6 +362,7 @@ namespace Ponto_Digital_GPS.Views
                 }
                 else
                 {
+                    _viewModel.CarregandoJanela = false;
                     return;
                 }
                 _viewModel.ListaItemsdadosFuncionarios = null;
@@ -426,6 +427,7 @@ namespace Ponto_Digital_GPS.Views
                 }
                 else
                 {
+                    _viewModel.CarregandoJanela = false;
                     return;
                 }
 
@@ -573,6 +575,9 @@ namespace Ponto_Digital_GPS.Views
         {
             if (DeviceInfo.Platform.ToString() != "UWP")
             { 
+                CrossNFC.Current.OnMessageReceived -= Current_OnMessageReceived;
+                CrossNFC.Current.OnMessagePublished -= Current_OnMessagePublished;
+                CrossNFC.Current.OnTagDiscovered -= Current_OnTagDiscovered;
                 CrossNFC.Current.OnMessageReceived += Current_OnMessageReceived;
                 CrossNFC.Current.OnMessagePublished += Current_OnMessagePublished;
                 CrossNFC.Current.OnTagDiscovered += Current_OnTagDiscovered;
@@ -591,6 +596,8 @@ namespace Ponto_Digital_GPS.Views
                 try
                 {
                     CrossNFC.Current.OnMessageReceived -= Current_OnMessageReceived;
+                    CrossNFC.Current.OnMessagePublished -= Current_OnMessagePublished;
+                    CrossNFC.Current.OnTagDiscovered -= Current_OnTagDiscovered;
 
                     if (Device.RuntimePlatform == Device.iOS)
                     {
