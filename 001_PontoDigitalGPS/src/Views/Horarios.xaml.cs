@@ -84,7 +84,6 @@ namespace Ponto_Digital_GPS.Views
             catch(Exception ex)
             {
                 DependencyService.Get<IMessage>().ShortAlert($"Não foi possível SALVAR novo turno...{Environment.NewLine}Tente Novamente!");
-                throw;
             }
         }
 
@@ -114,7 +113,7 @@ namespace Ponto_Digital_GPS.Views
                 entry.Text = newValue + ":";
             }
             // Verificar se o formato é válido e corrigir números maiores
-            else if (!IsValidTime(newValue) && newValue.Length > 0)
+            else if (newValue.Length >= 5 && !IsValidTime(newValue))
             {
                 // Restaurar o valor antigo se o formato for inválido
                 entry.Text = e.OldTextValue;
@@ -137,7 +136,7 @@ namespace Ponto_Digital_GPS.Views
                    hours >= 0 && hours < 24 && minutes >= 0 && minutes < 60;
         }
 
-        private void CmdExcluirCH_Clicked(object sender, EventArgs e)
+        private async void CmdExcluirCH_Clicked(object sender, EventArgs e)
         {
             bool apagadoOK = false;
             if (!App.Globais.Premium)
@@ -153,8 +152,8 @@ namespace Ponto_Digital_GPS.Views
             if (apagadoOK)
             {
                 // volta para a tela inicial
-                Navigation.PopAsync();
-                Navigation.PushAsync(new Horarios());
+                await Navigation.PopAsync();
+                await Navigation.PushAsync(new Horarios());
                 DependencyService.Get<IMessage>().ShortAlert("Turno Excluído com Sucesso!");
             }
             else
