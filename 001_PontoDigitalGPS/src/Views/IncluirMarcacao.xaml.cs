@@ -14,9 +14,11 @@ namespace Ponto_Digital_GPS.Views
     {
         FuncionariosViewModel _viewModel = new FuncionariosViewModel();
         readonly TradutorViewModel TradutorViewModel = new TradutorViewModel();
+        Color corpadraonome;
         public IncluirMarcacao()
         {
             InitializeComponent();
+            corpadraonome = Lblnomefuncionario.TextColor;
             BindingContext = _viewModel = new FuncionariosViewModel();
             _viewModel.FrameDadosFuncionarioVisible = true;
             _viewModel.CodigoFuncionario = "";
@@ -117,6 +119,7 @@ namespace Ponto_Digital_GPS.Views
                     if (registrolocalizafunc.Count > 0)
                     {
                         Lblnomefuncionario.Text = registrolocalizafunc[0].nome;
+                        Lblnomefuncionario.TextColor = corpadraonome;
                         if (registrolocalizafunc[0].ativo == false)
                         {
                             DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.CADASTROINATIVO);
@@ -143,7 +146,7 @@ namespace Ponto_Digital_GPS.Views
                 return;
             }
 
-            var codigofunc = TxtCodFuncionario.Text;
+            var codigofunc = App.Globais.codigofuncionario;
             
             if (App.Globais.Premium == true)
             {
