@@ -117,9 +117,9 @@ namespace Ponto_Digital_GPS.Views
             {
                 if (App.Globais.codigobusca > 0)
                 {
-                    _viewModel.CarregaDadosJustificativas(App.Globais.codigobusca);
                     _viewModel.FrameDadosJustificativasVisible = true;
                     _viewModel.FrameBuscaJustificativasVisible = false;
+                    _viewModel.CarregaDadosJustificativas(App.Globais.codigobusca);
                 }
                 else
                 {
@@ -325,8 +325,15 @@ namespace Ponto_Digital_GPS.Views
             else if (OptIndividual.IsChecked && TxtCodFuncionario.Text.Trim() != "")
             {
                 var dadosconsultafuncionario = new DadosFuncionarios();
+                if (!int.TryParse(TxtCodFuncionario.Text.Trim(), out int codfuncionariodigitado))
+                {
+                    DependencyService.Get<IMessage>().ShortAlert("SELECIONE UM FUNCIONÁRIO CADASTRADO");
+                    TxtCodFuncionario.Focus();
 
-                List<ItemFuncionarios> listafuncionariospesquisa = dadosconsultafuncionario.RetornaDadosFuncionarios(System.Convert.ToInt32(TxtCodFuncionario.Text.Trim()), "", "", "", false, 0, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+                    return;
+                }
+
+                List<ItemFuncionarios> listafuncionariospesquisa = dadosconsultafuncionario.RetornaDadosFuncionarios(codfuncionariodigitado, "", "", "", false, 0, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
                 if (listafuncionariospesquisa == null || listafuncionariospesquisa.Count == 0)
                 {
                     DependencyService.Get<IMessage>().ShortAlert("SELECIONE UM FUNCIONÁRIO CADASTRADO");
@@ -398,10 +405,11 @@ namespace Ponto_Digital_GPS.Views
                     dadosjustgravar.marcacoesefetuadas = ChkInserirMarcações.IsChecked;
                     dadosjustgravar.funcionariologado = App.Globais.CodigoUsuarioLogado.ToString();
                     dadosjustgravar.nomefuncionario = dadosfuncionario.nome;
-                    resultado = dadosJustificativas.GravarJustificativas(dadosjustgravar, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt, App.Globais.CodigoUsuarioLogado.ToString(), App.Globais.NomeUsuarioLogado);
-                    if (FuncoesXm.IsNumeric(resultado))
+                    string gravado = dadosJustificativas.GravarJustificativas(dadosjustgravar, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt, App.Globais.CodigoUsuarioLogado.ToString(), App.Globais.NomeUsuarioLogado);
+                    if (FuncoesXm.IsNumeric(gravado))
                     {
                         multigravados++;
+                        resultado = gravado;
                     }
 
                 }
@@ -435,7 +443,6 @@ namespace Ponto_Digital_GPS.Views
             {
 
                 DependencyService.Get<IMessage>().ShortAlert("Não foi possível SALVAR nova JUSTIFICATIVA..." + Environment.NewLine + "Tente Novamente!");
-                throw;
             }
         }
 
@@ -497,7 +504,7 @@ namespace Ponto_Digital_GPS.Views
                 DependencyService.Get<IMessage>().ShortAlert(exc.Message);
             }
 
-            if (listafuncionariospesquisa.Count > 0)
+            if (listafuncionariospesquisa != null && listafuncionariospesquisa.Count > 0)
             {
                 _viewModel.NomeFuncionario = listafuncionariospesquisa[0].nome;
                 _viewModel.CodigoFuncionario = listafuncionariospesquisa[0].codigo.ToString();
@@ -509,7 +516,7 @@ namespace Ponto_Digital_GPS.Views
         {
 
             string code = TxtCodFuncionario.Text;
-            if (code == null || code.Trim() == "")
+            if (!int.TryParse(code, out _))
             {
                 DependencyService.Get<IMessage>().ShortAlert("Selecione ou Digite o código do Funcionário!");
                 TxtCodFuncionario.Focus();
