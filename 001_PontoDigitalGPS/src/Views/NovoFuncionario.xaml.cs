@@ -39,7 +39,7 @@ namespace Ponto_Digital_GPS.Views
 		}
 		private async void CMDSalvarFuncionario_Clicked(object sender, EventArgs e)
 		{
-			if (TxtNome.Text.Trim() == "") { DependencyService.Get<IMessage>().ShortAlert("DIGITE O NOME DO FUNCIONÁRIO!"); TxtNome.Focus(); return; }
+			if ((TxtNome.Text ?? "").Trim() == "") { DependencyService.Get<IMessage>().ShortAlert("DIGITE O NOME DO FUNCIONÁRIO!"); TxtNome.Focus(); return; }
 
 			try
 			{
@@ -56,7 +56,7 @@ namespace Ponto_Digital_GPS.Views
 				cnv.ativo = true;
 				cnv.he04 = false;
 				cnv.nome = TxtNome.Text;
-				string barra = TxtBarras.Text;
+				string barra = TxtBarras.Text ?? "";
 				if (barra.Trim()== "")
 				{
 					barra = (dcnv.RetornaMaiorcodigoCadastradoFuncionarios( App.Globais.tipobase, App.Globais.ConexaoClienteCrypt)+1).ToString();
