@@ -786,6 +786,10 @@ namespace Ponto_Digital_GPS.Views
             await Task.Yield();
 
             bool src = e.Value;
+            if (!src)
+            {
+                return;
+            }
             if (CrossNFC.Current.IsAvailable)
             {
                 if (!CrossNFC.Current.IsEnabled)
@@ -914,9 +918,9 @@ namespace Ponto_Digital_GPS.Views
         //Cria Imagem
         public static async Task<byte[]> CreateQRCode(string value, int size = 512)
         {
-            var skBitmap = new SKBitmap(size, size);
+            using var skBitmap = new SKBitmap(size, size);
 
-            var skCanvas = new SKCanvas(skBitmap);
+            using var skCanvas = new SKCanvas(skBitmap);
 
             var qrEncoder = new QRCodeGenerator();
             var qrPayload = qrEncoder.CreateQrCode(value, QRCodeGenerator.ECCLevel.M);
@@ -928,7 +932,8 @@ namespace Ponto_Digital_GPS.Views
             skCanvas.DrawBitmap(qrBitmap, 0, 0);
 
             using var ms = new MemoryStream();
-            skBitmap.Encode(SKEncodedImageFormat.Png, 100).SaveTo(ms);
+            using var dadosPng = skBitmap.Encode(SKEncodedImageFormat.Png, 100);
+            dadosPng.SaveTo(ms);
             return ms.ToArray();
         }
 
@@ -1011,6 +1016,7 @@ namespace Ponto_Digital_GPS.Views
                 {
                     //Salva Configurações SMTP
                     DadosGeraisDAL rep = new DadosGeraisDAL();
+                    CopiaDadosSMTPParaConfig(rep);
                     rep.AtualizaMeuServidorConfig(config);
 
                     DadosGeraisDAL repdash = new DadosGeraisDAL();
@@ -1034,6 +1040,7 @@ namespace Ponto_Digital_GPS.Views
 
                 //Salva Configurações SMTP
                 DadosGeraisDAL rep = new DadosGeraisDAL();
+                CopiaDadosSMTPParaConfig(rep);
                 rep.AtualizaMeuServidorConfig(config);
 
                 DadosGeraisDAL repdash = new DadosGeraisDAL();
@@ -1056,6 +1063,32 @@ namespace Ponto_Digital_GPS.Views
                 return;
             }
             return;
+        }
+
+        private void CopiaDadosSMTPParaConfig(DadosGeraisDAL rep)
+        {
+            if (config == null)
+            {
+                config = rep.GetMeuServidorConfig();
+            }
+            if (config == null)
+            {
+                return;
+            }
+            config.Servidoraddress = ServerAddressEntry.Text;
+            config.Endereco = ServerAddressEntry.Text;
+            config.SMTPEndereco = ServerAddressEntry.Text;
+            config.Enderecoremetente = RemetenteEntry.Text;
+            config.SMTPEnderecoRemetente = RemetenteEntry.Text;
+            if (int.TryParse(PortEntry.Text, out int porta))
+            {
+                config.Portaservidor = porta;
+                config.SMTPNumeroPorta = porta;
+            }
+            config.Username = UsernameEntry.Text;
+            config.SMTPUsuario = UsernameEntry.Text;
+            config.Password = PasswordEntry.Text;
+            config.SMTPSenha = PasswordEntry.Text;
         }
         #endregion
 
@@ -1131,7 +1164,11 @@ namespace Ponto_Digital_GPS.Views
         {
             await CheckAppVersion(1);
 
-            VerificaDatadoitservidor();
+            await VerificaDatadoitservidor();
+            if (!dataservidorverificada)
+            {
+                return;
+            }
 
             if (string.IsNullOrEmpty(Plugin.Settings.CrossSettings.Current.GetValueOrDefault("NomedeUsuario", "cpfsemlogin")))
             {
@@ -1230,6 +1267,12 @@ namespace Ponto_Digital_GPS.Views
         }
         private async void CmdApagarDados_Clicked(object sender, EventArgs e)
         {
+            bool answer2 = await App.Current.MainPage.DisplayAlert("Logoff", "O Logoff irá restaurar as configurações padrões em seu app. Deseja continuar?", $"Sim", "Não");
+            if (!answer2)
+            {
+                return;
+            }
+
             AlertaUsuario aa = new AlertaUsuario();
             aa.mensagem("Aguarde", "Apagando dados.");
 
@@ -1276,8 +1319,6 @@ namespace Ponto_Digital_GPS.Views
 
 
 
-            bool answer2 = await App.Current.MainPage.DisplayAlert("Logoff", "O Logoff irá restaurar as configurações padrões em seu app. Deseja continuar?", $"Sim", "Não");
-
             if (answer2)
             {
 
@@ -1305,11 +1346,14 @@ namespace Ponto_Digital_GPS.Views
             public double appsetting { get; set; }
         }
 
+        private bool dataservidorverificada;
+
         private async Task VerificaDatadoitservidor()
         {
+            dataservidorverificada = false;
             if (string.IsNullOrEmpty(Plugin.Settings.CrossSettings.Current.GetValueOrDefault("dataultimatentativa", "")))
             {
-                Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("dataultimatentativa", DateTime.Now.ToString("yyyy-MM-dd HH:mm"));
+                Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("dataultimatentativa", DateTime.MinValue.ToString("yyyy-MM-dd HH:mm"));
             }
 
             DateTime time1 = DateTime.Parse(Plugin.Settings.CrossSettings.Current.GetValueOrDefault("dataultimatentativa", ""));
@@ -1338,6 +1382,7 @@ namespace Ponto_Digital_GPS.Views
 
                 //Grava Hoara da ultima tentativa
                 Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("dataultimatentativa", DateTime.Now.ToString("yyyy-MM-dd HH:mm"));
+                dataservidorverificada = true;
 
             }
             catch (Exception ex)
@@ -1393,9 +1438,9 @@ namespace Ponto_Digital_GPS.Views
                 case 1:
                     try
                     {
-                        var client = new HttpClient();
+                        using var client = new HttpClient();
                         var uri = $"{Globals.CompanyHTTPS}/getProjectsVersion.ashx?tracker_pai=band&empresa_cnpj=00000000000000&tracker_guid=TRACKER_GUID_PLACEHOLDER&tracker_exercicio=2020";
-                        var response = await client.GetAsync(uri);
+                        using var response = await client.GetAsync(uri);
                         var Versao = response.Content.ReadAsStringAsync();
                         var versionapp = (string)await Versao.ConfigureAwait(continueOnCapturedContext: false);
                         VersaoAPP versao = Newtonsoft.Json.JsonConvert.DeserializeObject<VersaoAPP>(versionapp);
@@ -1529,7 +1574,7 @@ namespace Ponto_Digital_GPS.Views
                         if (Xamarin.Essentials.DeviceInfo.Platform != DevicePlatform.iOS)
                         {
 
-                            Stream imagem = await DependencyService.Get<IPhotoLibrary>().OpenPhotoLibraryImageAsyncremote();
+                            using Stream imagem = await DependencyService.Get<IPhotoLibrary>().OpenPhotoLibraryImageAsyncremote();
 
                             string pasta = FileSystem.AppDataDirectory;
 
