@@ -525,7 +525,7 @@ namespace Ponto_Digital_GPS.Views
 
             string _opcaomodorelatorio = _dadosconfig.Retorna_Configuracao_na_Lista(_lista, "CONFIGURACOES", "opcaomodorelatorio", 0);
             // "1" selects PDF and "2" selects PNG. Any other value, including a missing one,
-            // clears PDF and PNG without checking HTML.
+            // clears PDF and PNG and checks HTML.
             if (_opcaomodorelatorio == "1")
             {
                 OptPDF.IsChecked = true;
@@ -538,6 +538,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 OptPDF.IsChecked = false;
                 OptPNG.IsChecked = false;
+                OptHTML.IsChecked = true;
             }
 
             // Convert.ToBoolean accepts "True" or "False" in any case and turns null into false.
