@@ -57,11 +57,13 @@ namespace Ponto_Digital_GPS.Views
                             }
 
                             // Redimensionar e reduzir a qualidade
-                            using (var resizedImage = SKImage.FromBitmap(bmpViewImagem.Resize(new SKImageInfo(bmpViewImagem.Width / 2, bmpViewImagem.Height / 2), SKFilterQuality.Medium)))
+                            using (var resizedBitmap = bmpViewImagem.Resize(new SKImageInfo(bmpViewImagem.Width / 2, bmpViewImagem.Height / 2), SKFilterQuality.Medium))
+                            using (var resizedImage = SKImage.FromBitmap(resizedBitmap))
                             {
                                 var encodedData = resizedImage.Encode(SKEncodedImageFormat.Jpeg, 75); // 75% qualidade
                                 var path = Path.Combine(FileSystem.CacheDirectory, "processed_photo" + DateTime.Now.ToString("HHmmssddMMyyyy") + ".jpg");
 
+                                using (encodedData)
                                 using (var stream = File.OpenWrite(path))
                                 {
                                     encodedData.SaveTo(stream);
@@ -70,6 +72,11 @@ namespace Ponto_Digital_GPS.Views
                                 caminhofoto = path;
 
                                 Console.WriteLine("Foto tirada e processada: " + path);
+                            }
+
+                            if (bmpViewImagem != image)
+                            {
+                                bmpViewImagem.Dispose();
                             }
                         }
                     }
@@ -509,6 +516,7 @@ namespace Ponto_Digital_GPS.Views
                 }
 
                 // Realiza o registro de ponto aqui
+                _viewModel.CodigoFuncionario = App.Globais.CodigoFuncionarioColeta;
                 RealizaMarcacao(true);
 
 
