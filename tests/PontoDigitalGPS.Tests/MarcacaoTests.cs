@@ -171,7 +171,7 @@ namespace PontoDigitalGPS.Tests
             {
                 Inicia();
                 Funcionario("MARIA SILVA", "1001", tipobase: App.Globais.tipobase);
-                Executa("tap CmdConfiguracoes", "toggle chkhabilitaQRCODE", "tap CmdSalvar", "tap CmdSelecionaFuncionarioPadrao", "tap icon_mais.png[0]");
+                Executa("tap CmdConfiguracoes", "toggle chkhabilitaQRCODE", "toggle chkhabilitabarras", "tap CmdSalvar", "tap CmdSelecionaFuncionarioPadrao", "tap icon_mais.png[0]");
                 Preferences.Set("OPCOESValorboolean", "True");   // single-employee mode, as CmdAlternarModoFuncionario leaves it
                 Inicia(home, cadastro: false);                  // the app started again: it opens the panel
                 Assert.Contains("[tela] PainelFuncionario", saida.ToString());
@@ -187,6 +187,11 @@ namespace PontoDigitalGPS.Tests
                 var local = Marcacoes().Single().Split('|');
                 Assert.Equal(new[] { "1", LatLon(-23.5505, -46.6333), "99" }, new[] { local[0], local[2], local[3] });
                 Assert.Contains("Label \"" + local[1] + ":", marcou);
+
+                // another employee's badge punches for that employee, not the panel's default one
+                Funcionario("ANA COSTA", "2002", tipobase: App.Globais.tipobase);
+                Assert.Contains("MARCADO!" + System.Environment.NewLine + "ANA COSTA", Executa("type Txtcodigobarras 2002", "wait 1", "show"));
+                Assert.Equal(new[] { "1", "2" }, Marcacoes().Select(m => m.Split('|')[0]));
             }
             finally { Encerra(); }
         }

@@ -504,7 +504,8 @@ namespace Ponto_Digital_GPS.Views
 
 		private async void RealizaMarcacao(bool Limpatela)
 		{
-			_viewModel.CodigoFuncionario = App.Globais.CodigoFuncionarioColeta;
+			if (_viewModel.CodigoFuncionario == 0)
+				_viewModel.CodigoFuncionario = App.Globais.CodigoFuncionarioColeta;
 
 			int codigofuncionario = _viewModel.CodigoFuncionario;
 			if (codigofuncionario == 0)
@@ -646,7 +647,7 @@ namespace Ponto_Digital_GPS.Views
 				LBLINFORMACOES.Text = "PONTO MARCADO!";
 				CaRRegaMapaMarcacao(Latitude, Longitude);
 
-				if (enviaemail && email != "")
+				if (enviaemail && !string.IsNullOrEmpty(email))
 				{
 					LBLINFORMACOES.Text = "PONTO MARCADO!" + Environment.NewLine + "Enviando Comprovante...";
 					LBLINFORMACOES.IsVisible = true;
@@ -720,7 +721,13 @@ namespace Ponto_Digital_GPS.Views
 						else
 						{
 							string NomeArquivo_Temp = Path.Combine(pasta, string.Format("{0}_{1}_{2}_marcacao.jpg", cnpjnovo, cnpjnovo, ret));
-							File.Copy(caminhofoto, NomeArquivo_Temp);
+							try
+							{
+								File.Copy(caminhofoto, NomeArquivo_Temp, true);
+							}
+							catch (Exception)
+							{
+							}
 							if (File.Exists(NomeArquivo_Temp))
 							{
 								Picfoto.Source = NomeArquivo_Temp;
