@@ -12,6 +12,8 @@ namespace Ponto_Digital_GPS.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class QRCODE : ContentPage
     {
+        private bool paginaVisivel;
+
         public QRCODE()
         {
             InitializeComponent();
@@ -23,6 +25,7 @@ namespace Ponto_Digital_GPS.Views
         protected override async void OnAppearing()
         {
             base.OnAppearing();
+            paginaVisivel = true;
 
             var status = await Permissions.CheckStatusAsync<Permissions.Camera>();
             if (status != PermissionStatus.Granted)
@@ -43,6 +46,7 @@ namespace Ponto_Digital_GPS.Views
         }
         protected override void OnDisappearing()
         {
+            paginaVisivel = false;
             scannerView.IsScanning = false;
             scannerView.IsAnalyzing = false;
             base.OnDisappearing();
@@ -126,7 +130,7 @@ namespace Ponto_Digital_GPS.Views
                                     //MODO QRCODE
                                     App.Globais.AtivacaoQRCODE = true;
 
-                                    if (App.Globais.CodigoFuncionarioColeta > 0)
+                                    if (numerofuncionarioemint > 0)
                                     {
                                         //MODO PRA IDENTIFICAR UM FUNCIONÁRIO ÚNICO
                                         Preferences.Set("OPCOESTexto02", "2");
@@ -169,8 +173,11 @@ namespace Ponto_Digital_GPS.Views
                 }
                 finally
                 {
-                    scannerView.IsAnalyzing = true;
-                    scannerView.IsScanning = true;
+                    if (paginaVisivel)
+                    {
+                        scannerView.IsAnalyzing = true;
+                        scannerView.IsScanning = true;
+                    }
                 }
                 
             });
