@@ -69,16 +69,17 @@ namespace Ponto_Digital_GPS.Views
             var lconfiguracoesPonto = new List<string>();
             var configuracoesobj = new DadosConfiguracoes();
             try { lconfiguracoesPonto = configuracoesobj.RetornaParametrosLocal(103, App.Globais.tipobase, StrConexao); } catch (Exception) { DependencyService.Get<IMessage>().ShortAlert("Ajustar Tabela Parâmetros"); };
-            if (lconfiguracoesPonto == null || lconfiguracoesPonto.Count < 4)
+            if (lconfiguracoesPonto == null || lconfiguracoesPonto.Count < 10)
             {
-                lconfiguracoesPonto.Clear(); lconfiguracoesPonto.Add("103"); lconfiguracoesPonto.Add("true");
+                lconfiguracoesPonto = new List<string>(); lconfiguracoesPonto.Add("103"); lconfiguracoesPonto.Add("true");
                 lconfiguracoesPonto.Add("true"); lconfiguracoesPonto.Add("0"); lconfiguracoesPonto.Add("false");
                 lconfiguracoesPonto.Add("true"); lconfiguracoesPonto.Add("false"); lconfiguracoesPonto.Add("false");
                 lconfiguracoesPonto.Add("100"); lconfiguracoesPonto.Add("100");
             }
             var configuracoesobj104 = new DadosConfiguracoes(); var lconfiguracoesPonto104 = configuracoesobj104.RetornaParametrosLocal(104, App.Globais.tipobase, StrConexao);
-            if (lconfiguracoesPonto104.Count < 4)
+            if (lconfiguracoesPonto104.Count < 9)
             {
+                lconfiguracoesPonto104.Clear();
                 lconfiguracoesPonto104.Add("104");
                 lconfiguracoesPonto104.Add("false");
                 lconfiguracoesPonto104.Add("true");
@@ -213,6 +214,7 @@ namespace Ponto_Digital_GPS.Views
                 if (caminhorelatorio != "")
                     urlretornada = FuncoesFTP.GravarRelatorionaWEB(caminhorelatorio);
                 else urlretornada = ""; 
+                if (string.IsNullOrEmpty(urlretornada)) { DependencyService.Get<IMessage>().ShortAlert("Não foi possível gravar o relatório!"); return; }
                 var req = new ShareTextRequest { Uri = urlretornada };
                 req.Title = "Ponto Digital GPS" + Environment.NewLine + "Relatório de Marcações por Período";
                 await Share.RequestAsync(req);
