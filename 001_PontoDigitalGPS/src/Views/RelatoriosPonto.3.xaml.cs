@@ -283,9 +283,7 @@ namespace Ponto_Digital_GPS.Views
                             datas[0] = DateTime.ParseExact(datainicio1, "dd/MM/yyyy", null);
                             datas[1] = DateTime.ParseExact(datafim1, "dd/MM/yyyy", null);
 
-                            if ((datas[0] >= datas[2] | datas[1] <= datas[2] | datas[1] <= datas[3] & datas[1] >= datas[2])
-                                  && (datas[0] <= datas[3] | datas[1] <= datas[3] & datas[1] >= datas[2])
-                                  && (datas[1] >= datas[2] | datas[1] <= datas[3] & datas[1] >= datas[2]))
+                            if (datas[0] <= datas[3] && datas[1] >= datas[2])
                             {
                                 apresentacaoexiste = true;
 
@@ -606,6 +604,10 @@ namespace Ponto_Digital_GPS.Views
                     {
                         somatotalasertrabalhada = FuncoesXm.Retornasomasertrabalhadach(retornohor);
                     }
+                }
+                else
+                {
+                    somatotalasertrabalhada = "00:00:00";
                 }
 
                 bool jaemitido = false;
@@ -1059,7 +1061,7 @@ namespace Ponto_Digital_GPS.Views
 
                     string resultado;
 
-                    if (Convert.ToDateTime(totalizadorfinal[15]) > Convert.ToDateTime(totalizadorfinal[16]))
+                    if (SegundosDoTempoTotal(totalizadorfinal[15]) > SegundosDoTempoTotal(totalizadorfinal[16]))
                     {
                         resultado = "TEMPO A SER DESCONTADO (" + FuncoesXm.Diferencadehoras(totalizadorfinal[15], totalizadorfinal[16]) + ":00)<br>";
                     }
@@ -1092,8 +1094,8 @@ namespace Ponto_Digital_GPS.Views
                     if (descontadiasfalta == true)
                     {
                         header = header + "<font face=" + ((char)34) + " Courier New" + ((char)34) + "><font size=" + ((char)34) + tamanhofontepadrao.ToString() + "1" + ((char)34) + " color=" + ((char)34) + " red" + ((char)34) + ">*Tempo Descontado de Faltas (" + totalizadorfinal[14] + ")<br>";
-                        header = header + resultado;
                     }
+                    header = header + resultado;
                 }
 
                 if (tiposintetico == "1")
@@ -1154,7 +1156,7 @@ namespace Ponto_Digital_GPS.Views
                                 saida01 = "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;";
                             }
                             ItemHorarios retornohor = FuncoesXm.Retornadadoshorariosnalista(listachchuteis[i].CH, listahorarioscompleta);
-                            header = header + "<font face=" + ((char)34) + " Courier New" + ((char)34) + "><font size=" + ((char)34) + tamanhofontepadrao.ToString() + "2" + ((char)34) + " color=" + ((char)34) + " green" + ((char)34) + ">&nbsp;&nbsp" + listachchuteis[i].CH + "&nbsp;&nbsp;&nbsp;&nbsp;" + listachchuteis[i].entrada01 + "&nbsp;&nbsp;&nbsp;&nbsp;" + listachchuteis[i].saida01 + "&nbsp;&nbsp;&nbsp;&nbsp;" + listachchuteis[i].entrada02 + "&nbsp;&nbsp;&nbsp;&nbsp;" + listachchuteis[i].saida02 + "&nbsp;&nbsp;&nbsp;&nbsp;</font><font face=" + ((char)34) + " Courier New" + ((char)34) + "><font size=" + ((char)34) + tamanhofontepadrao.ToString() + "2" + ((char)34) + " color=" + ((char)34) + " green" + ((char)34) + ">" + FuncoesXm.Retornasomasertrabalhadach(retornohor) + "</font><br>";
+                            header = header + "<font face=" + ((char)34) + " Courier New" + ((char)34) + "><font size=" + ((char)34) + tamanhofontepadrao.ToString() + "2" + ((char)34) + " color=" + ((char)34) + " green" + ((char)34) + ">&nbsp;&nbsp" + listachchuteis[i].CH + "&nbsp;&nbsp;&nbsp;&nbsp;" + listachchuteis[i].entrada01 + "&nbsp;&nbsp;&nbsp;&nbsp;" + saida01 + "&nbsp;&nbsp;&nbsp;&nbsp;" + listachchuteis[i].entrada02 + "&nbsp;&nbsp;&nbsp;&nbsp;" + listachchuteis[i].saida02 + "&nbsp;&nbsp;&nbsp;&nbsp;</font><font face=" + ((char)34) + " Courier New" + ((char)34) + "><font size=" + ((char)34) + tamanhofontepadrao.ToString() + "2" + ((char)34) + " color=" + ((char)34) + " green" + ((char)34) + ">" + FuncoesXm.Retornasomasertrabalhadach(retornohor) + "</font><br>";
                         }
                     }
                 }
@@ -1262,6 +1264,16 @@ namespace Ponto_Digital_GPS.Views
             }
 
             return listarelatorios;
+        }
+
+        private static double SegundosDoTempoTotal(string tempo)
+        {
+            double total = 0;
+            foreach (string parte in tempo.Replace("-", "").Split(':'))
+            {
+                total = total * 60 + Convert.ToDouble(parte.Trim());
+            }
+            return total;
         }
     }
 
