@@ -183,10 +183,10 @@ namespace Ponto_Digital_GPS.Views
                                     {
                                         nomejust = nomejust.Substring(0, 6);
                                     }
-                                    else
-                                    {
-                                        nomejust = "OUTROS";
-                                    }
+                                }
+                                else
+                                {
+                                    nomejust = "OUTROS";
                                 }
                                 return dataimpressao + " " + nomejust.ToUpper() + "   " + nomejust.ToUpper() + "   " + nomejust.ToUpper() + "  " + nomejust.ToUpper();
                         }
@@ -403,7 +403,7 @@ namespace Ponto_Digital_GPS.Views
                             }
                             else
                             {
-                                somadodia = FuncoesXm.Difhoras(saida, "23:59:59");
+                                somadodia = FuncoesXm.Somahoras(somadodia, FuncoesXm.Difhoras(saida, "23:59:59"));
                                 saida = FuncoesXm.Difhoras("00:00:00", l1);
                                 somadodia = FuncoesXm.Somahoras(somadodia, saida);
                                 somadodia = FuncoesXm.Somahoras(somadodia, "00:00:01");
@@ -455,15 +455,19 @@ namespace Ponto_Digital_GPS.Views
 
         void CmdListaFuncionarios_Clicked(object sender, EventArgs e)
         {
-            var valoridemp = ((object)ComboEmpresas.SelectedItem).ToString();
-
-            var traco = valoridemp.IndexOf("-");
-            var tam = valoridemp.Substring(traco + 2);
-            if (FuncoesXm.IsNumeric(tam))
+            var traco = 0;
+            if (ComboEmpresas.SelectedItem != null)
             {
-                traco = Convert.ToInt32(tam);
+                var valoridemp = ((object)ComboEmpresas.SelectedItem).ToString();
+
+                traco = valoridemp.IndexOf("-");
+                var tam = valoridemp.Substring(traco + 2);
+                if (FuncoesXm.IsNumeric(tam))
+                {
+                    traco = Convert.ToInt32(tam);
+                }
+                else { traco = 0; }
             }
-            else { traco = 0; }
 
             FrameVisualizaListaFuncionarios.IsVisible = true;
             _viewModel.ListaFuncionariosSelecionados = _viewModel.CarregaListaFuncionariosAtivos("", traco, ChkSelecionaTodos.IsChecked);
