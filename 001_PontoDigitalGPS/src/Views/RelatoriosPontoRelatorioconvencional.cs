@@ -259,7 +259,7 @@ namespace Ponto_Digital_GPS.Views
                             comparadata[0] = DateTime.ParseExact(datainiciotmp, "dd/MM/yyyy", null);
                             comparadata[1] = DateTime.ParseExact(datafimtmp, "dd/MM/yyyy", null);
 
-                            if (comparadata[0] >= comparadata[2] | comparadata[1] <= comparadata[2] | comparadata[1] <= comparadata[3] & comparadata[1] >= comparadata[2] && comparadata[0] <= comparadata[3] | comparadata[1] <= comparadata[3] & comparadata[1] >= comparadata[2] && comparadata[1] >= comparadata[2] | comparadata[1] <= comparadata[3] & comparadata[1] >= comparadata[2])
+                            if (comparadata[0] <= comparadata[3] && comparadata[1] >= comparadata[2])
                             {
                                 apresentacaoexiste = true;
                                 int tipojustificativa = listaapresentacoesdofuncionario[s].tipo;
@@ -512,6 +512,10 @@ namespace Ponto_Digital_GPS.Views
                             somatotalasertrabalhada = FuncoesXm.Retornasomasertrabalhadach(listadadoshorarioa);
                         }
                     }
+                    else
+                    {
+                        somatotalasertrabalhada = "00:00:00";
+                    }
                     bool faltanocalculo = false;
                     if (somadodia != null)
                     {
@@ -676,7 +680,7 @@ namespace Ponto_Digital_GPS.Views
                                     paginahtml = paginahtml + "<font size=\"" + (tamanhofontepadrao + 2).ToString() + "\" color=\"blue\">-" + apurasaldodadatanalistabh + "</font>";
                                     if (totalizadorfinal[22].IndexOf(".") > 0)
                                     {
-                                        totalizadorfinal[15] = FuncoesXm.Convertetempototalemhoras(totalizadorfinal[15]);
+                                        totalizadorfinal[22] = FuncoesXm.Convertetempototalemhoras(totalizadorfinal[22]);
                                     }
 
                                 }
@@ -950,7 +954,7 @@ namespace Ponto_Digital_GPS.Views
                         }
                     }
                     string linhatolerancia;
-                    if (Convert.ToDateTime(totalizadorfinal[15]) > Convert.ToDateTime(totalizadorfinal[16]))
+                    if (Convert.ToInt32(totalizadorfinal[15].Replace(":", "")) > Convert.ToInt32(totalizadorfinal[16].Replace(":", "")))
                     {
                         linhatolerancia = _viewModel.STRINGTEMPOASERDESCONTADO + " (" + FuncoesXm.Diferencadehoras(totalizadorfinal[15], totalizadorfinal[16]) + ":00)<br>";
                     }
@@ -980,8 +984,8 @@ namespace Ponto_Digital_GPS.Views
                     if (descontadiasfalta == true)
                     {
                         paginahtml = paginahtml + "<font face=\" Courier New\"><font size=\"" + (tamanhofontepadrao + 1).ToString() + "\" color=\" red\">*" + _viewModel.STRINGTEMPODESCONTADOFALTA + " (" + totalizadorfinal[14] + ")<br>";
-                        paginahtml = paginahtml + linhatolerancia;
                     }
+                    paginahtml = paginahtml + linhatolerancia;
                 }
 
                 if (tiposintetico == "1")
