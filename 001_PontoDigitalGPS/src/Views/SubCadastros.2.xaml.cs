@@ -22,6 +22,8 @@ namespace Ponto_Digital_GPS.Views
         private void InitializeComponent() {
             var gridPrincipal = new Grid();
             gridPrincipal.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            gridPrincipal.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            gridPrincipal.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
             // Busca
             FrameBuscaSubCadastros = new Frame
@@ -111,7 +113,7 @@ namespace Ponto_Digital_GPS.Views
 
             stackDados.Children.Add(new ScrollView { Content = ListaItemsDadosSubCadastros });
             FrameDadosSubCadastros.Content = stackDados;
-            gridPrincipal.Children.Add(FrameDadosSubCadastros);
+            gridPrincipal.Children.Add(FrameDadosSubCadastros, 0, 1);
 
             // Cadastro
             FrameCadastrarSubCadastros = new Frame
@@ -231,7 +233,7 @@ namespace Ponto_Digital_GPS.Views
             stackCadastro.Children.Add(FrameItensSubCadastros);
 
             FrameCadastrarSubCadastros.Content = stackCadastro;
-            gridPrincipal.Children.Add(FrameCadastrarSubCadastros);
+            gridPrincipal.Children.Add(FrameCadastrarSubCadastros, 0, 2);
 
             var stackPrincipal = new StackLayout { BackgroundColor = Color.DarkBlue };
             stackPrincipal.Children.Add(gridPrincipal);
