@@ -262,7 +262,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 //FAZER VALIDAÇÕES CAMPOS
 
-                if (TxtDescricao.Text.Trim() == "")
+                if (string.IsNullOrWhiteSpace(TxtDescricao.Text))
                 {
                     DependencyService.Get<IMessage>().ShortAlert("Necessário Preencher " + _viewModel.StringCampoDescricao.Replace(":", "!"));
                     TxtDescricao.Focus();
@@ -303,7 +303,6 @@ namespace Ponto_Digital_GPS.Views
             catch (Exception)
             {
                 DependencyService.Get<IMessage>().ShortAlert("Não foi possível SALVAR " + _viewModel.TipoSubCadastro + "..." + Environment.NewLine + "Tente Novamente!");
-                throw;
             }
         }
 
