@@ -59,7 +59,7 @@ namespace Ponto_Digital_GPS.Views
                     case "IOS":
                         string ProductIDIOS = App.Globais.IdProdutoIOS;
                         Task<Models.ItemPrecoApp> TaskRetornoItemPrecoApp_IOS = DependencyService.Get<IInAppSignInService>().GetAppPriceAsync(ProductIDIOS);
-                        if (TaskRetornoItemPrecoApp_IOS != null)
+                        if (await TaskRetornoItemPrecoApp_IOS != null)
                         {
                             LblValorMensal.Text = TaskRetornoItemPrecoApp_IOS.Result.moeda.ToString() + " " + TaskRetornoItemPrecoApp_IOS.Result.valor.ToString();
                             return true;
