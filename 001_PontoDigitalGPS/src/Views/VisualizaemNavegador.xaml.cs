@@ -169,9 +169,12 @@ namespace Ponto_Digital_GPS.Views
                     caminhoweb = FuncoesFTP.GravarRelatorionaWEB(LocalAberturaServidorFTP);
                 }
 
-                await Launcher.OpenAsync(new Uri(caminhoweb));
+                if (!string.IsNullOrEmpty(caminhoweb))
+                {
+                    await Launcher.OpenAsync(new Uri(caminhoweb));
+                }
 
-                if (Compartilhar == true)
+                if (Compartilhar == true && !string.IsNullOrEmpty(caminhoweb))
                 {
                     var request = new ShareTextRequest
                     {
@@ -231,7 +234,7 @@ namespace Ponto_Digital_GPS.Views
                     {
                         DependencyService.Get<IMessage>().ShortAlert("Exportação de PDF indisponível para Windows!" + Environment.NewLine + "Abrindo no Navegador...");
                         string retw = await GerarRelatorioemHTML(salvaservidorftp);
-                        if (File.Exists(retw))
+                        if (!string.IsNullOrEmpty(retw))
                         {
                             await Launcher.OpenAsync(new Uri(retw));
                         }
@@ -260,7 +263,7 @@ namespace Ponto_Digital_GPS.Views
                     {
                         DependencyService.Get<IMessage>().ShortAlert("Exportação de PNG indisponível para Windows!" + Environment.NewLine + "Abrindo no Navegador...");
                         var ret = await GerarRelatorioemHTML(salvaservidorftp);
-                        if (File.Exists(ret))
+                        if (!string.IsNullOrEmpty(ret))
                         {
                             await Launcher.OpenAsync(new Uri(ret));
                         }
@@ -303,6 +306,8 @@ namespace Ponto_Digital_GPS.Views
                 {
                     caminhoweb = FuncoesFTP.GravarRelatorionaWEB(LocalAberturaServidorFTP);
                 }
+                if (string.IsNullOrEmpty(caminhoweb))
+                    return "";
 
                 var request = new ShareTextRequest
                 {
