@@ -43,6 +43,7 @@ namespace Ponto_Digital_GPS.Droid
 
             cancellationTokenSource.Token.Register(() =>
             {
+                MainThread.BeginInvokeOnMainThread(() => biometricPrompt.CancelAuthentication());
                 tcs.TrySetResult(false);
             });
 
@@ -77,7 +78,7 @@ namespace Ponto_Digital_GPS.Droid
             public override void OnAuthenticationFailed()
             {
                 base.OnAuthenticationFailed();
-                _authenticator.tcs.TrySetResult(false);
+                // A non-match keeps the prompt open so the user can try again.
             }
 
             public override void OnAuthenticationError(int errorCode, Java.Lang.ICharSequence errString)
@@ -146,20 +147,31 @@ namespace Ponto_Digital_GPS.Droid
             var imageReader = ImageReader.NewInstance(1920, 1080, Android.Graphics.ImageFormatType.Jpeg, 1);
             imageReader.SetOnImageAvailableListener(new ImageAvailableListener(tcs), null);
 
-            // Open the camera
-            var cameraDevice = await OpenCameraAsync(cameraManager, cameraId);
+            CameraDevice cameraDevice = null;
+            CameraCaptureSession captureSession = null;
+            try
+            {
+                // Open the camera
+                cameraDevice = await OpenCameraAsync(cameraManager, cameraId);
 
-            // Create a capture session
-            var captureSession = await CreateCaptureSessionAsync(cameraDevice, imageReader);
+                // Create a capture session
+                captureSession = await CreateCaptureSessionAsync(cameraDevice, imageReader);
 
-            // Create a capture request
-            var captureRequestBuilder = cameraDevice.CreateCaptureRequest(CameraTemplate.StillCapture);
-            captureRequestBuilder.AddTarget(imageReader.Surface);
+                // Create a capture request
+                var captureRequestBuilder = cameraDevice.CreateCaptureRequest(CameraTemplate.StillCapture);
+                captureRequestBuilder.AddTarget(imageReader.Surface);
 
-            // Capture the image
-            await CaptureImageAsync(captureSession, captureRequestBuilder);
+                // Capture the image
+                await CaptureImageAsync(captureSession, captureRequestBuilder);
 
-            return await tcs.Task;
+                return await tcs.Task;
+            }
+            finally
+            {
+                captureSession?.Close();
+                cameraDevice?.Close();
+                imageReader.Close();
+            }
         }
 
         private class ImageAvailableListener : Java.Lang.Object, ImageReader.IOnImageAvailableListener
@@ -209,7 +221,7 @@ namespace Ponto_Digital_GPS.Droid
             public override void OnDisconnected(CameraDevice camera)
             {
                 camera.Close();
-                _tcs.TrySetResult(null);
+                _tcs.TrySetException(new System.Exception("Camera disconnected"));
             }
 
             public override void OnError(CameraDevice camera, CameraError error)
