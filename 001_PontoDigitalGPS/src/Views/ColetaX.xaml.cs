@@ -582,8 +582,7 @@ namespace Ponto_Digital_GPS.Views
                     enviaemail = listadadosfuncionario[0].he04;
                     emailtemp = listadadosfuncionario[0].email;
                     // A blank primary address falls back to email2; a null email2 leaves emailtemp
-                    // as it was, so a null primary address stays null and passes the empty-string
-                    // test below.
+                    // as it was.
                     if (emailtemp == null || emailtemp.Trim() == "")
                     {
                         if (listadadosfuncionario[0].email2 != null)
@@ -603,7 +602,7 @@ namespace Ponto_Digital_GPS.Views
                 // The map is requested with the raw coordinate strings, so a punch with no fix
                 // asks for position 0:0.
                 CaRRegaMapaMarcacao(Latitude, Longitude);
-                if (enviaemail && (emailtemp != ""))
+                if (enviaemail && !string.IsNullOrEmpty(emailtemp))
                 {
                     LBLINFORMACOES.Text = "PONTO MARCADO!" + Environment.NewLine + "Enviando Comprovante...";
                     LBLINFORMACOES.IsVisible = true;
@@ -681,12 +680,17 @@ namespace Ponto_Digital_GPS.Views
                         else
                         {
                             // The non-Premium copy goes into app data under a name holding the
-                            // CNPJ twice and the id. File.Copy throws if a file with that name
-                            // already exists.
+                            // CNPJ twice and the id.
                             string destationPath = System.IO.Path.Combine(pasta, string.Format("{0}_{1}_{2}_marcacao.jpg", cnpjnovo, cnpjnovo, pontoswebmarcados));
 
                             // Copiar arquivo de origem para o caminho de destino
-                            File.Copy(caminhofoto, destationPath);
+                            try
+                            {
+                                File.Copy(caminhofoto, destationPath, true);
+                            }
+                            catch (Exception)
+                            {
+                            }
 
                             // Verificar se o arquivo de destino foi criado com sucesso
                             if (System.IO.File.Exists(destationPath))
@@ -1301,7 +1305,7 @@ namespace Ponto_Digital_GPS.Views
         {
             try
             {
-                if (Txtcodigobarras.Text.Trim() == "")
+                if (string.IsNullOrWhiteSpace(Txtcodigobarras.Text))
                 {
                     LBLINFORMACOES.Text = "DIGITE OU DIGITALIZE O CÓDIGO DE BARRAS" + Txtcodigobarras.Text.Trim();
                     return;
