@@ -187,14 +187,14 @@ namespace Ponto_Digital_GPS.Views
 
         private void CMDSalvarUsuario_Clicked(object sender, EventArgs e)
         {
-            if (TxtNome.Text.Trim() == "")
+            if (string.IsNullOrWhiteSpace(TxtNome.Text))
             {
                 DependencyService.Get<IMessage>().ShortAlert("Nome é Obrigatório!");
                 TxtNome.Focus();
                 return;
             }
 
-            if (TxtSenha.Text.Trim() == "")
+            if (string.IsNullOrWhiteSpace(TxtSenha.Text))
             {
                 DependencyService.Get<IMessage>().ShortAlert("Obrigatório definir senha de acesso!");
                 TxtSenha.Focus();
