@@ -23,7 +23,7 @@ namespace Ponto_Digital_GPS.Views
         private async void CmdAbreCadastroFuncionarios_Clicked(object sender, EventArgs e)
         {
             string numfuncionario = TxtCodFuncionario.Text;
-            if (numfuncionario == null || numfuncionario.Trim() == "")
+            if (!int.TryParse(numfuncionario, out _))
             {
                 DependencyService.Get<IMessage>().ShortAlert("Selecione ou Digite o código do Funcionário!");
                 TxtCodFuncionario.Focus();
