@@ -317,9 +317,9 @@ relatorioiniciado = false;
             }
 
 
-            if (listaconfiguracoes == null || listaconfiguracoes.Count < 4)
+            if (listaconfiguracoes == null || listaconfiguracoes.Count < 10)
             {
-                listaconfiguracoes.Clear();
+                listaconfiguracoes = new List<string>();
                 listaconfiguracoes.Add("103"); // Código
                 listaconfiguracoes.Add("true"); // daruminutoalema
                 listaconfiguracoes.Add("true"); // debitaalocalizacao
@@ -334,8 +334,9 @@ relatorioiniciado = false;
             List<string> ListaConfiguracoes = new List<string>();
             DadosConfiguracoes Classebuscaconfiguracao = new DadosConfiguracoes();
             ListaConfiguracoes = Classebuscaconfiguracao.RetornaParametrosLocal(104, App.Globais.tipobase, StrConexao);
-            if (ListaConfiguracoes.Count < 4)
+            if (ListaConfiguracoes.Count < 9)
             {
+                ListaConfiguracoes.Clear();
                 ListaConfiguracoes.Add("104"); // Código
                 ListaConfiguracoes.Add("false"); // banco de horas
                 ListaConfiguracoes.Add("true"); // Exibe dete/hetConvencional
