@@ -1,5 +1,5 @@
 // Stands in for the Android head's screen (MainActivity with the Xamarin.Forms renderers): a text
-// renderer of the current page, driven by commands, one a line. See PLAN.md "The start: stubs/Host".
+// renderer of the current page, driven by commands, one a line.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -9,8 +9,8 @@ using Xunit;
 namespace PontoDigitalGPS.Tests
 {
     /// <summary>
-    /// Issue 9, punch adjustment (Premium, begun behind the check on a MariaDB customer base): LoginPage ▸ Ajuste ▸
-    /// Incluir / Desconsiderar / Ajuste completo; issue 16, the same in free mode on the local base. Users and permissions come from Utilitarios' seed, employees from
+    /// Punch adjustment (Premium, begun behind the check on a MariaDB customer base): LoginPage ▸ Ajuste ▸
+    /// Incluir / Desconsiderar / Ajuste completo; the same in free mode on the local base. Users and permissions come from Utilitarios' seed, employees from
     /// DadosFuncionarios, punches from DadosInseridos as ColetaX writes them (origem 79, "lat:lon").
     /// </summary>
     [Collection("App.Globais")]

@@ -10,7 +10,7 @@ using Xunit;
 namespace PontoDigitalGPS.Tests
 {
     /// <summary>
-    /// Issue 11: the fiscal files AFD/AEJ (signed with a certificate of the user's store), the payroll
+    /// The fiscal files AFD/AEJ (signed with a certificate of the user's store), the payroll
     /// export and the AFD import, from the host's start. All three read or write the customer's server
     /// base, so each test begins behind the Premium check on a MariaDB base made from sql/schema.sql.
     /// </summary>
@@ -144,7 +144,7 @@ namespace PontoDigitalGPS.Tests
         [Fact]
         public void Exportacao_para_folha_em_modo_gratuito_le_as_marcacoes_da_base_local()
         {
-            System.Environment.SetEnvironmentVariable("PONTO_HOME", home);   // issue 16: free mode, punches as ColetaX keeps them
+            System.Environment.SetEnvironmentVariable("PONTO_HOME", home);   // free mode, punches as ColetaX keeps them
             host = HostSession.StartApp(saida);
             Executa("tap CmdModogratis", "type Txtnomeusuario Maria", "tap CmdIniciarUsoGratis", "wait 1");
             Executa("tap CmdFuncioarios", "tap Novo", "type TxtNome Ana Souza", "tap CMDSalvarFuncionario", "back");   // no matrícula

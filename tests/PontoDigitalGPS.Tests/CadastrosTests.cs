@@ -9,7 +9,7 @@ using Xunit;
 namespace PontoDigitalGPS.Tests
 {
     /// <summary>
-    /// Issue 6: employees, CEP look-up, companies and sectors, from the host's start. The CEP and CNPJ
+    /// Employees, CEP look-up, companies and sectors, from the host's start. The CEP and CNPJ
     /// look-ups go to the web stand-in (stubs/Web) that .ci/run starts (PONTO_CEP_URL, PONTO_CNPJ_URL).
     /// </summary>
     [Collection("App.Globais")]

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace PontoDigitalGPS.Tests
 {
-    /// <summary>Issue 5: mode choice, free sign-up, default employee, settings (SMTP), reset and help, from the host's start.</summary>
+    /// <summary>Mode choice, free sign-up, default employee, settings (SMTP), reset and help, from the host's start.</summary>
     [Collection("App.Globais")]
     public class FreeModeTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace PontoDigitalGPS.Tests
 {
-    /// <summary>Issue 7: shifts, monthly schedule, holidays, vacations and justifications, from the host's start.</summary>
+    /// <summary>Shifts, monthly schedule, holidays, vacations and justifications, from the host's start.</summary>
     [Collection("App.Globais")]
     public class JornadaTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace PontoDigitalGPS.Tests
 {
     /// <summary>
-    /// Issue 8: clocking in at the terminal (ColetaX) and on the single-employee panel (PainelFuncionario),
+    /// Clocking in at the terminal (ColetaX) and on the single-employee panel (PainelFuncionario),
     /// geofences (QuadrantesPage) and QR codes (CarbonFace, QRCODE), from the host's start. GPS comes from
     /// PONTO_GPS; every punch is stored as "lat:lon" in the local base (and in Premium in `inseridos`).
     /// </summary>

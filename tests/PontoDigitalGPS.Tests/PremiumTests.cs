@@ -12,7 +12,7 @@ using Xunit;
 namespace PontoDigitalGPS.Tests
 {
     /// <summary>
-    /// Issue 12: Premium activation and subscription (refused: the central database is empty and the store
+    /// Premium activation and subscription (refused: the central database is empty and the store
     /// answers unpaid), then, beginning behind the licence check, user login, users and permissions, and the
     /// offline sync against a customer MariaDB.
     /// </summary>
