@@ -3,7 +3,7 @@ using Xamarin.Forms;
 
 namespace Ponto_Digital_GPS.Views {
     public partial class Ferias : ContentPage {
-        private sealed partial class ef {
+        private sealed partial class ItemFuncionarioTemplate {
             internal object LoadDataTemplate() {
                 var codigoTitulo = new Label {
                     FontSize = 12,

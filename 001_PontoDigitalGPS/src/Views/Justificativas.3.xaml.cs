@@ -182,7 +182,7 @@ namespace Ponto_Digital_GPS.Views
                 HorizontalOptions = LayoutOptions.Fill,
                 IsVisible = true,
                 SelectionMode = SelectionMode.None,
-                ItemTemplate = new DataTemplate(new ev { root = this }.LoadDataTemplate)
+                ItemTemplate = new DataTemplate(new ItemJustificativaTemplate { root = this }.LoadDataTemplate)
             };
             ListaItemsDadosJustificativas.SetBinding(ItemsView.ItemsSourceProperty, "ListaItemsdadosJustificativas");
 

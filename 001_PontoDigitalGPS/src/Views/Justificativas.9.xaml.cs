@@ -7,7 +7,7 @@ namespace Ponto_Digital_GPS.Views
 {
     public partial class Justificativas : ContentPage
     {
-        private sealed partial class ev
+        private sealed partial class ItemJustificativaTemplate
         {
             internal Justificativas root;
 

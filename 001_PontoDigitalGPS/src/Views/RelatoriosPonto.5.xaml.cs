@@ -31,7 +31,6 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using ZXing.Net.Mobile.Forms;
 using SkiaSharp;
-using zxing = global::ZXing;
 
 
 

@@ -6,7 +6,7 @@ namespace Ponto_Digital_GPS.Views
 {
 	public partial class SubCadastros : ContentPage
 	{
-		private sealed partial class ir
+		private sealed partial class ItemSubCadastroTemplate
 		{
 			internal object LoadDataTemplate()
 			{

@@ -13,7 +13,7 @@ namespace Ponto_Digital_GPS.Views
 		}
 
 		// Conteúdo dos modelos de item das duas listas de InitializeComponent (SubCadastros.2)
-		private static object CreateListaDadosItemTemplate () => new ir ().LoadDataTemplate ();
+		private static object CreateListaDadosItemTemplate () => new ItemSubCadastroTemplate ().LoadDataTemplate ();
 		private static object CreateListaItensItemTemplate () => CreateItemTemplate ().CreateContent ();
 
 		private static DataTemplate CreateItemTemplate ()
