@@ -140,9 +140,9 @@ namespace Ponto_Digital_GPS.ClassesBD
         public List<string> RetornalistaDadosOffline(string CNPJ, bool somentenaotratados)
         {            
             CNPJ = CNPJ.Replace(".", "").Replace("/", "").Replace("-", "");
-            DadosOffline siteteste = new DadosOffline();           
+            DadosOffline dadosoffline = new DadosOffline();           
 
-            List<DadosOffline.InseridosObj> dadosinseridos = siteteste.RetornaDadosOffline(CNPJ, 0);
+            List<DadosOffline.InseridosObj> dadosinseridos = dadosoffline.RetornaDadosOffline(CNPJ, 0);
 
             List <string> dadospontoinseriditoffline = new List<string>();
 
@@ -220,7 +220,7 @@ namespace Ponto_Digital_GPS.ClassesBD
         public bool GravarPontoInseridoOffline(string data, string hora, int codigo, int codigofuncionario, string motivo, string origem, string CNPJ)
         {
             CNPJ = CNPJ.Replace(".", "").Replace("/", "").Replace("-", "");            
-            DadosOffline siteteste = new DadosOffline();
+            DadosOffline dadosoffline = new DadosOffline();
             DadosOffline.InseridosObj cadastroinserido = new DadosOffline.InseridosObj();
 
             try
@@ -238,7 +238,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                 cadastroinserido.Motivo = motivo;
                 cadastroinserido.Origem = origem;
                 cadastroinserido.Tratado = false;  //O padrão é falso, pois ao sincronizar isso elimina
-                if (FuncoesXm.IsNumeric(siteteste.GravarinseridoOFFLINE(cadastroinserido, CNPJ)))
+                if (FuncoesXm.IsNumeric(dadosoffline.GravarinseridoOFFLINE(cadastroinserido, CNPJ)))
                 {
                     return true;
                 }
@@ -398,7 +398,7 @@ namespace Ponto_Digital_GPS.ClassesBD
         {
             CNPJ = "00000000000000";
             
-            DadosOffline siteteste = new DadosOffline();
+            DadosOffline dadosoffline = new DadosOffline();
             DadosOffline.InseridosObj cadastroinserido = new DadosOffline.InseridosObj();
             try
             {
@@ -409,7 +409,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                 cadastroinserido.Motivo = motivo;
                 cadastroinserido.Origem = origem;
                 cadastroinserido.Tratado = false;  //O padrão é false, pois ao sincronizar isso elimina
-                if (FuncoesXm.IsNumeric(siteteste.GravarinseridoOFFLINE(cadastroinserido, CNPJ)))
+                if (FuncoesXm.IsNumeric(dadosoffline.GravarinseridoOFFLINE(cadastroinserido, CNPJ)))
                 {
                     return true;
                 }

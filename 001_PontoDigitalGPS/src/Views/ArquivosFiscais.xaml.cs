@@ -685,9 +685,7 @@ namespace Ponto_Digital_GPS.Views
 							if (!listadadosfuncionarios.Exists(f => f.codigo.ToString() == listadadosinseridos[t + 3])) continue;
 							//contador contar as linhas 05
 							ContadorRegistro05_1++;
-							// Though named as a CPF, this value is matched against employee codes
-							// and parsed with Convert.ToInt32 below, so it must be numeric.
-							string cpfcolaborador = listadadosinseridos[t + 3];
+							string codigocolaborador = listadadosinseridos[t + 3];
 							string datanoformatop = listadadosinseridos[t + 1];
 							string horanoformatop = listadadosinseridos[t + 2];
 							string tipoevento = listadadosinseridos[t + 5];
@@ -696,58 +694,58 @@ namespace Ponto_Digital_GPS.Views
 							string dataregistrook = dataHoramarcacao.ToString("yyyy-MM-dd") + "T" + dataHoramarcacao.ToString("HH:mm") + ":00" + ZZZZZ;
 							// Prefix: '05', the employee value padded to 9, the timestamp with
 							// zone, and the REP number.
-							linha = "05" + FuncoesXm.Espacoaesquerda(cpfcolaborador, 9, "0") + dataregistrook + numerorep;
+							linha = "05" + FuncoesXm.Espacoaesquerda(codigocolaborador, 9, "0") + dataregistrook + numerorep;
 
-							string testeairesticao = "E";
+							string tipomarcacao = "E";
 							int totalsequenciaacima = 0;
-							string dclictp = " ";
+							string codigohorariocontratual = " ";
 							// Unless the FuncoesXm check finds this HH:mm among the disregarded
 							// entries for the employee and date, the punch goes into
 							// listamarcacoes and gets numbered; a disregarded punch gets 'D',
 							// keeps sequence 0 and doesn't count toward later numbers.
-							if (FuncoesXm.Verificaseexistehoradesconsideradanalista(FuncoesXm.Retornalistadesconsideradosnadatafuncionarionalista(Convert.ToInt32(cpfcolaborador), dataHoramarcacao, listadadosdesconsiderados), dataHoramarcacao.ToString("HH:mm")) == false)
+							if (FuncoesXm.Verificaseexistehoradesconsideradanalista(FuncoesXm.Retornalistadesconsideradosnadatafuncionarionalista(Convert.ToInt32(codigocolaborador), dataHoramarcacao, listadadosdesconsiderados), dataHoramarcacao.ToString("HH:mm")) == false)
 							{
-								listamarcacoes.Add(cpfcolaborador);
+								listamarcacoes.Add(codigocolaborador);
 								listamarcacoes.Add(dataHoramarcacao.ToString());
 								// The sequence counts kept punches for this employee on this date
 								// so far, this one included, in list order: 1 and 3 are odd and
 								// give 'E', 2 and 4 give 'S'.
-								totalsequenciaacima = RetornaTotalSequenciamarcacoes(listamarcacoes, cpfcolaborador, dataHoramarcacao.Date);
+								totalsequenciaacima = RetornaTotalSequenciamarcacoes(listamarcacoes, codigocolaborador, dataHoramarcacao.Date);
 								if ((totalsequenciaacima % 2) != 0)
 								{
-									testeairesticao = "E";
+									tipomarcacao = "E";
 								}
 								else
 								{
-									testeairesticao = "S";
+									tipomarcacao = "S";
 								}
 								// Only the day's first punch carries the workload code from
 								// Retornachdodianalista, with the employee's cargahoraria parsed
 								// as an int; a null or blank value gives '0000'. Either way it is
 								// padded to 30, and every other punch gets 30 spaces.
-								if ((totalsequenciaacima == 1) && (testeairesticao == "E"))
+								if ((totalsequenciaacima == 1) && (tipomarcacao == "E"))
 								{
-									string carghoraria = RetornaCargaHorariaFuncionarionaLista(cpfcolaborador, listadadosfuncionarios);
+									string carghoraria = RetornaCargaHorariaFuncionarionaLista(codigocolaborador, listadadosfuncionarios);
 									if (carghoraria != null && carghoraria.Trim() != "")
 									{
-										dclictp = FuncoesXm.Retornachdodianalista(dataHoramarcacao, Convert.ToInt32(carghoraria), listacargaporMes);
+										codigohorariocontratual = FuncoesXm.Retornachdodianalista(dataHoramarcacao, Convert.ToInt32(carghoraria), listacargaporMes);
 									}
 									else
 									{
-										dclictp = "0000";
+										codigohorariocontratual = "0000";
 									}
-									dclictp = FuncoesXm.Espacoaesquerda(dclictp, 30, " ");
+									codigohorariocontratual = FuncoesXm.Espacoaesquerda(codigohorariocontratual, 30, " ");
 								}
 								else
 								{
-									dclictp = FuncoesXm.Espacoaesquerda(" ", 30, " ");
+									codigohorariocontratual = FuncoesXm.Espacoaesquerda(" ", 30, " ");
 								}
 							}
 							else
 							{
-								testeairesticao = "D";
+								tipomarcacao = "D";
 							}
-							linha += testeairesticao;
+							linha += tipomarcacao;
 							// The '00#' format pads to three digits: 1 gives 001, and a 'D' punch
 							// gives 000.
 							linha += totalsequenciaacima.ToString("00#");
@@ -757,14 +755,14 @@ namespace Ponto_Digital_GPS.Views
 							if (tipoevento == "4")
 							{
 								linha += "I";
-								linha += dclictp;
+								linha += codigohorariocontratual;
 								linha += FuncoesXm.Espacoaesquerda(motivo, 150, " ");
 							}
 							else
 							{
 								linha += "O";
-								linha += dclictp;
-								if (testeairesticao == "D")
+								linha += codigohorariocontratual;
+								if (tipomarcacao == "D")
 								{
 									linha += FuncoesXm.Espacoaesquerda(motivo, 150, " ");
 								}

@@ -52,7 +52,7 @@ public partial class CargaHoraria : ContentPage
         DateTime DTpDataInicial = PickerDataInicial.Date;
         DateTime dtPdataFinal = PickerDataFinal.Date;
 
-        DateTime teste1 = DateTime.ParseExact($"01/{DTpDataInicial.Month.ToString("0#")}/{DTpDataInicial.Year.ToString()}", "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+        DateTime primeirodiaperiodo = DateTime.ParseExact($"01/{DTpDataInicial.Month.ToString("0#")}/{DTpDataInicial.Year.ToString()}", "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
         if (codigogeradohorario == 0)
         {
@@ -88,7 +88,7 @@ public partial class CargaHoraria : ContentPage
             for (y = 0; y <= qtdmesess; y++) // um registro para cada mes do periodo
             {
                 
-                DateTime datamesss = teste1.AddMonths(y); // primeiro dia do mes y do periodo.
+                DateTime datamesss = primeirodiaperiodo.AddMonths(y); // primeiro dia do mes y do periodo.
                 string mess = datamesss.Month.ToString("0#");
                 string anoo = datamesss.Year.ToString();
                 ItemCargaporMes modelo = new ItemCargaporMes();

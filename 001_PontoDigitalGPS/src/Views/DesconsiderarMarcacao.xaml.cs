@@ -146,10 +146,10 @@ namespace Ponto_Digital_GPS.Views
             int maiorcodigo = DadosDesconsiderados.RetornaMaiorcodigoCadastradodesconsiderados(App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
             maiorcodigo++;
             string motivo = App.Globais.CodigoUsuarioLogado.ToString() + ":" + TxtMotivoDesconsiderar.Text;
-            string datateste = TxtData.Date.ToString("dd/MM/yyyy");
+            string dataselecionada = TxtData.Date.ToString("dd/MM/yyyy");
             DateTime Data = DateTime.Now;
             string Hora = ListaMarcacoesDesconsiderar.SelectedItem.ToString();
-            Data = DateTime.ParseExact(datateste + " " + Hora + ":00", "dd/MM/yyyy HH:mm:ss", null); // 26/03/2021 23:17:00"
+            Data = DateTime.ParseExact(dataselecionada + " " + Hora + ":00", "dd/MM/yyyy HH:mm:ss", null); // 26/03/2021 23:17:00"
 
             if (DadosDesconsiderados.Verificasedataehoraforamdesconsiderados(Codfuncionario, Data, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt) == true)
             {

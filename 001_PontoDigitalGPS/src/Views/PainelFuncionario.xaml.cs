@@ -559,8 +559,8 @@ namespace Ponto_Digital_GPS.Views
 			bool pontooffline = false;
 			var ret = -1;
 
-			var testeDL = FuncoesDataBaseOffline.GravarPontoInserido_OFFLINE(datahoramarcacao, codigofuncionario, LatLong, "99", App.Globais.ConexaoClienteCNPJ);
-			if (testeDL >= 0)
+			var codigomarcacaolocal = FuncoesDataBaseOffline.GravarPontoInserido_OFFLINE(datahoramarcacao, codigofuncionario, LatLong, "99", App.Globais.ConexaoClienteCNPJ);
+			if (codigomarcacaolocal >= 0)
 			{
 
 				ret = 0;
@@ -660,7 +660,7 @@ namespace Ponto_Digital_GPS.Views
 				}
 			}
 
-			if ((fotografaponto && ret > 0) || (fotografaponto && testeDL > 0))
+			if ((fotografaponto && ret > 0) || (fotografaponto && codigomarcacaolocal > 0))
 			{
 
 				string pasta = FileSystem.AppDataDirectory;
@@ -668,7 +668,7 @@ namespace Ponto_Digital_GPS.Views
 
 				if (ret <= 0)
 				{
-					ret = testeDL;
+					ret = codigomarcacaolocal;
 				}
 
 
@@ -689,8 +689,8 @@ namespace Ponto_Digital_GPS.Views
 
 							}, caminhofoto);
 
-							var testeinteiro = FuncoesXm.IsNumeric(arquivoweb);
-							if (testeinteiro)
+							var fotoenviada = FuncoesXm.IsNumeric(arquivoweb);
+							if (fotoenviada)
 							{
 
 								string foto_web = cnpjnovo.Trim() + "_" + ret.ToString() + "_marcacao.jpg";
