@@ -319,10 +319,10 @@ namespace Ponto_Digital_GPS.ViewModels
                 // The employee query runs once per record with the record's own employee code, and
                 // the matching entry is then taken from the returned list; a null or empty result
                 // leaves the three employee fields unchanged.
-                var todosfuncionarios = dadosfuncionarios.RetornaDadosFuncionarios(Convert.ToInt32(itemFerias.codfuncionario), "", "", "", false, 0, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+                var todosfuncionarios = dadosfuncionarios.RetornaDadosFuncionarios(itemFerias.codfuncionario, "", "", "", false, 0, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
                 if (todosfuncionarios != null && todosfuncionarios.Count > 0)
                 {
-                    var dados = Ponto_Digital_GPS.FuncoesXm.Retornadadosfuncionarionalista(Convert.ToInt32(itemFerias.codfuncionario), todosfuncionarios);
+                    var dados = Ponto_Digital_GPS.FuncoesXm.Retornadadosfuncionarionalista(itemFerias.codfuncionario, todosfuncionarios);
                     itemFerias.NomeFuncionario = dados.nome;
                     itemFerias.SetorFuncionario = dados.setor;
                     itemFerias.CPFFuncionario = dados.cpf;

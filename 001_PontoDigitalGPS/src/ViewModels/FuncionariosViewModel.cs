@@ -1501,7 +1501,7 @@ namespace Ponto_Digital_GPS.ViewModels
             {
                 for (int i = 0, tam = resulta.Count; i < tam; i++)
                 {
-                    int codigoinserido = Convert.ToInt32(resulta[i].codigo);
+                    int codigoinserido = resulta[i].codigo;
                     string dataInserida = resulta[i].data;
                     string horaInserida = resulta[i].hora;
                     string Motivo = resulta[i].motivo;

@@ -122,17 +122,17 @@ namespace Ponto_Digital_GPS.ViewModels
             {
                 case 2:
 
-                    App.Globais.codigofuncionario = Convert.ToInt32(item.codigo);
+                    App.Globais.codigofuncionario = item.codigo;
                     var di = new FuncionariosViewModel();
                     return;
                 case 4:
-                    App.Globais.codigofuncionario = Convert.ToInt32(item.codigo);
+                    App.Globais.codigofuncionario = item.codigo;
                     App.Globais.tipobusca = 4;
                     await Shell.Current.GoToAsync($"RelatoriosPonto");
                     return;
                 case 5:
                     App.Globais.janeladestino = 5;
-                     App.Globais.codigobusca = Convert.ToInt32(item.codigo);
+                     App.Globais.codigobusca = item.codigo;
                     break;
             }
 

@@ -126,7 +126,7 @@ namespace Ponto_Digital_GPS.Views
                         Lblnomefuncionario.Text = Lblnomefuncionario.Text + Environment.NewLine + TradutorViewModel.CADASTROINATIVO;
                         Lblnomefuncionario.TextColor = Color.Red;
                     }
-                    App.Globais.codigofuncionario = Convert.ToInt32(ListaFuncionario[0].codigo);
+                    App.Globais.codigofuncionario = ListaFuncionario[0].codigo;
 
                     return;
                 }
@@ -187,10 +187,10 @@ namespace Ponto_Digital_GPS.Views
             dataaux = TxtData.Date.ToString("dd/MM/yyyy");
 
             string DataFormatada;
-            DataFormatada = Convert.ToString(novadatarec.ToString("HH:mm"));
+            DataFormatada = novadatarec.ToString("HH:mm");
 
             int resultado;
-            resultado = Repositorio.GravarPontoInserido(dataaux, DataFormatada, codigolocal, Convert.ToInt32(CodFuncionario), Motivo, "22", App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+            resultado = Repositorio.GravarPontoInserido(dataaux, DataFormatada, codigolocal, CodFuncionario, Motivo, "22", App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
             if (resultado > 0)
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.INSERIDACOMSUCESSO);
@@ -254,7 +254,7 @@ namespace Ponto_Digital_GPS.Views
                 return;
             }
 
-            var resultado = Repositorio.GravarPontodesconsiderado(1, TxtData.Date.ToString("dd/MM/yyyy"), novadatarec.ToString("HH:mm"), codigolocal, Convert.ToInt32(CodFuncionario), Motivo, 22, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+            var resultado = Repositorio.GravarPontodesconsiderado(1, TxtData.Date.ToString("dd/MM/yyyy"), novadatarec.ToString("HH:mm"), codigolocal, CodFuncionario, Motivo, 22, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
             if (resultado == true)
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.DESCONSIDERADACOMSUCESSO);

@@ -975,29 +975,29 @@ namespace Ponto_Digital_GPS.Views
 
                 textorelatorio = textorelatorio + linhahtml;
 
-                string tempotoshow = Convert.ToString(cargaatualsaldobanco.Days + "." + cargaatualsaldobanco.Hours.ToString("0#") + ":" + cargaatualsaldobanco.Minutes.ToString("0#") + ":" + cargaatualsaldobanco.Seconds.ToString("0#")); // salvo na variável: tempo total da query 1
+                string tempotoshow = cargaatualsaldobanco.Days + "." + cargaatualsaldobanco.Hours.ToString("0#") + ":" + cargaatualsaldobanco.Minutes.ToString("0#") + ":" + cargaatualsaldobanco.Seconds.ToString("0#"); // salvo na variável: tempo total da query 1
                 if ((tempotoshow.IndexOf(".") > 0))
                 {
                     tempotoshow = FuncoesXm.Convertetempototalemhoras(tempotoshow);
                 }
 
-                string varC = FuncoesXm.Somahoras_old(Convert.ToString(tempotoshow), (string)totalizadorfinal[20]);
+                string varC = FuncoesXm.Somahoras_old(tempotoshow, totalizadorfinal[20]);
                 if ((varC.IndexOf(".") > 0))
                 {
                     varC = FuncoesXm.Convertetempototalemhoras(varC);
                 }
-                string varemprego = (string)totalizadorfinal[0];
+                string varemprego = totalizadorfinal[0];
                 if ((varemprego.IndexOf(".") > 0))
                 {
                     varemprego = FuncoesXm.Convertetempototalemhoras(varemprego);
                 }
-                string varepego = (string)totalizadorfinal[14];
+                string varepego = totalizadorfinal[14];
                 string varshow = lacosum[0];
                 if ((varshow.IndexOf(".") > 0))
                 {
                     varshow = FuncoesXm.Convertetempototalemhoras(varshow);
                 }
-                string varito = (string)lacosum[1];
+                string varito = lacosum[1];
                 if ((varito.IndexOf(".") > 0))
                 {
                     varito = FuncoesXm.Convertetempototalemhoras(varito);

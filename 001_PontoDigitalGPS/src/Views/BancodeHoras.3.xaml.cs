@@ -295,7 +295,7 @@ namespace Ponto_Digital_GPS.Views
                     ChkUnico.IsChecked = true;
                     carregando = false;
                     if (listadados[0].ativo == false) _viewModel.NomeFuncionario = _viewModel.NomeFuncionario + " (INATIVO)";
-                    App.Globais.codigofuncionario = System.Convert.ToInt32(listadados[0].codigo);
+                    App.Globais.codigofuncionario = listadados[0].codigo;
                     {
                         string newValuecompalavra = App.Globais.ConexaoClienteCNPJ;
                         newValuecompalavra = newValuecompalavra.Replace(".", "").

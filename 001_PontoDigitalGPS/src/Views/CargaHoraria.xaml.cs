@@ -403,7 +403,7 @@ namespace Ponto_Digital_GPS.Views
 
                 }
 
-                VoltarRegistroFuncionarios(Convert.ToInt32(vcodigoaverificar), listacodigos);
+                VoltarRegistroFuncionarios(vcodigoaverificar, listacodigos);
             }
 
         }
@@ -529,7 +529,7 @@ namespace Ponto_Digital_GPS.Views
 
                 }
 
-                AvancarRegistroFuncionarios(Convert.ToInt32(vcodigoaverificar), listacodigos);
+                AvancarRegistroFuncionarios(vcodigoaverificar, listacodigos);
 
             }
         }

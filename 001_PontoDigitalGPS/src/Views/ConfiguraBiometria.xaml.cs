@@ -75,7 +75,7 @@ namespace Ponto_Digital_GPS.Views
                 {
                     if (funcionariosbusca.Count > 0)
                     {
-                        _viewModel.CodigoFuncionario = Convert.ToInt32(codigofuncbarras);
+                        _viewModel.CodigoFuncionario = codigofuncbarras;
                         _viewModel.PreencheDadosFuncionarioBiometria(codigofuncbarras, "", "");
                         TxtCPF.Text = _viewModel.CPF;
                         FrameFuncionarioLocalizado.IsVisible = true;
@@ -159,7 +159,7 @@ namespace Ponto_Digital_GPS.Views
                 if (result.Authenticated)
                 {
                     DadosOffline.GravarConfiguracaoXMLOffline("COLETA", "TEXTO02", "1");
-                    App.Globais.CodigoFuncionarioColeta = Convert.ToInt32(_viewModel.CodigoFuncionario);
+                    App.Globais.CodigoFuncionarioColeta = _viewModel.CodigoFuncionario;
                     DependencyService.Get<IMessage>().ShortAlert("Biometria HABILITADA com Sucesso!");
                 }
                 else

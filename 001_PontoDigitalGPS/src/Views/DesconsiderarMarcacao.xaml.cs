@@ -111,7 +111,7 @@ namespace Ponto_Digital_GPS.Views
                     Lblnomefuncionario.Text = Lblnomefuncionario.Text + System.Environment.NewLine + TradutorViewModel.CADASTROINATIVO;
                     Lblnomefuncionario.TextColor = Color.Red;
                 }
-                App.Globais.codigofuncionario = Convert.ToInt32(itemfuncionario[0].codigo);
+                App.Globais.codigofuncionario = itemfuncionario[0].codigo;
             }
             else
             {
@@ -157,7 +157,7 @@ namespace Ponto_Digital_GPS.Views
                 return;
             }
             if (DadosDesconsiderados.GravarPontodesconsiderado(1, TxtData.Date.ToString("dd/MM/yyyy"), Data.ToString("HH:mm"),
-                                                                    maiorcodigo, Convert.ToInt32(Codfuncionario), motivo, 22, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt))
+                                                                    maiorcodigo, Codfuncionario, motivo, 22, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt))
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.DESCONSIDERADACOMSUCESSO);
                 _viewModel.VerificarData(Codfuncionario, TxtData.Date);

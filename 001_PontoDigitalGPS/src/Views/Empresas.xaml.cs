@@ -132,7 +132,7 @@ namespace Ponto_Digital_GPS.Views
                     return;
                 _codigoaverificar = Convert.ToInt32(_listacodigoscadastros[_listacodigoscadastros.Count - 1]);
             }
-            VoltarRegistroEmpresas(Convert.ToInt32(_codigoaverificar), _listacodigoscadastros);
+            VoltarRegistroEmpresas(_codigoaverificar, _listacodigoscadastros);
         }
         private void VoltarRegistroEmpresas(int _codigoaverificar, List<string> listacodigoscadastros)
         {
@@ -167,7 +167,7 @@ namespace Ponto_Digital_GPS.Views
                     return;
                 _codigoaverificar = Convert.ToInt32(_listacodigoscadastros[0]);
             }
-            AvancarRegistroEmpresas(Convert.ToInt32(_codigoaverificar), _listacodigoscadastros);
+            AvancarRegistroEmpresas(_codigoaverificar, _listacodigoscadastros);
         }
         private void AvancarRegistroEmpresas(int _codigoaverificar, List<string> listacodigoscadastros)
         {

@@ -250,7 +250,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 codigoferiasembusca = Convert.ToInt32(listracodigoscadastros[listracodigoscadastros.Count - 1]);
             }
-            VoltarRegistroFerias(Convert.ToInt32(codigoferiasembusca.ToString()), listracodigoscadastros);
+            VoltarRegistroFerias(codigoferiasembusca, listracodigoscadastros);
         }
 
         private void VoltarRegistroFerias(int codigoaverificar, List<string> listacodigoscadastros)
@@ -307,7 +307,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 codigofeg = Convert.ToInt32(listracodigoscadastros[0].ToString());
             }
-            AvancarRegistroFerias(Convert.ToInt32(codigofeg.ToString()), listracodigoscadastros);
+            AvancarRegistroFerias(codigofeg, listracodigoscadastros);
         }
 
         private void AvancarRegistroFerias(int codigoaverificar, List<string> listacodigoscadastros)

@@ -63,7 +63,7 @@ namespace Ponto_Digital_GPS.Views
 
                     if (result2)
                     {
-                        _viewModel.ListaItemsdadosFuncionarios = _viewModel.CarregaFuncionarioUnico(Convert.ToInt32(App.Globais.CodigoFuncionarioemTela), false);
+                        _viewModel.ListaItemsdadosFuncionarios = _viewModel.CarregaFuncionarioUnico(App.Globais.CodigoFuncionarioemTela, false);
                         _viewModel.CarregandoJanela = false;
                         DependencyService.Get<IMessage>().ShortAlert("Código de Barras Configurado com Sucesso!");
                     }

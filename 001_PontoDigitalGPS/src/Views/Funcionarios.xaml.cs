@@ -346,7 +346,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 codigoaverificar = Convert.ToInt32(listacodigoscadastros[listacodigoscadastros.Count - 1]);
             }
-            VoltarRegistroFuncionarios(Convert.ToInt32(codigoaverificar), listacodigoscadastros);
+            VoltarRegistroFuncionarios(codigoaverificar, listacodigoscadastros);
         }
 
         private void VoltarRegistroFuncionarios(int codigoaverificar, List<string> listacodigoscadastros)
@@ -411,7 +411,7 @@ namespace Ponto_Digital_GPS.Views
                 codigoaverificar = Convert.ToInt32(listacodigoscadastros[0]);
             }
 
-            AvancarRegistroFuncionarios(Convert.ToInt32(codigoaverificar), listacodigoscadastros);
+            AvancarRegistroFuncionarios(codigoaverificar, listacodigoscadastros);
         }
 
         private void AvancarRegistroFuncionarios(int codigoaverificar, List<string> listacodigoscadastros)

@@ -127,7 +127,7 @@ namespace Ponto_Digital_GPS.Views
                                         Environment.NewLine + TradutorViewModel.CADASTROINATIVO;
                             Lblnomefuncionario.TextColor = Color.Red;
                         }
-                        App.Globais.codigofuncionario = Convert.ToInt32(registrolocalizafunc[0].codigo);
+                        App.Globais.codigofuncionario = registrolocalizafunc[0].codigo;
                         ((Entry)sender).Text = registrolocalizafunc[0].codigo.ToString();
                         return;
                     }
@@ -176,7 +176,7 @@ namespace Ponto_Digital_GPS.Views
             else
             {
                 if (gravainseridos.GravarPontoInserido(TxtData.Date.ToString("dd/MM/yyyy"), dataservidor.ToString("HH:mm"),
-                     codigoinserido, Convert.ToInt32(codigofunc), observacoes,"22", App.Globais.tipobase,
+                     codigoinserido, codigofunc, observacoes,"22", App.Globais.tipobase,
                         App.Globais.ConexaoClienteCrypt) > 0)
                 {
                     DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.INSERIDACOMSUCESSO);

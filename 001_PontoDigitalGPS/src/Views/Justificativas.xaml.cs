@@ -221,12 +221,12 @@ namespace Ponto_Digital_GPS.Views
               
                 return;
             }
-            int codigoaverificar = System.Convert.ToInt32(_viewModel.CodigoJustificativasemTela);
+            int codigoaverificar = _viewModel.CodigoJustificativasemTela;
             if (codigoaverificar == 0)
             {
                 codigoaverificar = System.Convert.ToInt32(listacodigoscadastros[listacodigoscadastros.Count - 1]);
             }
-            VoltarRegistroJustificativas(System.Convert.ToInt32(codigoaverificar), listacodigoscadastros);
+            VoltarRegistroJustificativas(codigoaverificar, listacodigoscadastros);
         }
         private void VoltarRegistroJustificativas(int codigoaverificar, List<string> listacodigoscadastros)
         {
@@ -246,7 +246,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 return;
             }
-            _viewModel.ListaItemsdadosJustificativas = _viewModel.CarregaJustificativasUnico(System.Convert.ToInt32(codigoaverificar));
+            _viewModel.ListaItemsdadosJustificativas = _viewModel.CarregaJustificativasUnico(codigoaverificar);
             if (codigoaverificar == 0)
             {
                 DependencyService.Get<IMessage>().ShortAlert("Primeiro Registro!");
@@ -254,7 +254,7 @@ namespace Ponto_Digital_GPS.Views
         }
         private void CmdAvancar_Clicked(object sender, EventArgs e)
         {
-            int codigoaverificar = Convert.ToInt32(_viewModel.CodigoJustificativasemTela);
+            int codigoaverificar = _viewModel.CodigoJustificativasemTela;
             List<string> listacodigoscadastros = new List<string>();
             DadosJustificativas dadospesquisa = new DadosJustificativas();
             if (App.Globais.Premium)
@@ -282,7 +282,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 codigoaverificar = System.Convert.ToInt32(listacodigoscadastros[0]);
             }
-            AvancarRegistroJustificativas(System.Convert.ToInt32(codigoaverificar), listacodigoscadastros);
+            AvancarRegistroJustificativas(codigoaverificar, listacodigoscadastros);
         }
         private void AvancarRegistroJustificativas(int codigoaverificar, List<string> listacodigoscadastros)
         {
@@ -302,7 +302,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 return;
             }
-            _viewModel.ListaItemsdadosJustificativas = _viewModel.CarregaJustificativasUnico(System.Convert.ToInt32(codigoaverificar));
+            _viewModel.ListaItemsdadosJustificativas = _viewModel.CarregaJustificativasUnico(codigoaverificar);
             if (codigoaverificar == 0)
             {
                 DependencyService.Get<IMessage>().ShortAlert("Último Registro!");

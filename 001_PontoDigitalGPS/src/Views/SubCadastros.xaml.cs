@@ -159,7 +159,7 @@ namespace Ponto_Digital_GPS.Views
                 numerocodigotelaatual = Convert.ToInt32(listacodigoscadastros[listacodigoscadastros.Count - 1]);
             }
 
-            VoltarRegistroSubCadastros(Convert.ToInt32(numerocodigotelaatual), listacodigoscadastros);
+            VoltarRegistroSubCadastros(numerocodigotelaatual, listacodigoscadastros);
         }
 
         //VOLTAR A CONSULTA
@@ -226,7 +226,7 @@ namespace Ponto_Digital_GPS.Views
                 numerocodigotelaatual = Convert.ToInt32(listacodigoscadastros[0]);
             }
 
-            AvancarRegistroSubCadastros(Convert.ToInt32(numerocodigotelaatual), listacodigoscadastros);
+            AvancarRegistroSubCadastros(numerocodigotelaatual, listacodigoscadastros);
         }
 
         //AVANÇAR

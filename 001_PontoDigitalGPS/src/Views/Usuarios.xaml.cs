@@ -112,7 +112,7 @@ namespace Ponto_Digital_GPS.Views
                 codigoaverificar = Convert.ToInt32(listcodigos[listcodigos.Count - 1]);
             }
 
-            VoltarRegistroUsuarios(Convert.ToInt32(codigoaverificar), listcodigos);
+            VoltarRegistroUsuarios(codigoaverificar, listcodigos);
         }
 
         private void VoltarRegistroUsuarios(int codigoaverificar, List<string> listacodigoscadastros)
@@ -154,7 +154,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 codigoaverificar = Convert.ToInt32(listcodigos[0]);
             }
-            AvancarRegistroUsuarios(Convert.ToInt32(codigoaverificar), listcodigos);
+            AvancarRegistroUsuarios(codigoaverificar, listcodigos);
         }
 
         private void AvancarRegistroUsuarios(int codigoaverificar, List<string> listacodigoscadastros)
