@@ -139,7 +139,7 @@ namespace PontoDigitalGPS.Tests
             Assert.Equal("1:04012027-23012027:0,2:10022027-12022027:1",
                 Sql<string>("SELECT group_concat(codfuncionario || ':' || inicio || '-' || fim || ':' || tipo) FROM (SELECT * FROM ItemFerias ORDER BY codigo)"));
 
-            // found by the search, opened on its card (Ferias.5) with its dates, and deleted
+            // found by the search, opened on its card (Ferias.ModeloItemDados) with its dates, and deleted
             var cartao = Depois("tap CmdFerias", "tap Buscar", "type TxtBuscaFerias Bruno", "tap Selecionar[0]", "show");
             Assert.Contains("DatePicker 10/02/2027", cartao);
             Assert.Contains("DatePicker 12/02/2027", cartao);

@@ -17,7 +17,7 @@ namespace Ponto_Digital_GPS.Views
         public Ferias(Ponto_Digital_GPS.ViewModels.FeriasViewModel _viewModelLoad)
         {
             InitializeComponent();
-            ListaItemsDadosFerias.ItemTemplate = new DataTemplate(() => CreateFeriasItemView());   // o cartão do registro (Ferias.5); o DataTemplate do XAML está vazio
+            ListaItemsDadosFerias.ItemTemplate = new DataTemplate(() => CreateFeriasItemView());   // o cartão do registro (Ferias.ModeloItemDados); o DataTemplate do XAML está vazio
 
             _viewModel = _viewModelLoad;
             BindingContext = _viewModel = _viewModelLoad;

@@ -2,7 +2,7 @@
  * Partes da página RelatoriosPonto que nenhum arquivo trazia e que as outras partes chamam:
  * os manipuladores que InitializeComponent (RelatoriosPonto.cs) liga, o relatório de endereços
  * (mapa e foto) em página web, o resumo de jornadas e a linha do dia do espelho de ponto.
- * Os manipuladores seguem os de mesmo nome da página BancodeHoras (BancodeHoras.3.xaml.cs).
+ * Os manipuladores seguem os de mesmo nome da página BancodeHoras (BancodeHoras.Handlers.cs).
  */
 using System;
 using System.Collections.Generic;

@@ -12,7 +12,7 @@ namespace Ponto_Digital_GPS.Views
 			InitializeComponent ();
 		}
 
-		// Conteúdo dos modelos de item das duas listas de InitializeComponent (SubCadastros.2)
+		// Conteúdo dos modelos de item das duas listas de InitializeComponent (SubCadastros.Layout)
 		private static object CreateListaDadosItemTemplate () => new ItemSubCadastroTemplate ().LoadDataTemplate ();
 		private static object CreateListaItensItemTemplate () => CreateItemTemplate ().CreateContent ();
 
