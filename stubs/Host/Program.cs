@@ -1,4 +1,4 @@
-// Stands in for the Android head's MainActivity (002_PontoDigitalGPSDroid): LoadApplication(new App()),
+// Stands in for the Android head's MainActivity (PontoDigitalGPS.Droid): LoadApplication(new App()),
 // then the screen and the device (camera scanner, NFC, fingerprint, camera, file picker) are the command
 // loop's, through the hooks of stubs/Plugins and stubs/Xamarin.Essentials.
 using System;

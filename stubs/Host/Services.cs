@@ -1,4 +1,4 @@
-// Stands in for the platform services the Android head (002_PontoDigitalGPSDroid) hands the shared code
+// Stands in for the platform services the Android head (PontoDigitalGPS.Droid) hands the shared code
 // through DependencyService: IMessage (Toast), ICloseApplication (FinishAffinity), IAuthenticator and
 // IFaceIDAuthenticator (BiometricPrompt: follows `finger ok|fail`), IInAppPurchaseService and
 // IInAppSignInService (Google Play billing: no purchase is ever made here, so it answers unpaid and has

@@ -4,7 +4,7 @@ using MySqlConnector;
 namespace PontoDigitalGPS.Tests;
 
 // A fresh customer database on the MariaDB server that .ci/run starts (PONTO_TEST_MYSQL), made
-// from 001_PontoDigitalGPS/sql/schema.sql; dropped on Dispose.
+// from PontoDigitalGPS/sql/schema.sql; dropped on Dispose.
 public sealed class BaseMariaDb : IDisposable
 {
     public string Conexao { get; }
@@ -24,10 +24,10 @@ public sealed class BaseMariaDb : IDisposable
     {
         for (var pasta = new DirectoryInfo(AppContext.BaseDirectory); pasta != null; pasta = pasta.Parent)
         {
-            string caminho = Path.Combine(pasta.FullName, "001_PontoDigitalGPS", "sql", "schema.sql");
+            string caminho = Path.Combine(pasta.FullName, "PontoDigitalGPS", "sql", "schema.sql");
             if (File.Exists(caminho)) return caminho;
         }
-        throw new FileNotFoundException("001_PontoDigitalGPS/sql/schema.sql");
+        throw new FileNotFoundException("PontoDigitalGPS/sql/schema.sql");
     }
 
     private static void Executar(string conexao, string sql)
