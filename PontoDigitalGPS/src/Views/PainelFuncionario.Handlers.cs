@@ -10,10 +10,6 @@ using System.Collections.Generic;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BarCodeScanner = ZXing.Net.Mobile;
-using BarCodeResult = ZXing.Result;
-using BarCodeScanningPage = ZXing.Net.Mobile.Forms.ZXingScannerPage;
-using BarCodeScanningView = ZXing.Net.Mobile.Forms.ZXingScannerView;
 using System.Threading.Tasks;
 using System.IO;
 using Plugin.Fingerprint.Abstractions;
@@ -429,12 +425,12 @@ namespace Ponto_Digital_GPS.Views
         private async void Autenticar_com_LEITURA_QRCODE()
         {
             // Configuração do Scanner
-            BarCodeScanner.Forms.ZXingScannerPage scanner;
+            ZXing.Net.Mobile.Forms.ZXingScannerPage scanner;
 
             try
             {
                 // Configuração do Scanner
-                scanner = new BarCodeScanner.Forms.ZXingScannerPage
+                scanner = new ZXing.Net.Mobile.Forms.ZXingScannerPage
                 {
                     DefaultOverlayTopText = "Posicione o QR Code dentro da área",
                     DefaultOverlayBottomText = "A leitura será automática",
@@ -559,7 +555,7 @@ namespace Ponto_Digital_GPS.Views
             try
             {
 
-                var scannerPage = new BarCodeScanner.Forms.ZXingScannerPage(options);
+                var scannerPage = new ZXing.Net.Mobile.Forms.ZXingScannerPage(options);
 
                 scannerPage.OnScanResult += (result) =>
                 {
