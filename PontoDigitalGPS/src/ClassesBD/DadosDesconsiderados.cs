@@ -186,19 +186,21 @@ namespace Ponto_Digital_GPS.ClassesBD
             try
             {
                 strInstrucao = "SELECT * FROM desconsiderados ";
+                // the dd/MM/yyyy text as a date: STR_TO_DATE on MySQL, CONVERT style 103 on SQL Server
+                string Data(string texto) => tipobase == 2 ? "STR_TO_DATE(" + texto + ", '%d/%m/%Y')" : "CONVERT(date, " + texto + ", 103)";
 
                 if (codigofuncionario > 0)
                 {
                     strInstrucao = strInstrucao + " WHERE codigofuncionario ='" + codigofuncionario + "' ";
 
-                    strInstrucao = strInstrucao + (tipobase == 2 ? " AND STR_TO_DATE(data, '%d/%m/%Y') >= STR_TO_DATE('"+datainicio.ToString("dd/MM/yyyy") + "', '%d/%m/%Y')" : " AND CONVERT(date, data, 103) >= CONVERT(date, '" + datainicio.ToString("dd/MM/yyyy") + "', 103)");
-                    strInstrucao = strInstrucao + (tipobase == 2 ? " AND STR_TO_DATE(data, '%d/%m/%Y') <= STR_TO_DATE('"+datafim.ToString("dd/MM/yyyy") + "', '%d/%m/%Y')" : " AND CONVERT(date, data, 103) <= CONVERT(date, '" + datafim.ToString("dd/MM/yyyy") + "', 103)");
+                    strInstrucao = strInstrucao + " AND " + Data("data") + " >= " + Data("'" + datainicio.ToString("dd/MM/yyyy") + "'");
+                    strInstrucao = strInstrucao + " AND " + Data("data") + " <= " + Data("'" + datafim.ToString("dd/MM/yyyy") + "'");
                 }
                 else
                 {
 
-                    strInstrucao = strInstrucao + (tipobase == 2 ? "  WHERE STR_TO_DATE(data, '%d/%m/%Y') >= STR_TO_DATE('"+datainicio.ToString("dd/MM/yyyy") + "', '%d/%m/%Y')" : "  WHERE CONVERT(date, data, 103) >= CONVERT(date, '" + datainicio.ToString("dd/MM/yyyy") + "', 103)");
-                    strInstrucao = strInstrucao + (tipobase == 2 ? " AND STR_TO_DATE(data, '%d/%m/%Y') <= STR_TO_DATE('"+datafim.ToString("dd/MM/yyyy") +"', '%d/%m/%Y')" : " AND CONVERT(date, data, 103) <= CONVERT(date, '" + datafim.ToString("dd/MM/yyyy") + "', 103)");
+                    strInstrucao = strInstrucao + "  WHERE " + Data("data") + " >= " + Data("'" + datainicio.ToString("dd/MM/yyyy") + "'");
+                    strInstrucao = strInstrucao + " AND " + Data("data") + " <= " + Data("'" + datafim.ToString("dd/MM/yyyy") + "'");
 
                 }
 
