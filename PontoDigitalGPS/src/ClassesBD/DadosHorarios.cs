@@ -688,13 +688,12 @@ namespace Ponto_Digital_GPS.ClassesBD
                 }
                 else
                 {
-                    cmdsql.CommandText = STRINSERT;
+                    cmdsql.CommandText = STRINSERT.Replace("VALUES(codigo,  ", "VALUES(") + "; SET @novoid = SCOPE_IDENTITY()";
                     cmdsql.Connection = StrConexaoSqlserver;
 
                     cmdsql.Parameters.AddWithValue("@datacadastro", DateTime.Now.ToString("dd/MM/yyyy"));
                     cmdsql.Parameters.AddWithValue("@nome", nome);
                     cmdsql.Parameters.AddWithValue("@ativo", 1);
-                    cmdsql.CommandText = STRINSERT.Replace("VALUES(codigo,  ", "VALUES(") + "; SET @novoid = SCOPE_IDENTITY()";
                     cmdsql.Parameters.Add("@novoid", SqlDbType.Int).Direction = ParameterDirection.Output;
 
 
