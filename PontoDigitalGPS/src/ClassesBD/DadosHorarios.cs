@@ -385,58 +385,6 @@ namespace Ponto_Digital_GPS.ClassesBD
         }
 
 
-        public int RetornaUltimoIDCadastrado(int tipobase, string strConexao)
-        {
-
-            String STRQUERY;
-
-            STRQUERY = "SELECT MAX(codigo) FROM horarios ";
-
-
-            SqlConnection StrConexaoSqlserver = new SqlConnection(strConexao);
-            SqlCommand cmdsql = new SqlCommand(STRQUERY, StrConexaoSqlserver);
-
-
-            MySqlConnection StrConexaoMysql = new MySqlConnection(strConexao);
-            MySqlCommand cmdmysql = new MySqlCommand(STRQUERY, StrConexaoMysql);
-
-
-            DataTable dttableclasse;
-            DataSet dsdadosclasse = new DataSet();
-
-            if (tipobase == 2)//Mysql
-            {
-                cmdmysql.CommandText = STRQUERY;
-                cmdmysql.Connection = StrConexaoMysql;
-                StrConexaoMysql.Open();
-                MySqlDataAdapter sda = new MySqlDataAdapter(cmdmysql);
-                sda.Fill(dsdadosclasse);
-                dttableclasse = dsdadosclasse.Tables[0];
-                StrConexaoMysql.Close();
-            }
-            else
-            {
-                cmdsql.CommandText = STRQUERY;
-                cmdsql.Connection = StrConexaoSqlserver;
-                StrConexaoSqlserver.Open();
-                SqlDataAdapter sda = new SqlDataAdapter(cmdsql);
-                sda.Fill(dsdadosclasse);
-                dttableclasse = dsdadosclasse.Tables[0];
-                StrConexaoSqlserver.Close();
-            }
-
-
-
-            foreach (DataRow dr in dttableclasse.Rows)
-            {
-                return Convert.ToInt32(dr[0].ToString());
-            }
-
-            return 0;//nenhum cadastro ainda
-        }
-
-
-
         public int RetornaMaiorcodigoCadastradohorarios(int tipobase, string strConexao)
         {
 

@@ -666,61 +666,6 @@ namespace Ponto_Digital_GPS.ClassesBD
 
         }
 
-        public int RetornaUltimoIDCadastrado(int tipobase, string strConexao)
-        {
-            string strInstructionMySQL = "SELECT MAX(codigo) FROM inseridos ";
-
-            SqlConnection conexao = new SqlConnection(strConexao);
-            SqlCommand cmd = new SqlCommand(strInstructionMySQL, conexao);
-
-            MySqlConnection conexao2 = new MySqlConnection(strConexao);
-            MySqlCommand cmd2 = new MySqlCommand(strInstructionMySQL, conexao2);
-
-            DataTable dataTablesql;
-            DataSet dt = new DataSet();
-
-            if (tipobase == 2)
-            {
-                cmd2.CommandText = strInstructionMySQL;
-                cmd2.Connection = conexao2;
-                try
-                {
-                    conexao2.Open();
-                    MySqlDataAdapter adapter2 = new MySqlDataAdapter(cmd2);
-                    adapter2.Fill(dt);
-                    dataTablesql = dt.Tables[0];
-                }
-                finally
-                {
-                    conexao2.Close();
-                }
-            }
-            else
-            {
-                cmd.CommandText = strInstructionMySQL;
-                cmd.Connection = conexao;
-                try
-                {
-                    conexao.Open();
-                    SqlDataAdapter adapter = new SqlDataAdapter(cmd);
-                    adapter.Fill(dt);
-                    dataTablesql = dt.Tables[0];
-                }
-                finally
-                {
-                    conexao.Close();
-                }
-            }
-
-            foreach (DataRow row in dataTablesql.Rows)
-            {
-                int result = Convert.ToInt32(row[0].ToString());
-                return result;
-
-            }
-            return 0;
-        }
-
         public int RetornaMaiorcodigoCadastradoinseridos(int tipobase, string strConexao)
         {
             if (App.Globais.Premium == false)
