@@ -1061,7 +1061,7 @@ namespace Ponto_Digital_GPS.Views
 
                     string resultado;
 
-                    if (SegundosDoTempoTotal(totalizadorfinal[15]) > SegundosDoTempoTotal(totalizadorfinal[16]))
+                    if (Convert.ToInt64(totalizadorfinal[15].Replace(":", "")) > Convert.ToInt64(totalizadorfinal[16].Replace(":", "")))
                     {
                         resultado = "TEMPO A SER DESCONTADO (" + FuncoesXm.Diferencadehoras(totalizadorfinal[15], totalizadorfinal[16]) + ":00)<br>";
                     }
@@ -1266,15 +1266,6 @@ namespace Ponto_Digital_GPS.Views
             return listarelatorios;
         }
 
-        private static double SegundosDoTempoTotal(string tempo)
-        {
-            double total = 0;
-            foreach (string parte in tempo.Replace("-", "").Split(':'))
-            {
-                total = total * 60 + Convert.ToDouble(parte.Trim());
-            }
-            return total;
-        }
     }
 
 }
