@@ -14,11 +14,9 @@ namespace Ponto_Digital_GPS.Views
     {
         FuncionariosViewModel _viewModel = new FuncionariosViewModel();
         readonly TradutorViewModel TradutorViewModel = new TradutorViewModel();
-        Color corpadraonome;
         public IncluirMarcacao()
         {
             InitializeComponent();
-            corpadraonome = Lblnomefuncionario.TextColor;
             BindingContext = _viewModel = new FuncionariosViewModel();
             _viewModel.FrameDadosFuncionarioVisible = true;
             _viewModel.CodigoFuncionario = "";
@@ -119,7 +117,7 @@ namespace Ponto_Digital_GPS.Views
                     if (registrolocalizafunc.Count > 0)
                     {
                         Lblnomefuncionario.Text = registrolocalizafunc[0].nome;
-                        Lblnomefuncionario.TextColor = corpadraonome;
+                        Lblnomefuncionario.TextColor = Color.White;
                         if (registrolocalizafunc[0].ativo == false)
                         {
                             DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.CADASTROINATIVO);
