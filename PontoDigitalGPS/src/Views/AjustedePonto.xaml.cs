@@ -194,7 +194,7 @@ namespace Ponto_Digital_GPS.Views
             if (resultado > 0)
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.INSERIDACOMSUCESSO);
-                _viewModel.VerificarData(App.Globais.codigofuncionario, TxtData.Date);
+                _viewModel.VerificarData(CodFuncionario, TxtData.Date);
                 return;
             }
             else
@@ -258,7 +258,7 @@ namespace Ponto_Digital_GPS.Views
             if (resultado == true)
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.DESCONSIDERADACOMSUCESSO);
-                _viewModel.VerificarData(App.Globais.codigofuncionario, TxtData.Date);
+                _viewModel.VerificarData(CodFuncionario, TxtData.Date);
                 return;
             }
             else
