@@ -203,6 +203,9 @@ namespace PontoDigitalGPS.Tests
                 System.Environment.SetEnvironmentVariable("PONTO_HOME", Directory.CreateTempSubdirectory("ponto-jornada").FullName);
                 host = HostSession.StartApp(saida);
                 Xamarin.Forms.Application.Current.MainPage = new Xamarin.Forms.NavigationPage(new Ponto_Digital_GPS.Views.LoginPage());
+                // a day tapped in a month with no record yet starts that month's record, on that day
+                new Ponto_Digital_GPS.ViewModels.CargaHorariaViewModel { CH = "0001", CodigoCargaHoraria = 3 }.DataSelecionadaTapped.Execute(new ItemEscala { CodigoCargaHoraria = 3, datacompleta = "03/05/2027" });
+                Assert.Equal("0520273|0001", cargas.RetornaDadosCargaporMes(3, "05", "2027", 2, baseteste.Conexao).Select(c => c.codigogerado + "|" + c.d03).Single());
                 var busca = Depois("wait 1", "tap CmdFerias", "tap Buscar", "type TxtBuscaFerias ANA", "show");
                 Assert.Contains("Label \"04/01/2027\"", busca);
                 Assert.Contains("Label \"ANA SOUZA\"", busca);   // the employee's name, which the server table lacks

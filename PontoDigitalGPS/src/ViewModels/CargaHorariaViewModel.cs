@@ -942,7 +942,7 @@ namespace Ponto_Digital_GPS.ViewModels
                 itenCargahmensal.d29 = "XXXX";
                 itenCargahmensal.d30 = "XXXX";
                 itenCargahmensal.d31 = "XXXX";
-                DateTime dataatual = escala.DataEscala;
+                DateTime dataatual = diastela.DataEscala;
                 itenCargahmensal.mes = dataatual.Month.ToString("0#");
                 itenCargahmensal.ano = dataatual.Year.ToString();
                 // The record key joins the two-digit month, the year and the screen's schedule
@@ -950,7 +950,7 @@ namespace Ponto_Digital_GPS.ViewModels
                 // then "12".
                 itenCargahmensal.codigogerado = itenCargahmensal.mes.ToString() + itenCargahmensal.ano.ToString() + codigocargahoraria.ToString();
 
-                switch (escala.DataEscala.Day)
+                switch (diastela.DataEscala.Day)
                 {
                     case 1:
                         itenCargahmensal.d01 = CH;
