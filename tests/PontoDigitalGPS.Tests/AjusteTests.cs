@@ -82,6 +82,9 @@ namespace PontoDigitalGPS.Tests
                 Assert.Contains("[toast] Registro Manual Excluído com Sucesso!", excluida);
                 Assert.DoesNotContain("Label \"17:10\"", excluida);
                 Assert.Equal("0", Consulta(b, "SELECT COUNT(*) FROM inseridos WHERE origem='22'"));
+
+                Consulta(b, "UPDATE funcionarios SET codigo = 40000 WHERE codigo = 2");   // a code past 32767
+                Assert.Contains("[toast] Inserida com sucesso", Executa("type TxtCodFuncionario 40000", "tap CmdConfirmaInserir"));
             }
             finally { Encerra(); }
         }

@@ -176,7 +176,7 @@ namespace Ponto_Digital_GPS.Views
 
             novadatarec = DateTime.ParseExact(DataSelecionada + " " + Hora, "dd/MM/yyyy HH:mm:ss", null);
 
-            var Verificamarcacaoondataehora = Repositorio.Verificasemarcacaoinseridosexiste(Convert.ToInt16(CodFuncionario), novadatarec, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+            var Verificamarcacaoondataehora = Repositorio.Verificasemarcacaoinseridosexiste(CodFuncionario, novadatarec, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
             if (Verificamarcacaoondataehora > 0)
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.JAEXISTEMARCACAONADATA);

@@ -166,7 +166,7 @@ namespace Ponto_Digital_GPS.Views
 
             DateTime dataservidor = DateTime.ParseExact(data + " " + hora, "dd/MM/yyyy HH:mm:ss", null);
 
-            if (gravainseridos.Verificasemarcacaoinseridosexiste(Convert.ToInt16(codigofunc), dataservidor, App.Globais.tipobase,
+            if (gravainseridos.Verificasemarcacaoinseridosexiste(codigofunc, dataservidor, App.Globais.tipobase,
                         App.Globais.ConexaoClienteCrypt) > 0)
             {
                 DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.JAEXISTEMARCACAONADATA);
@@ -178,7 +178,7 @@ namespace Ponto_Digital_GPS.Views
                         App.Globais.ConexaoClienteCrypt) > 0)
                 {
                     DependencyService.Get<IMessage>().ShortAlert(TradutorViewModel.INSERIDACOMSUCESSO);
-                    _viewModel.VerificarData(Convert.ToInt32(TxtCodFuncionario.Text), TxtData.Date);
+                    _viewModel.VerificarData(codigofunc, TxtData.Date);
                 }
                 else
                 {
@@ -196,7 +196,7 @@ namespace Ponto_Digital_GPS.Views
                 return;
             }
 
-            _viewModel.VerificarData(Convert.ToInt32(TxtCodFuncionario.Text), TxtData.Date);
+            _viewModel.VerificarData(App.Globais.codigofuncionario, TxtData.Date);
 
             var marcacoes = _viewModel.ListaMarcacoesDia;
         }
