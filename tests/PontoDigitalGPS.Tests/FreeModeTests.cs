@@ -83,6 +83,7 @@ namespace PontoDigitalGPS.Tests
                 dados.Gravarfuncionarios(new ItemFuncionarios { nome = nome, ativo = true, barras = "", cpf = "", datacadastro = "18/12/2026" }, App.Globais.tipobase, "");
             Assert.Contains("[tela] LoginPage", Depois(() => Executa("back", "tap CmdModogratis")));   // back at the start: the menu, no new sign-up
 
+            Assert.DoesNotContain("[falhou]", Depois(() => Executa("tap CmdSelecionaFuncionarioPadrao", "type TxtBuscarFuncionario 52998224725", "tap CmdBuscaFuncionario", "back")));   // a document number, too long for a code
             var saidaPadrao = Depois(() => Executa("tap CmdSelecionaFuncionarioPadrao", "tap CmdDesabilitafuncionariopadrao", "tap CmdAlternarModoFuncionario"));
             Assert.Contains("VOCÊ DEVE PRIMEIRO SELECIONAR O FUNCIONÁRIO PADRÃO", saidaPadrao);
 

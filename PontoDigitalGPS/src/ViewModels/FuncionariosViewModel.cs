@@ -1893,7 +1893,7 @@ namespace Ponto_Digital_GPS.ViewModels
         #endregion
 
         /// <summary>
-        /// Searches the employee list. Empty or null text lists everyone, numeric text searches by
+        /// Searches the employee list. Empty or null text lists everyone, text that is a whole code searches by
         /// code, and any other text is passed as the search string with code 0. Both sources filter
         /// by codempresa. Each returned item gets a photo reference and flags, SELECIONADO is set
         /// to the value of Selecionados, and TotalFuncionarios counts the rows.
@@ -1917,9 +1917,9 @@ namespace Ponto_Digital_GPS.ViewModels
                 }
                 else
                 {
-                    if (FuncoesXm.IsNumeric(StringBusca))
+                    if (int.TryParse(StringBusca, out int codigobusca))
                     {
-                        tabelafun = dadosfuncionarios.RetornaDadosFuncionarios(Convert.ToInt32(StringBusca), "", "", "", true, codempresa, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+                        tabelafun = dadosfuncionarios.RetornaDadosFuncionarios(codigobusca, "", "", "", true, codempresa, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
                     }
                     else
                     {
@@ -1937,9 +1937,9 @@ namespace Ponto_Digital_GPS.ViewModels
                 }
                 else
                 {
-                    if (FuncoesXm.IsNumeric(StringBusca))
+                    if (int.TryParse(StringBusca, out int codigobusca))
                     {
-                        tabelafun = FuncoesDataBaseOffline.RetornaDadosFuncionariosOFFLINE(Convert.ToInt32(StringBusca), "", "", codempresa, false, App.Globais.ConexaoClienteCNPJ);
+                        tabelafun = FuncoesDataBaseOffline.RetornaDadosFuncionariosOFFLINE(codigobusca, "", "", codempresa, false, App.Globais.ConexaoClienteCNPJ);
                     }
                     else
                     {
