@@ -99,7 +99,8 @@ namespace PontoDigitalGPS.Tests
                 Assert.Equal("0300000000152998224725Ana Souza".PadRight(172), aej[2]);    // numbers zero-filled left, text blank-filled right
                 Assert.Equal(4, aej.Count(l => l.StartsWith("05")));
                 Assert.Equal("07000000001301/12/2026000000000120" + "2", aej.Single(l => l.StartsWith("07")));   // the hour-bank entry of the period
-                Assert.Equal("000000004", aej.First(l => l.StartsWith("09")).Substring(38, 9));   // the trailer's count of 05 lines
+                Assert.Equal("000000004", aej.First(l => l.StartsWith("09")).Substring(38, 9));   // the trailer's counts of 05 and 08 lines
+                Assert.Equal("000000001", aej.First(l => l.StartsWith("09")).Substring(65, 9));
                 Assert.StartsWith("050000000012026-12-01T17:05:00-0300000000001S002O", aej.First(l => l.Contains("17:05")));
 
                 string afd = Directory.GetFiles(Path.Combine(home, "appdata"), "AFD_*.txt").Single();
@@ -184,6 +185,9 @@ namespace PontoDigitalGPS.Tests
             Assert.Equal("Débora Conceição", Sql("SELECT nome FROM funcionarios WHERE codigo = 4"));
             Assert.Equal("04/12/2026 08:01 1|05/12/2026 17:31 2|04/12/2026 09:15 4",
                 Sql("SELECT GROUP_CONCAT(CONCAT(data, ' ', hora, ' ', codigofuncionario) ORDER BY codigo SEPARATOR '|') FROM inseridos WHERE motivo = 'REP00004000000012345'"));
+
+            File.WriteAllText(afd, "0000000073" + "2026-12-04" + "\r\n", Latin1);   // a line cut short
+            Assert.Contains("[toast] Ocorreu um erro: ", Executa("back", "tap CmdImportarAFD", "answer " + afd, "wait 1"));
         }
     }
 }

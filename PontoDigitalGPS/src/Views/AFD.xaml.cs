@@ -147,6 +147,8 @@ namespace Ponto_Digital_GPS.Views
                 catch (Exception ex)
                 {
                     Console.WriteLine("Ocorreu um erro: " + ex.Message);
+                    Lblaguarde.Text = "Ocorreu um erro: " + ex.Message;
+                    DependencyService.Get<IMessage>().ShortAlert("Ocorreu um erro: " + ex.Message);
                 }
             }
         }

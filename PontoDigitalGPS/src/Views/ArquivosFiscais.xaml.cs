@@ -852,6 +852,7 @@ namespace Ponto_Digital_GPS.Views
 					linha = "08" + FuncoesXm.Espacoaesquerda(cabneco, 150, " ") + FuncoesXm.Espacoadireita(versao, 8, " ") + persoh + cnpjsh + FuncoesXm.Espacoaesquerda(nome, 150, " ") + FuncoesXm.Espacoaesquerda(email, 50, " ");
 					linha += Environment.NewLine;
 					file.Write(linha);
+					ContadorRegistro08++;
 					//****************************************************************************************
 					//Registro tipo 9
 					//****************************************************************************************
