@@ -89,6 +89,7 @@ namespace PontoDigitalGPS.Tests
                 Assert.Contains("FUNCIONÁRIO INATIVO! \\nPEDRO LIMA", Executa("type Txtcodigobarras 1003", "show", "tap CmdCancelaContador", "wait 3.5"));
                 Assert.Contains("MARCADO!" + System.Environment.NewLine + "ANA COSTA", Executa("nfc 04A1B2C3", "tap CmdCancelaContador", "wait 3.5"));
                 Assert.Contains("MARCADO!" + System.Environment.NewLine + "JOAO SOUZA", Executa("tap CmdLerBarras", "scan 1002", "tap CmdCancelaContador", "wait 3.5"));
+                Assert.Contains("MARCADO!" + System.Environment.NewLine + "ANA COSTA", Executa("nfc 04A1B2C3", "tap CmdCancelaContador", "wait 3.5"));   // NFC again after the scanner page
 
                 // fingerprint instead of badges: the default employee (1) is punched on "finger ok" only
                 Executa("go PRINCIPAL", "tap CmdConfiguracoes", "toggle chkhabilitabarras", "toggle chkhabilitabiometria", "tap CmdSalvar", "go COLETA DE PONTO", "wait 1.5");
@@ -97,9 +98,9 @@ namespace PontoDigitalGPS.Tests
                 Assert.Contains("Label \"MARIA SILVA\"", digital);
 
                 var marcacoes = Marcacoes();
-                Assert.Equal(new[] { "1", "4", "2", "1" }, marcacoes.Select(m => m.Split('|')[0]));
+                Assert.Equal(new[] { "1", "4", "2", "4", "1" }, marcacoes.Select(m => m.Split('|')[0]));
                 Assert.All(marcacoes, m => Assert.EndsWith("|" + LatLon(-23.5505, -46.6333) + "|99", m));
-                Assert.Contains("Label \"" + marcacoes[3].Split('|')[1] + ":", digital);   // the card shows the punch's time
+                Assert.Contains("Label \"" + marcacoes[4].Split('|')[1] + ":", digital);   // the card shows the punch's time
             }
             finally { Executa("go PRINCIPAL"); Encerra(); }
         }

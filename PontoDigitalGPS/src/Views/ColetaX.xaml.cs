@@ -176,6 +176,14 @@ namespace Ponto_Digital_GPS.Views
         {
             base.OnAppearing();
 
+            // NFC stopped by ContentPage_Disappearing listens again, subscribed once.
+            if (App.Globais.PossuiNFC)
+            {
+                UnsubscribeEvents();
+                SubscribeEvents();
+                CrossNFC.Current.StartListening();
+            }
+
             // For this one second the handlers still see the previous view model and flags,
             // because nothing has been re-read yet.
             await Task.Delay(1000);
