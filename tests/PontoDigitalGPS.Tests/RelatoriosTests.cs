@@ -223,7 +223,7 @@ namespace PontoDigitalGPS.Tests
         [Fact]
         public void PontoEmTempoRealMostraMarcacoesDoDia()
         {
-            var (host, _) = IniciaComDados();
+            var (host, saida) = IniciaComDados();
             host.Run("tap CmdPontoTemporeal");
             host.Run("date TxtDataInicio 10/03/2026");
             host.Run("tap CmdAnalisarData");
@@ -232,6 +232,13 @@ namespace PontoDigitalGPS.Tests
             var linhas = ((AjustedePontoViewModel)HostSession.Top().BindingContext).ListaMarcacoesdoDia;
             Assert.Equal(new[] { "ANA 08:00 12:00 13:00 18:30", "BRUNO 08:00 12:00 13:00 17:00" },
                 linhas.Select(l => string.Join(" ", l.NomeFuncionario, l.Entrada01, l.Saida01, l.Entrada02, l.Saida02)));
+
+            // no company chosen: the failure is told and the spinner stops
+            ((Xamarin.Forms.Picker)HostSession.Top().FindByName("ComboEmpresas")).SelectedIndex = -1;
+            host.Run("tap CmdAnalisarData");
+            host.Run("wait 3");
+            Assert.Contains("[toast] Object reference", saida.ToString());
+            Assert.False(((Xamarin.Forms.Image)HostSession.Top().FindByName("Imgaguardando")).IsVisible);
         }
     }
 }

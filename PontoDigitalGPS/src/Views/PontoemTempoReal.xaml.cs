@@ -47,9 +47,17 @@ namespace Ponto_Digital_GPS.Views
             base.OnSizeAllocated(width, height);
             SetBackgroundImage();
         }
-        private void CmdAnalisarData_Clicked(object sender, EventArgs e)
+        private async void CmdAnalisarData_Clicked(object sender, EventArgs e)
         {
-            RefreshPontoTemporealAsync(TxtDataInicio.Date);
+            try
+            {
+                await RefreshPontoTemporealAsync(TxtDataInicio.Date);
+            }
+            catch (Exception ex)
+            {
+                Imgaguardando.IsVisible = false;
+                DependencyService.Get<IMessage>().ShortAlert(ex.Message);
+            }
         }
         async Task RefreshPontoTemporealAsync(DateTime dataleitura)
         {
