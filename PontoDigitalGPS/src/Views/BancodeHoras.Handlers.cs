@@ -345,7 +345,7 @@ namespace Ponto_Digital_GPS.Views
         }     
 
 
-        private void CmdGerarRelatorioGeral_Clicked(object sender, EventArgs e)
+        private async void CmdGerarRelatorioGeral_Clicked(object sender, EventArgs e)
         {
             SalavarDatasSelecionadas();
             if (relatorioiniciado)
@@ -358,7 +358,7 @@ namespace Ponto_Digital_GPS.Views
                 relatorioiniciado = true;
                 cancelaemissaorelatorio = false;
                 ImgStop.IsVisible = true;
-                GerarrelatorioBancodeHorasempaginaweb(TxtDataInicio.Date, TxtDataFim.Date, 1);
+                await GerarrelatorioBancodeHorasempaginaweb(TxtDataInicio.Date, TxtDataFim.Date, 1);
                 relatorioiniciado = false;
             }
 

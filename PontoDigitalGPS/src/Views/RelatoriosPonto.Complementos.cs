@@ -151,7 +151,7 @@ namespace Ponto_Digital_GPS.Views
         /// escolhidos. Sem compartilhar, abre o relatório no visualizador; ao compartilhar, manda-o
         /// por CompartilharRelatorioAsync (pelo servidor FTP quando salvaservidorftp).
         /// </summary>
-        public async void GerarrelatorioEnderecoempaginaweb(bool compartilhar, bool salvaservidorftp)
+        public async Task GerarrelatorioEnderecoempaginaweb(bool compartilhar, bool salvaservidorftp)
         {
             if (App.Globais.Premium && App.Globais.ConexaoClienteCrypt == "")
             {

@@ -20,7 +20,7 @@ namespace Ponto_Digital_GPS.Views
         public static bool cancelaemissaorelatorio;
 #endif
 
-        public async void Gerarrelatorioempaginaweb(DateTime datainicio, DateTime datafim, bool compartilhar, bool salvaservidorftp, int tiporelatorio)
+        public async Task Gerarrelatorioempaginaweb(DateTime datainicio, DateTime datafim, bool compartilhar, bool salvaservidorftp, int tiporelatorio)
         {
             var StrConexao = App.Globais.ConexaoClienteCrypt;
             if (App.Globais.Premium == true & StrConexao == "") { DependencyService.Get<IMessage>().ShortAlert("Requer Autenticação da Empresa"); return; }
@@ -231,15 +231,15 @@ namespace Ponto_Digital_GPS.Views
                 }
             }
         }
-        private void CmdCompartilharRelatorio_Clicked(object sender, EventArgs e)
+        private async void CmdCompartilharRelatorio_Clicked(object sender, EventArgs e)
         {
             if (App.Globais.TipoRelatorio == 1)
             {
-                if (ChkUnico.IsChecked) GerarrelatorioEnderecoempaginaweb(true, false);
-                else GerarrelatorioEnderecoempaginaweb(true, true); return;
+                if (ChkUnico.IsChecked) await GerarrelatorioEnderecoempaginaweb(true, false);
+                else await GerarrelatorioEnderecoempaginaweb(true, true); return;
             }
-            if (ChkUnico.IsChecked) Gerarrelatorioempaginaweb(TxtDataInicio.Date, TxtDataFim.Date, true, false, 0);
-            else Gerarrelatorioempaginaweb(TxtDataInicio.Date, TxtDataFim.Date, true, true, 0);
+            if (ChkUnico.IsChecked) await Gerarrelatorioempaginaweb(TxtDataInicio.Date, TxtDataFim.Date, true, false, 0);
+            else await Gerarrelatorioempaginaweb(TxtDataInicio.Date, TxtDataFim.Date, true, true, 0);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 
 using Ponto_Digital_GPS.Models;
 using Ponto_Digital_GPS.ViewModels;
@@ -143,7 +144,7 @@ namespace Ponto_Digital_GPS.Views
 
         }
 
-        private void CmdGerarRelatorio_Clicked(object sender, EventArgs e)
+        private async void CmdGerarRelatorio_Clicked(object sender, EventArgs e)
         {
 
             if (relatorioiniciado)
@@ -159,18 +160,18 @@ namespace Ponto_Digital_GPS.Views
             switch (App.Globais.TipoRelatorio)
             {
                 case 1:
-                    GerarrelatorioEnderecoempaginaweb(false, false); // Relatorio de endereço, resumido por dia
+                    await GerarrelatorioEnderecoempaginaweb(false, false); // Relatorio de endereço, resumido por dia
                     break;
                 case 2:
                     //Relatorio de jornadas
-                    Gerarrelatorioempaginaweb(TxtDataInicio.Date, TxtDataFim.Date, false, false, 2);
+                    await Gerarrelatorioempaginaweb(TxtDataInicio.Date, TxtDataFim.Date, false, false, 2);
                     break;
                 case 3:
-                    Gerarrelatorio_HORAS_EXTRAS_empaginaweb(TxtDataInicio.Date, TxtDataFim.Date, false, false, 0);
+                    await Gerarrelatorio_HORAS_EXTRAS_empaginaweb(TxtDataInicio.Date, TxtDataFim.Date, false, false, 0);
                     break;
                 default: // Padrão 0 espelho de ponto
                          //relatorio convencional de ponto
-                    Gerarrelatorioempaginaweb(TxtDataInicio.Date, TxtDataFim.Date, false, false, 0);
+                    await Gerarrelatorioempaginaweb(TxtDataInicio.Date, TxtDataFim.Date, false, false, 0);
                     break;
             }
 
@@ -178,7 +179,7 @@ relatorioiniciado = false;
 
         }
 
-        public async void Gerarrelatorio_HORAS_EXTRAS_empaginaweb(DateTime datainicio, DateTime datafim, bool compartilhar, bool salvaservidorftp, int tiporelatorio)
+        public async Task Gerarrelatorio_HORAS_EXTRAS_empaginaweb(DateTime datainicio, DateTime datafim, bool compartilhar, bool salvaservidorftp, int tiporelatorio)
         {
             string StrConexao = App.Globais.ConexaoClienteCrypt;
             if (App.Globais.Premium && StrConexao == "")
