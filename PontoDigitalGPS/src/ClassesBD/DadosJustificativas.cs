@@ -343,7 +343,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                 }
                 else
                 {
-                    sqlComand.CommandText = instrucao;
+                    sqlComand.CommandText = instrucao.Replace("(codigo, ", "(");
                     sqlComand.Connection = conexaosql;
                     sqlComand.Parameters.AddWithValue("@datacadastro", apresentacoes.datacadastro);
                     sqlComand.Parameters.AddWithValue("@codfuncionario", apresentacoes.codfuncionario);
@@ -561,7 +561,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                     strInstrucao = "SELECT * FROM apresentacoes where codfuncionario = @strbusca";
                     break;
                 case 3:
-                    strInstrucao = "SELECT * FROM apresentacoes where inicio like @strbuscalike";
+                    strInstrucao = "SELECT * FROM apresentacoes where datainicio like @strbuscalike";
                     break;
                 case 4:
                     break;
@@ -604,10 +604,10 @@ namespace Ponto_Digital_GPS.ClassesBD
             foreach (DataRow linha in dt.Rows)
             {
 
-                dadosJustificativas.Add(linha["obs"].ToString());
+                dadosJustificativas.Add(linha["descricao"].ToString());
                 dadosJustificativas.Add(linha["codigo"].ToString());
                 dadosJustificativas.Add(linha["codfuncionario"].ToString());
-                dadosJustificativas.Add(linha["inicio"].ToString());
+                dadosJustificativas.Add(linha["datainicio"].ToString());
 
             }
 
