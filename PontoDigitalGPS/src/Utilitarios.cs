@@ -64,6 +64,7 @@ namespace Ponto_Digital_GPS
 
                 smtpClient.Host = HOST;
                 smtpClient.Port = PORT;
+                smtpClient.EnableSsl = PORT == 587;
 
                 string v = Preferences.Get("Remetente", string.Empty);
                 if (v.Trim() == "")
@@ -578,6 +579,7 @@ namespace Ponto_Digital_GPS
 
             smtpClient.Host = HOST;
             smtpClient.Port = PORT;
+            smtpClient.EnableSsl = PORT == 587;
 
             mailMessage.From = new MailAddress(USER);
             mailMessage.To.Add(destinatario);
@@ -731,7 +733,7 @@ namespace Ponto_Digital_GPS
                 }
                 catch (Exception e)
                 {
-
+                    return false;
                 }
                 sqlusuarios.Clear();
                 #endregion

@@ -124,6 +124,7 @@ namespace PontoDigitalGPS.Tests
                 Inicia();
                 Premium(b);
                 Assert.True(Utilitarios.CriarUsuariosIniciaisMySql(b.Conexao, "ADMIN", "EMPRESA INICIAL", CNPJ));   // the first start's users 1 and 2, every permission
+                Assert.False(Utilitarios.CriarUsuariosIniciaisMySql(b.Conexao, "ADMIN", "EMPRESA INICIAL", CNPJ));   // run again, no access right goes in
                 App.Globais.CodigoUsuarioLogado = 1;
                 Xamarin.Forms.Application.Current.MainPage = new Xamarin.Forms.NavigationPage(new LoginPage());
                 var cadastro = Executa("wait 1", "tap CmdUsuarios", "tap Cadastrar", "type TxtNome ANA GERENTE", "type TxtSenha 4321", "tap CMDSalvarUsuario",
