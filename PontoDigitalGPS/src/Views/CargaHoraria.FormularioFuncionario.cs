@@ -60,7 +60,8 @@ namespace Ponto_Digital_GPS.Views
 
             var selecionarFuncionario = new Button();
             selecionarFuncionario.SetBinding(Button.TextProperty, nameof(CargaHorariaViewModel.SELECIONARFUNCIONARIO));
-            selecionarFuncionario.SetBinding(Button.CommandParameterProperty, ".");
+            selecionarFuncionario.SetBinding(Button.CommandProperty, nameof(CargaHorariaViewModel.DadosFuncionarioItemTapped));
+            selecionarFuncionario.CommandParameter = funcionario;
             layout.Children.Add(selecionarFuncionario);
 
             return layout;
