@@ -2177,8 +2177,8 @@ namespace Ponto_Digital_GPS
             {
                 return null;
             }
-            return dados.FindAll(item => DateTime.ParseExact(item.data, "dd/MM/yyyy", CultureInfo.InvariantCulture) >= datainicio.Date
-                && DateTime.ParseExact(item.data, "dd/MM/yyyy", CultureInfo.InvariantCulture) <= datafim.Date);
+            return dados.FindAll(item => DateTime.ParseExact(item.data.Replace(".", "/"), "dd/MM/yyyy", CultureInfo.InvariantCulture) >= datainicio.Date
+                && DateTime.ParseExact(item.data.Replace(".", "/"), "dd/MM/yyyy", CultureInfo.InvariantCulture) <= datafim.Date);
         }
         internal static bool ResetarMarcacoes_OFFLINE(string CNPJ)
         {

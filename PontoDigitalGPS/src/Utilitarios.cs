@@ -675,7 +675,7 @@ namespace Ponto_Digital_GPS
                 }
                 catch (Exception e)
                 {
-
+                    sqlServerConexao.Close();
                 }
                 sqlCommand.Parameters.Clear();
 
@@ -694,7 +694,7 @@ namespace Ponto_Digital_GPS
                 }
                 catch (Exception e)
                 {
-
+                    sqlServerConexao.Close();
                 }
 
                 #region GRAVAR DADOS CADASTRAIS DA EMPRESA

@@ -83,6 +83,17 @@ namespace PontoDigitalGPS.Tests
                 Assert.DoesNotContain("Label \"17:10\"", excluida);
                 Assert.Equal("0", Consulta(b, "SELECT COUNT(*) FROM inseridos WHERE origem='22'"));
 
+                Consulta(b, "UPDATE inseridos SET data = '15.12.2026', origem = '22' WHERE data = '15/12/2026' AND hora = '08:00'");   // a manual punch as a device with "." in its dates writes it
+                var cultura = System.Globalization.CultureInfo.CurrentCulture;
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                try
+                {
+                    var pontos = Executa("date TxtData 15/12/2026", "tap CmdVerificarData", "tap icon_close.png[0]", "show");
+                    Assert.DoesNotContain("[falhou]", pontos);
+                    Assert.DoesNotContain("Label \"08:00\"", pontos.Substring(pontos.LastIndexOf("[toast]")));
+                }
+                finally { System.Globalization.CultureInfo.CurrentCulture = cultura; }
+
                 Consulta(b, "UPDATE funcionarios SET codigo = 40000 WHERE codigo = 2");   // a code past 32767
                 Assert.Contains("[toast] Inserida com sucesso", Executa("type TxtCodFuncionario 40000", "tap CmdConfirmaInserir"));
             }

@@ -147,6 +147,15 @@ namespace PontoDigitalGPS.Tests
                 var restaurado = Depois(() => Executa("type PasswordEntry outra", "toggle chkquadrante", "tap CmdRestaurarDadosServidor", "show"));
                 Assert.Contains("#PasswordEntry Entry \"segredo\"", restaurado);
                 Assert.Contains("#chkquadrante Switch ligado", restaurado);
+
+                using (var con = new MySqlConnection(baseteste.Conexao))
+                {
+                    con.Open();
+                    new MySqlCommand("DROP TABLE configuracoes", con).ExecuteNonQuery();
+                }
+                var falha = Depois(() => Executa("tap CmdSalvarDadosServidor"));
+                Assert.DoesNotContain("GRAVADAS com Sucesso", falha);
+                Assert.Contains("[toast] Configurações NÃO GRAVADAS no Servidor!", falha);
             }
             finally
             {

@@ -125,6 +125,12 @@ namespace PontoDigitalGPS.Tests
                 Premium(b);
                 Assert.True(Utilitarios.CriarUsuariosIniciaisMySql(b.Conexao, "ADMIN", "EMPRESA INICIAL", CNPJ));   // the first start's users 1 and 2, every permission
                 Assert.False(Utilitarios.CriarUsuariosIniciaisMySql(b.Conexao, "ADMIN", "EMPRESA INICIAL", CNPJ));   // run again, no access right goes in
+                using (var con = new MySqlConnection(b.Conexao))
+                {
+                    con.Open();
+                    new MySqlCommand("DELETE FROM usuarios WHERE codigo = 2; DELETE FROM acessos", con).ExecuteNonQuery();
+                }
+                Assert.True(Utilitarios.CriarUsuariosIniciaisMySql(b.Conexao, "ADMIN", "EMPRESA INICIAL", CNPJ));   // user 1 is there: user 2 and the rights still go in
                 App.Globais.CodigoUsuarioLogado = 1;
                 Xamarin.Forms.Application.Current.MainPage = new Xamarin.Forms.NavigationPage(new LoginPage());
                 var cadastro = Executa("wait 1", "tap CmdUsuarios", "tap Cadastrar", "type TxtNome ANA GERENTE", "type TxtSenha 4321", "tap CMDSalvarUsuario",

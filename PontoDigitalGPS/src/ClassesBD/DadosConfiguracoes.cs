@@ -353,13 +353,12 @@ namespace Ponto_Digital_GPS.ClassesBD
             }
         }
 
-        internal void GravarConfiguracoes(ItemConfiguracoes configuracoes, int tipobase, string strConexao)
+        internal bool GravarConfiguracoes(ItemConfiguracoes configuracoes, int tipobase, string strConexao)
         {
 
             if (App.Globais.Premium == false)
             { 
-                FuncoesDataBaseOffline.GravarConfiguracaoOFFLINE(configuracoes, App.Globais.ConexaoClienteCNPJ);
-                return;
+                return FuncoesDataBaseOffline.GravarConfiguracaoOFFLINE(configuracoes, App.Globais.ConexaoClienteCNPJ);
             }
 
             string cmd = "INSERT INTO configuracoes (tipo, chave, valorstring, valorint, valorbool) VALUES(@tipo ,  @chave , @valorstring,  @valorint, @valorbool)";
@@ -399,6 +398,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                     oCmd.ExecuteNonQuery();
                     conn.Close();
                 }
+                return true;
             }
             catch (Exception ex)
             {
@@ -407,7 +407,7 @@ namespace Ponto_Digital_GPS.ClassesBD
                 {
                     SnackbarHelper.ShowAsync("Tabela Configurações não existe!", 3000);
                 }
-
+                return false;
             }
             finally
             {

@@ -678,6 +678,8 @@ namespace Ponto_Digital_GPS.ViewModels
 
 
             string pasta = Path.Combine(FileSystem.AppDataDirectory, "fotos");
+            if (!Directory.Exists(pasta))
+                Directory.CreateDirectory(pasta);
 
             string caminhoFoto = Path.Combine(pasta, $"{funcionarios.codigo}_funcionarios.jpg");
             string caminhoFotoPB = Path.Combine(pasta, $"{funcionarios.codigo}_funcionarios_pb.jpg");
@@ -1403,9 +1405,10 @@ namespace Ponto_Digital_GPS.ViewModels
                 if (config.Excluirinserido(obj.codigo, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt))
                 {
                     DependencyService.Get<IMessage>().ShortAlert("Registro Manual Excluído com Sucesso!");
-                    // obj.data must be in exactly the dd/MM/yyyy format. ParseExact throws for
-                    // other shapes, for example a single-digit day or month.
-                    DateTime dataselecionada = DateTime.ParseExact(obj.data, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                    // obj.data is kept as stored; dots become slashes, as the list loader reads it, and
+                    // the result must be dd/MM/yyyy. ParseExact throws for other shapes, for example a
+                    // single-digit day or month.
+                    DateTime dataselecionada = DateTime.ParseExact(obj.data.Replace(".", "/"), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                     // Rebuilds Items and ListaMarcacoesDia for the same employee and day, so the
                     // deleted row disappears from the list.
                     VerificarData(obj.codfuncionario, dataselecionada);
@@ -1419,7 +1422,7 @@ namespace Ponto_Digital_GPS.ViewModels
                     DependencyService.Get<IMessage>().ShortAlert("Registro DESCONSIDERADO Manualmente Excluído com Sucesso!");
                     // Rebuilds the day as the inserted branch does (no Shell route is registered
                     // for AjustedePontoViewModel).
-                    VerificarData(obj.codfuncionario, DateTime.ParseExact(obj.data, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture));
+                    VerificarData(obj.codfuncionario, DateTime.ParseExact(obj.data.Replace(".", "/"), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture));
                 }
             }
 

@@ -1,9 +1,9 @@
 /*
  * Backs the work-calendar screens. It holds the selected employee, the selected horario (CH, times
  * and color) and several lists bound by the views, and raises PropertyChanged through SetProperty
- * only when a value really changes. CHSelecionado or SelecionaFolga must run before a date row is
- * tapped, because DataSelecionadanaLista calls ToString on CorCargaHoraria before it writes the
- * tapped row's chdodia into that day of the monthly record. CarregaEscalaMensal reads the monthly
+ * only when a value really changes. A date row tapped before CHSelecionado or SelecionaFolga has
+ * run changes nothing; afterwards DataSelecionadanaLista writes the tapped row's chdodia into that
+ * day of the monthly record. CarregaEscalaMensal reads the monthly
  * records from the online or offline store, keeps those whose month falls in a date range, and
  * expands them one day at a time through RetornaItemEscalaNalistaCargaFiltrada into rows with
  * times and colors.
@@ -263,15 +263,16 @@ namespace Ponto_Digital_GPS.ViewModels
         /// Writes the tapped row's chdodia into the monthly record for that row's date. It reads
         /// the record for App.Globais.CodigoCargaHoraria, month and year. If a record exists, the day field in the
         /// first returned record is overwritten and saved, and the bound list is reloaded. If no
-        /// record exists, a new record is built and saved.
+        /// record exists, a new record is built and saved. A tap with no horario or day off chosen
+        /// (CH blank) does nothing.
         /// </summary>
         private void DataSelecionadanaLista(ItemEscala escala)
         {
 
-            if (escala == null) return;
+            if (escala == null || string.IsNullOrEmpty(CH)) return;
 
             // This is a working object. Its DataEscala holds the parsed date that drives the
-            // lookup below. CorCargaHoraria must be non-null here, or ToString throws.
+            // lookup below. CorCargaHoraria was set with CH by CHSelecionado or SelecionaFolga.
             ItemEscala itemescala = new ItemEscala();
             itemescala.chdodia = CH;
             escala.chdodia = itemescala.chdodia;

@@ -347,7 +347,7 @@ namespace Ponto_Digital_GPS.Views
             opcoesrelatorio.descontadiasfalta = opcaoch;
             opcoesrelatorio.diferenciahe = true;
             opcoesrelatorio.separafolgaeferiado = Convert.ToBoolean(parametros103[7]);
-            opcoesrelatorio.percentualextra50 = parametros[8];
+            opcoesrelatorio.percentualextra50 = parametros[9];
             opcoesrelatorio.percentualextra100 = parametros103[9];
             opcoesrelatorio.percentualfolga = percentualextra;
             opcoesrelatorio.adicionalnoturno = exibeHEseparaAdicionalnoturno;

@@ -352,6 +352,7 @@ namespace Ponto_Digital_GPS.Views
             {
                 DadosOffline.GravarConfiguracaoXMLOffline("COLETA", "TEXTO02", "0");
             }
+            DadosOffline.GravarConfiguracaoXMLOffline("COLETA", "TEXTO01", chkprotegecomsenha.IsToggled && !string.IsNullOrEmpty(pass.Text) ? Crypto.Encrypt(pass.Text) : "");
             DadosOffline.GravarConfiguracaoXMLOffline("OPCOES", "Valornumerico", _viewModel.CodigoFuncionario.ToString());
             App.Globais.CodigoFuncionarioColeta = _viewModel.CodigoFuncionario;
             DependencyService.Get<IMessage>().ShortAlert("Funcionário Configurado com Sucesso!");

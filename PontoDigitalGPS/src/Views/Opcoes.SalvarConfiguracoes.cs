@@ -15,36 +15,37 @@ namespace Ponto_Digital_GPS.Views
 
 			Ponto_Digital_GPS.ClassesBD.DadosConfiguracoes dc = new Ponto_Digital_GPS.ClassesBD.DadosConfiguracoes();
 			dc.LimparConfiguracoes("CONFIGURACOES", App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+			bool gravado = true;
 
 			Ponto_Digital_GPS.Models.ItemConfiguracoes item = new Ponto_Digital_GPS.Models.ItemConfiguracoes();
 			item.tipo = "CONFIGURACOES";
 			item.chave = "serverAddress";
 			item.valorstring = ServerAddressEntry.Text.Trim();
-			dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+			gravado &= dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
 			item = new Ponto_Digital_GPS.Models.ItemConfiguracoes();
 			item.tipo = "CONFIGURACOES";
 			item.chave = "port";
 			item.valorstring = PortEntry.Text.Trim();
-			dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+			gravado &= dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
 			item = new Ponto_Digital_GPS.Models.ItemConfiguracoes();
 			item.tipo = "CONFIGURACOES";
 			item.chave = "username";
 			item.valorstring = UsernameEntry.Text.Trim();
-			dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+			gravado &= dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
 			item = new Ponto_Digital_GPS.Models.ItemConfiguracoes();
 			item.tipo = "CONFIGURACOES";
 			item.chave = "password";
 			item.valorstring = senha;
-			dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+			gravado &= dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
 			item = new Ponto_Digital_GPS.Models.ItemConfiguracoes();
 			item.tipo = "CONFIGURACOES";
 			item.chave = "remetente";
 			item.valorstring = RemetenteEntry.Text.Trim();
-			dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+			gravado &= dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
 			string opcao = "0";
 			if (OptPDF.IsChecked)
@@ -56,7 +57,7 @@ namespace Ponto_Digital_GPS.Views
 			item.tipo = "CONFIGURACOES";
 			item.chave = "opcaomodorelatorio";
 			item.valorstring = opcao;
-			dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+			gravado &= dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
 			string opcao_0 = "0";
 
@@ -64,7 +65,7 @@ namespace Ponto_Digital_GPS.Views
 			item.tipo = "CONFIGURACOES";
 			item.chave = "opcaomodofuncionamento";
 			item.valorstring = opcao_0;
-			dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+			gravado &= dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
 			Boolean habilita = false;
 			if (chkhabilitabiometria.IsToggled)
@@ -74,7 +75,7 @@ namespace Ponto_Digital_GPS.Views
 			item.tipo = "CONFIGURACOES";
 			item.chave = "habilitabiometria";
 			item.valorbool = habilita;
-			dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+			gravado &= dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
 			habilita = false;
 			if (chkhabilitaQRCODE.IsToggled)
@@ -84,7 +85,7 @@ namespace Ponto_Digital_GPS.Views
 			item.tipo = "CONFIGURACOES";
 			item.chave = "habilitaQRCODE";
 			item.valorbool = habilita;
-			dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+			gravado &= dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
 			habilita = false;
 			if (chkhabilitafaceid.IsToggled)
@@ -94,7 +95,7 @@ namespace Ponto_Digital_GPS.Views
 			item.tipo = "CONFIGURACOES";
 			item.chave = "habilitafaceid";
 			item.valorbool = habilita;
-			dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+			gravado &= dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
 			habilita = false;
 			if (chkhabilitareconhecimento.IsToggled)
@@ -104,7 +105,7 @@ namespace Ponto_Digital_GPS.Views
 			item.tipo = "CONFIGURACOES";
 			item.chave = "habilitareconhecimento";
 			item.valorbool = habilita;
-			dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+			gravado &= dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
 			habilita = false;
 			if (chkfotografaponto.IsToggled)
@@ -114,7 +115,7 @@ namespace Ponto_Digital_GPS.Views
 			item.tipo = "CONFIGURACOES";
 			item.chave = "fotografaponto";
 			item.valorbool = habilita;
-			dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+			gravado &= dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
 			habilita = false;
 			if (chkhabilitabarras.IsToggled)
@@ -124,7 +125,7 @@ namespace Ponto_Digital_GPS.Views
 			item.tipo = "CONFIGURACOES";
 			item.chave = "habilitabarras";
 			item.valorbool = habilita;
-			dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+			gravado &= dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
 			habilita = false;
 			if (chkquadrante.IsToggled)
@@ -134,10 +135,13 @@ namespace Ponto_Digital_GPS.Views
 			item.tipo = "CONFIGURACOES";
 			item.chave = "VerificaQuadrante";
 			item.valorbool = habilita;
-			dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
+			gravado &= dc.GravarConfiguracoes(item, App.Globais.tipobase, App.Globais.ConexaoClienteCrypt);
 
 
-			await SnackbarHelper.ShowAsync("Configurações GRAVADAS com Sucesso no Servidor!", 3000);
+			if (gravado)
+				await SnackbarHelper.ShowAsync("Configurações GRAVADAS com Sucesso no Servidor!", 3000);
+			else
+				await SnackbarHelper.ShowAsync("Configurações NÃO GRAVADAS no Servidor!", 3000);
 		} //Fim CmdSalvarDadosServidor_Clicked
 
 		async void SalvarConfiguraCoesLocal()

@@ -155,7 +155,7 @@ namespace Ponto_Digital_GPS.Views
                 descontadiasfalta = descontadiasfalta,
                 diferenciahe = true,
                 separafolgaeferiado = separafolgaeferiado,
-                percentualextra50 = lconfiguracoesPonto104[8],
+                percentualextra50 = lconfiguracoesPonto104[9],
                 percentualextra100 = percentualextra100,
                 percentualfolga = percentualfolga,
                 adicionalnoturno = adicionalnoturno,
