@@ -151,9 +151,12 @@ namespace PontoDigitalGPS.Tests
             Executa("tap CmdFuncioarios", "tap Novo", "type TxtNome Ana Souza", "tap CMDSalvarFuncionario", "back");   // no matrícula
             var cultura = System.Globalization.CultureInfo.CurrentCulture;
             System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");   // a device that writes its dates with "."
-            foreach (var (dia, hora) in new[] { (1, 8), (1, 17), (2, 7), (5, 9) })
-                FuncoesDataBaseOffline.GravarPontoInserido_OFFLINE(new DateTime(2026, 12, dia, hora, 5, 0), 1, "-22.9:-47.06", "99", App.Globais.ConexaoClienteCNPJ);
-            System.Globalization.CultureInfo.CurrentCulture = cultura;
+            try
+            {
+                foreach (var (dia, hora) in new[] { (1, 8), (1, 17), (2, 7), (5, 9) })
+                    FuncoesDataBaseOffline.GravarPontoInserido_OFFLINE(new DateTime(2026, 12, dia, hora, 5, 0), 1, "-22.9:-47.06", "99", App.Globais.ConexaoClienteCNPJ);
+            }
+            finally { System.Globalization.CultureInfo.CurrentCulture = cultura; }
             string pasta = Directory.CreateTempSubdirectory("ponto-folha").FullName;
             var tela = Executa("tap CmdArquivoFiscal", "tap CmdMarcacoesExporta", "type TxtCaminhoPadrão " + pasta, "date TxtDataInicio 01/12/2026",
                 "date TxtDataFim 02/12/2026", "tap CmdGerarRelatorioExportacao", "wait 2.5");
